@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+using System.Linq;
+using Selrerix.EnumHelpers;
+
+namespace Selrerix
+{
+    public static class FileHelper
+    {
+        /// <summary>
+        /// A new array each call, so callers may change it without affecting others.
+        /// </summary>
+        public static FileFormat[] ImageFormats
+            => new[]
+            {
+                FileFormat.Jpg, FileFormat.Jpeg, FileFormat.Png, FileFormat.Gif
+            };
+
+        public static bool IsDocument(this FileFormat format)
+            => DocumentFormats.Any(f => f == format);
+
+        public static FileFormat[] DocumentFormats
+            => new[]
+            {
+                FileFormat.Pdf, FileFormat.Doc, FileFormat.Docx,
+                FileFormat.Xls, FileFormat.Xlsx, FileFormat.Ppt, FileFormat.Pptx
+            };
+
+        public static bool IsImage(this FileFormat format)
+            => ImageFormats.Any(f => f == format);
+
+        public static FileFormat[] AllFormats
+            => Enum.GetValues(typeof(FileFormat))
+                   .Cast<FileFormat>()
+                   .ToArray();
+
+        /// <summary>
+        /// The result is never null: on an unknown or missing extension TryParse leaves the default
+        /// enum value, which is returned.
+        /// </summary>
+        public static FileFormat? FindFileFormat(string fileName)
+        {
+            // Numeric strings also parse, so an extension like "2" maps to the member with that
+            // value.
+            Enum.TryParse(GetFileExtenstion(fileName), true, out FileFormat format);
+            return format;
+        }
+
+        /// <summary>
+        /// Returns an empty string when there is no extension; the result is lower case, for
+        /// example "report.PDF" gives "pdf".
+        /// </summary>
+        public static string GetFileExtenstion(string fileName)
+            => Path.GetExtension(fileName)?.TrimStart('.')?.ToLower() ?? string.Empty;
+
+        /// <summary>
+        /// The MIME type comes from the enum member's description, so each member needs one.
+        /// </summary>
+        public static string GetMimeType(this FileFormat format)
+            => format.Description();
+    }
+}

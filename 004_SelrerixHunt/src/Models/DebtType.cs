@@ -1,0 +1,13 @@
+namespace Selrerix.Hunt.Models
+{
+    /// <summary>
+    /// Categories of debt shown in finance screens.
+    /// </summary>
+    public enum DebtType
+    {
+        Debt,
+        SelrerixDebt,
+        ToBePaid,
+        Critical
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selrerix.Hunt.Models
+{
+    /// <summary>
+    /// The two account kinds the app serves.
+    /// </summary>
+    public enum UserRole
+    {
+        Hunter,
+        Outfitter
+    }
+}

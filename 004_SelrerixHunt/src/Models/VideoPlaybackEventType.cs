@@ -1,0 +1,12 @@
+namespace Selrerix.Hunt.Models;
+
+/// <summary>
+/// Video player state changes reported to listeners.
+/// </summary>
+public enum VideoPlaybackEventType
+{
+    Started,
+    Paused,
+    Ended,
+    Canceled
+}

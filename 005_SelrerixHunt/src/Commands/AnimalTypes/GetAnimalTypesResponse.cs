@@ -1,0 +1,8 @@
+using Selrerix.Hunt.Dto.AnimalTypes;
+
+namespace Selrerix.Hunt.Commands.AnimalTypes
+{
+    public class GetAnimalTypesResponse : PagedResponse<AnimalTypeItemDto>, ISelrerixResponse
+    {
+    }
+}

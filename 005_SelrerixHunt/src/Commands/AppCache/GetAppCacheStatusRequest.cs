@@ -1,0 +1,6 @@
+namespace Selrerix.Hunt.Commands.AppCache
+{
+    public class GetAppCacheStatusRequest : ISelrerixRequest<GetAppCacheStatusResponse>
+    {
+    }
+}

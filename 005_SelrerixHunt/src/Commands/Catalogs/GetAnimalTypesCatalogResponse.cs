@@ -1,0 +1,6 @@
+namespace Selrerix.Hunt.Commands.Catalogs;
+
+/// <summary>
+/// Paged banners plus feature data.
+/// </summary>
+public sealed class GetAnimalTypesCatalogResponse:GetCatalogBaseResponse,ISelrerixResponse;

@@ -1,0 +1,6 @@
+namespace Selrerix.Hunt.Commands.Catalogs;
+
+/// <summary>
+/// Catalog query that adds nothing to the base fields.
+/// </summary>
+public sealed class GetGuidanceTypesCatalogRequest : GetCatalogBaseRequest, ISelrerixRequest<GetGuidanceTypesCatalogResponse>;

@@ -1,0 +1,11 @@
+namespace Selrerix.Hunt.Commands.Chats.Hunter;
+
+/// <summary>
+/// Ids of the new chat and of its first message.
+/// </summary>
+public sealed class CreateChatResponse : ISelrerixResponse
+{
+	public int ChatId { get; set; }
+
+	public int MessageId { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace Selrerix.Hunt.Commands.Chats.User
+{
+	/// <summary>
+	/// Carries the id of the message that was created.
+	/// </summary>
+	public sealed class SendMessageResponse:ISelrerixResponse
+	{
+		public int MessageId { get; set; }
+	}
+}

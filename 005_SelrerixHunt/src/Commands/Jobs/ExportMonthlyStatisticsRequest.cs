@@ -1,0 +1,8 @@
+namespace Selrerix.Hunt.Commands.Jobs;
+
+/// <summary>
+/// A job trigger with no parameters.
+/// </summary>
+public class ExportMonthlyStatisticsRequest : ISelrerixRequest<VoidResponse>
+{
+}

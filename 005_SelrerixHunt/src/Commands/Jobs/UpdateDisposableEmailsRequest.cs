@@ -1,0 +1,6 @@
+namespace Selrerix.Hunt.Commands.Jobs
+{
+    public class UpdateDisposableEmailsRequest : ISelrerixRequest<VoidResponse>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Selrerix.Hunt.Dto.LandingPages;
+
+namespace Selrerix.Hunt.Commands.LandingPages;
+
+/// <summary>
+/// Adds nothing to AutoLandingDto.
+/// </summary>
+public class GetGameClassificationLandingPageResponse : AutoLandingDto, ISelrerixResponse
+{
+}

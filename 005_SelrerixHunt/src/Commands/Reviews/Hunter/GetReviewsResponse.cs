@@ -1,0 +1,10 @@
+using Selrerix.Hunt.Dto.Reviews;
+
+namespace Selrerix.Hunt.Commands.Reviews.Hunter;
+
+/// <summary>
+/// No fields are added.
+/// </summary>
+public class GetReviewsResponse : PagedResponse<ReviewDto>, ISelrerixResponse
+{
+}

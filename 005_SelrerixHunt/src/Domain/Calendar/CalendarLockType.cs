@@ -1,0 +1,11 @@
+namespace Selrerix.Hunt.Domain.Calendar;
+
+/// <summary>
+/// Zero means no lock.
+/// </summary>
+public enum CalendarLockType
+{
+    None = 0,
+    Territory = 1,
+    Tour = 2
+}

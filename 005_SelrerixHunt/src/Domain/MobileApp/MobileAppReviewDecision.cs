@@ -1,0 +1,11 @@
+namespace Selrerix.Hunt.Domain.MobileApp;
+
+/// <summary>
+/// The numbers follow declaration order, starting with NoAnswer at 0.
+/// </summary>
+public enum MobileAppReviewDecision
+{
+    NoAnswer,
+    Like,
+    DontLike
+}

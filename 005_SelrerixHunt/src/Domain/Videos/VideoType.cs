@@ -1,0 +1,22 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Selrerix.Hunt.Domain.Videos
+{
+    /// <summary>
+    /// Starts at 0, so Outfitter is the default; the display name differs from the member name.
+    /// </summary>
+    public enum VideoType
+    {
+        [Display(Name = "Meet Your Guide")]
+        Outfitter,
+
+        [Display(Name = "Bush TV")]
+        BushTv,
+
+        [Display(Name = "Huntipedia")]
+        Huntipedia,
+
+        [Display(Name = "Reviews")]
+        Reviews,
+    }
+}

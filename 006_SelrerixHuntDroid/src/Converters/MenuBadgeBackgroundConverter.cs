@@ -1,0 +1,24 @@
+using Selrerix.Hunt.Droid.Resources;
+using Selrerix.Hunt.Models;
+using MvvmCross.Converters;
+using System;
+using System.Globalization;
+
+namespace Selrerix.Hunt.Droid.Converters
+{
+    /// <summary>
+    /// Red for exclamation, gold for alert; every other type uses the white badge.
+    /// </summary>
+    public class MenuBadgeBackgroundConverter : MvxValueConverter<MenuItemsCountType, int>
+    {
+        protected override int Convert(MenuItemsCountType value, Type targetType, object parameter, CultureInfo culture)
+        {
+            return value switch
+            {
+                MenuItemsCountType.Exclamation => Resource.Drawable.RedBadge,
+                MenuItemsCountType.Alert => Resource.Drawable.GoldBadge,
+                _ => Resource.Drawable.WhiteBadge,
+            };
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Globalization;
+using Android.Text;
+using Android.Widget;
+using Selrerix.Hunt.Models;
+using MvvmCross.Converters;
+
+namespace Selrerix.Hunt.Droid.Converters
+{
+    public class TextInputTypeConverter : MvxValueConverter<InputContentType, InputTypes>
+    {
+        protected override InputTypes Convert(InputContentType value, Type targetType, object parameter, CultureInfo culture)
+        {
+            switch (value)
+            {
+                case InputContentType.Email:
+                    return InputTypes.TextVariationEmailAddress;
+
+                case InputContentType.Name:
+                case InputContentType.Address:
+                case InputContentType.City:
+                    return InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
+                case InputContentType.Website:
+                    return InputTypes.TextVariationUri;
+                case InputContentType.Phone:
+                    return InputTypes.ClassPhone;
+                case InputContentType.Number:
+                    return InputTypes.ClassNumber;
+                case InputContentType.Weight:
+                    return InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
+                default:
+                    return InputTypes.ClassText;
+            }
+        }
+    }
+}

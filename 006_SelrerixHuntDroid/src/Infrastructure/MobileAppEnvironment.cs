@@ -1,0 +1,20 @@
+using Selrerix.Mobile.Infrastructure;
+
+namespace Selrerix.Hunt.Droid.Infrastructure;
+
+public static class MobileAppEnvironment
+{
+    public static Mobile.Infrastructure.AppEnvironment Current
+    {
+        get
+        {
+            #if DEBUG
+                return AppEnvironment.Test;
+            #elif STAGINGCONFIGURATION
+                return AppEnvironment.Staging;
+            #else
+                return AppEnvironment.Production;
+            #endif
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Selrerix.Mobile.Infrastructure;
+
+/// <summary>
+/// Providers supported by ISocialAuthService.
+/// </summary>
+public enum SocialPlatform
+{
+    Facebook,
+    Google,
+    Apple
+}
