@@ -5,7 +5,7 @@ namespace Selrerix.Hunt.Commands.MobileApp;
 /// </summary>
 public class CheckMobileAppVersionRequest : ISelrerixRequest<CheckMobileAppVersionResponse>
 {
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
     public string Version { get; private set; } = null!;
 
     public void Extend(SelrerixAgent selrerixAgent, string version)

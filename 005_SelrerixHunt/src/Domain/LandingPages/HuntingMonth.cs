@@ -8,6 +8,7 @@ namespace Selrerix.Hunt.Domain.LandingPages;
 [Flags]
 public enum HuntingMonth
 {
+    None = 0,
     Jan = 1 << 0,
     Feb = 1 << 1,
     Mar = 1 << 2,

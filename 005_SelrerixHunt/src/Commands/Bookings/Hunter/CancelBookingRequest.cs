@@ -11,7 +11,7 @@ public class CancelBookingRequest : ISelrerixRequest<VoidResponse>
 
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
 
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
 
     public string? Key { get; set; }
 

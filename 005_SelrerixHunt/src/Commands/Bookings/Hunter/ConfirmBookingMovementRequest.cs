@@ -12,7 +12,7 @@ public class ConfirmBookingMovementRequest : ISelrerixRequest<VoidResponse>
 
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
 
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
 
     /// <summary>
     /// Key accompanies the user name passed to Extend.

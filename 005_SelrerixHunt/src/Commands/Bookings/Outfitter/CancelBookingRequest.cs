@@ -12,7 +12,7 @@ public class CancelBookingRequest : ISelrerixRequest<VoidResponse>
 
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
 
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
 
     /// <summary>
     /// Optional free-text reason for the cancellation.

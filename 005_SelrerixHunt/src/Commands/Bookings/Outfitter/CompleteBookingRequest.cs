@@ -12,7 +12,7 @@ public class CompleteBookingRequest : ISelrerixRequest<VoidResponse>
 
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
 
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
 
     public void Extend(string bookingPublicId, string userName, GeoIP.GeoInformation userLocation, SelrerixAgent selrerixAgent)
     {

@@ -12,7 +12,7 @@ public class ConfirmBookingRequest : ISelrerixRequest<VoidResponse>
     
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
     
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
 
     /// <summary>
     /// Key is caller-supplied alongside the possibly absent user name.

@@ -15,7 +15,7 @@ public class MoveBookingRequest : ISelrerixRequest<VoidResponse>
 
     public GeoIP.GeoInformation UserLocation { get; private set; } = null!;
 
-    public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+    public SelrerixAgent SelrerixAgent { get; private set; }
     
     public string? Remarks { get; set; }
 

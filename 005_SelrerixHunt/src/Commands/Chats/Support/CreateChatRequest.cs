@@ -15,7 +15,7 @@ namespace Selrerix.Hunt.Commands.Chats.Support
 
         public GeoInformation UserLocation { get; private set; } = null!;
 
-        public SelrerixAgent SelrerixAgent { get; private set; } = null!;
+        public SelrerixAgent SelrerixAgent { get; private set; }
         
         public string Title { get; set; } = null!;
         

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Selrerix.Hunt.Domain;
+using Review = Selrerix.Hunt.Domain.Review;
 using Selrerix.Hunt.Dto;
 using Selrerix.GeoIP;
 

@@ -1,4 +1,5 @@
 using Selrerix.Hunt.Domain;
+using Review = Selrerix.Hunt.Domain.Review;
 using Selrerix.Hunt.Dto;
 
 namespace Selrerix.Hunt.Commands.Reviews.Support;
