@@ -32,7 +32,7 @@ namespace Selrerix.Hunt.Models
 			SubscriptionId = subscriptionId;
 			// No subscription id means a new user subscription; an existing id means editing it.
 			ViewType = subscriptionId == null
-				? SearchFilterViewType.UserSubscription
+				? SearchFilterViewType.CreateSubscription
 				: SearchFilterViewType.EditSubscription;
 		}
 	}

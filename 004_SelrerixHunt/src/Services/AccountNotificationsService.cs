@@ -2,7 +2,6 @@ using System;
 using System.Threading.Tasks;
 using Selrerix.Hunt.Commands.Notifications.User;
 using Selrerix.Hunt.DomainEvents;
-using Selrerix.Hunt.Services.Interface;
 using Selrerix.Mobile.Extensions;
 using Microsoft.Extensions.Logging;
 using MvvmCross.Plugin.Messenger;

@@ -12,11 +12,17 @@ using Selrerix.Hunt.Commands.Security.User;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Dto.Associations;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.Services.Interface;
 using Selrerix.Mobile.Extensions;
 using Selrerix.Mobile.Services;
 using Microsoft.Extensions.Logging;
 using MvvmCross.Plugin.Messenger;
+using GetPersonalInfoRequest = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoRequest;
+using GetPersonalInfoResponse = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoResponse;
+using GetPersonalInfoV2Request = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Request;
+using GetPersonalInfoV2Response = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Response;
+using GetNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesRequest;
+using GetNotificationPreferencesResponse = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesResponse;
+using UpdateNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.UpdateNotificationPreferencesRequest;
 
 namespace Selrerix.Hunt.Services;
 

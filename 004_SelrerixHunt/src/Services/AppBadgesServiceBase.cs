@@ -80,8 +80,8 @@ namespace Selrerix.Hunt.Services
             // total is 0 to 2.
             if (!userNotifications.Notifications.IsEmpty())
             {
-                var chatLeadReportNotification = userNotifications.Notifications.FirstOrDefault(x => x.Type == NotificationType.ChatLeadReports);
-                var outstandingBalancesNotification = userNotifications.Notifications.FirstOrDefault(x => x.Type == NotificationType.OutstandingBalances);
+                var chatLeadReportNotification = userNotifications.Notifications.FirstOrDefault(x => x.Type == Domain.Notifications.NotificationType.ChatLeadReport);
+                var outstandingBalancesNotification = userNotifications.Notifications.FirstOrDefault(x => x.Type == Domain.Notifications.NotificationType.UnpaidCommission);
 
                 if (chatLeadReportNotification != null || outstandingBalancesNotification != null)
                 {

@@ -5,7 +5,6 @@ using Selrerix.Hunt.Domain.PushNotifications;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Infrastructure;
 using Selrerix.Hunt.Infrastructure.DataUnits;
-using Selrerix.Hunt.Infrastructure.ExternalTypeExtensions;
 using Selrerix.Hunt.Models;
 using Selrerix.Mobile.Exceptions;
 using Selrerix.Mobile.Extensions;
@@ -571,7 +570,7 @@ public class ChatService : IChatService
     {
         PushNotification notification = ev.Notification;
         // Only communication-group pushes carrying a chat payload trigger a remote fetch.
-        if (notification.Group == PushNotificationGroup.Communication)
+        if (notification.Group == PushNotificationGroup.Chat)
         {
             ChatPayload payload = notification.GetChatPayload();
             if (payload != null)

@@ -10,7 +10,6 @@ using Selrerix.Hunt.Domain.MobileApp;
 using Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 using Selrerix.Hunt.ViewModels.ChatViewModels;
 using Selrerix.Hunt.ViewModels.BookingsHunterViewModels;
-using Selrerix.Hunt.ViewModels.BasicViewModels;
 using Selrerix.Mobile.Infrastructure;
 
 namespace Selrerix.Hunt.Services
@@ -291,7 +290,7 @@ namespace Selrerix.Hunt.Services
             switch (platform)
             {
                 case PlatformType.Android: return MobileAppType.Android;
-                case PlatformType.iOS: return MobileAppType.iOS;
+                case PlatformType.iOS: return MobileAppType.Ios;
                 // Any platform other than Android or iOS throws. Both sync and send fail on such a
                 // platform.
                 default: throw new NotSupportedException($"Platform {platform} is not supported");

@@ -84,10 +84,10 @@ namespace Selrerix.Hunt.Services
             try
             {
                 StartStripeTransactionResponse response = await _webApiService.StartStripeTransaction(request);
-                // Seeds the entry as Pending with zero executions so a resume before any process
+                // Seeds the entry as NotPaid with zero executions so a resume before any process
                 // call still retries it. TryAdd keeps an existing entry if the server repeats an
                 // id.
-                _transactionsCache.TryAdd(response.TransactionId, new ProcessTransactionState(TransactionState.Pending, 0));
+                _transactionsCache.TryAdd(response.TransactionId, new ProcessTransactionState(TransactionState.NotPaid, 0));
                 return response;
             }
             catch (Exception ex)
@@ -161,7 +161,7 @@ namespace Selrerix.Hunt.Services
         }
 
         /// <summary>
-        /// With force false the call is skipped once the cached state has left Pending or the
+        /// With force false the call is skipped once the cached state has left NotPaid or the
         /// execution count has reached the cap. Unknown ids are always processed.
         /// </summary>
         public async Task ProcessTransactionInternal(string transactionId, bool force)
@@ -170,7 +170,7 @@ namespace Selrerix.Hunt.Services
             {
                 if (!force
                     && _transactionsCache.TryGetValue(transactionId, out ProcessTransactionState state)
-                    && (state.State != TransactionState.Pending || state.ProcessExecutionCount >= MaxProcessTransactionExecutionCount))
+                    && (state.State != TransactionState.NotPaid || state.ProcessExecutionCount >= MaxProcessTransactionExecutionCount))
                 {
                     return;
                 }
@@ -180,7 +180,7 @@ namespace Selrerix.Hunt.Services
                 {
                     ProcessTransactionResponse response = await _webApiService.ProcessTransaction(request);
                     // The first result for an id stores count 1; later results bump the count, so
-                    // a transaction still Pending after three processings stops being retried on
+                    // a transaction still NotPaid after three processings stops being retried on
                     // resume.
                     _transactionsCache.AddOrUpdate(
                         transactionId,
@@ -233,7 +233,7 @@ namespace Selrerix.Hunt.Services
             // Snapshot taken first because processing mutates the dictionary while it is
             // enumerated.
             KeyValuePair<string, ProcessTransactionState>[] pendingTransactions = _transactionsCache
-                .Where(x => x.Value.State == TransactionState.Pending)
+                .Where(x => x.Value.State == TransactionState.NotPaid)
                 .ToArray();
 
             foreach (KeyValuePair<string, ProcessTransactionState> transaction in pendingTransactions)

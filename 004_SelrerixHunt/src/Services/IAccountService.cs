@@ -7,6 +7,10 @@ using Selrerix.Hunt.Commands.Hunters.Hunter;
 using Selrerix.Hunt.Commands.Notifications.User;
 using Selrerix.Hunt.Commands.Outfitters.Outfitter;
 using Selrerix.Hunt.Commands.Security.User;
+using GetPersonalInfoResponse = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoResponse;
+using GetPersonalInfoV2Response = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Response;
+using GetNotificationPreferencesResponse = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesResponse;
+using UpdateNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.UpdateNotificationPreferencesRequest;
 
 namespace Selrerix.Hunt.Services;
 

@@ -5,6 +5,8 @@ using Selrerix.Hunt.Api.Models.Chats;
 using Selrerix.Hunt.Commands.Chats.User;
 using Selrerix.Hunt.Commands.Chats.Outfitter;
 using Selrerix.Mobile.Services;
+using Chat = Selrerix.Hunt.Models.Chat;
+using ChatMessage = Selrerix.Hunt.Models.ChatMessage;
 
 namespace Selrerix.Hunt.Services;
 

@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using Selrerix.Hunt.Api.Models.Hunts;
 using Selrerix.Hunt.Commands.SearchFilters;
 using Selrerix.Hunt.Commands.Subscriptions.Hunter;
-using Selrerix.Hunt.Repositories;
 using Selrerix.Mobile.Services;
 using Selrerix.Mobile.Services.Cache;
 

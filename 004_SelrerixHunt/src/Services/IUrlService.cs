@@ -17,6 +17,8 @@ using Selrerix.Hunt.Commands.Videos;
 using Selrerix.Hunt.Commands.Vouchers.Hunter;
 using Selrerix.Hunt.Domain.Hunts;
 using Selrerix.Hunt.Domain.MobileApp;
+using GetBookingDetailsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingDetailsRequest;
+using GetBookingsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingsRequest;
 
 namespace Selrerix.Hunt.Services
 {

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 
 using MvvmCross.ViewModels;
 
-using NotificationType = Selrerix.Hunt.Model.NotificationType;
+using NotificationType = Selrerix.Hunt.Services.NotificationType;
 
 namespace Selrerix.Hunt.Services
 {

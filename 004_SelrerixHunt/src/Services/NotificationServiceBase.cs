@@ -105,7 +105,7 @@ namespace Selrerix.Hunt.Services
         {
             // APNs tokens are raw bytes sent as uppercase hex without dashes, e.g. {0x1A, 0x2B}
             // becomes "1A2B"; other platforms already deliver the token as ASCII text.
-            return platform == NotificationsPlatform.Apns
+            return platform == NotificationsPlatform.APNS
                 ? BitConverter.ToString(deviceToken).Replace("-", "")
                 : Encoding.ASCII.GetString(deviceToken);
         }

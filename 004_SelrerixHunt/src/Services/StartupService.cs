@@ -1,5 +1,4 @@
 using Selrerix.Hunt.Infrastructure;
-using Selrerix.Hunt.Infrastructure.Logging;
 using Selrerix.Mobile.Infrastructure;
 using Selrerix.Mobile.Services;
 using Microsoft.Extensions.Logging;
@@ -88,7 +87,7 @@ namespace Selrerix.Hunt.Services
             _logger.LogTrace("Startup: Starting analytics");
 
             // Only production sends analytics; every other environment turns it off outright.
-            if (_configurationService.CurrentEnvironment == AppEnvironment.Production)
+            if (_configurationService.CurrentEnvironment == AppEnvironment.Prod)
                 _analyticsService.Enable();
             else
                 _analyticsService.Disable();

@@ -23,6 +23,8 @@ using Selrerix.Hunt.Domain.Hunts;
 using Selrerix.Hunt.Domain.MobileApp;
 using Selrerix.Mobile.Services;
 using Selrerix.Hunt.Commands.Videos;
+using GetBookingDetailsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingDetailsRequest;
+using GetBookingsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingsRequest;
 
 namespace Selrerix.Hunt.Services
 {
@@ -233,7 +235,7 @@ namespace Selrerix.Hunt.Services
 
 
         // Outfitter bookings: details, accept, decline, cancel, list and reschedule bookings
-        public string OutfitterBookingsUrl(GetBookingsRequest request) => ConstructApi2Url("Outfitter/Bookings", request);
+        public string OutfitterBookingsUrl(Selrerix.Hunt.Commands.Bookings.Outfitter.GetBookingsRequest request) => ConstructApi2Url("Outfitter/Bookings", request);
         public string OutfitterBookingUrl(string bookingId) => ConstructApi2Url("Outfitter/Bookings/" + bookingId);
         public string OutfitterConfirmBookingUrl(string bookingId) => ConstructApi2Url("Outfitter/Bookings/" + bookingId + "/Confirm");
         public string OutfitterDeclineBookingUrl(string bookingId) => ConstructApi2Url("Outfitter/Bookings/" + bookingId + "/Decline");

@@ -52,6 +52,23 @@ using System.Net.Http.Headers;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using Chat = Selrerix.Hunt.Api.Models.Chats.Chat;
+using ChatMessage = Selrerix.Hunt.Api.Models.Chats.ChatMessage;
+using GetPersonalInfoRequest = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoRequest;
+using GetPersonalInfoResponse = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoResponse;
+using GetPersonalInfoV2Request = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Request;
+using GetPersonalInfoV2Response = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Response;
+using GetNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesRequest;
+using GetNotificationPreferencesResponse = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesResponse;
+using UpdateNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.UpdateNotificationPreferencesRequest;
+using CreateBookingRequest = Selrerix.Hunt.Commands.Bookings.CreateBookingRequest;
+using CreateBookingResponse = Selrerix.Hunt.Commands.Bookings.CreateBookingResponse;
+using ExternalLoginRequest = Selrerix.Hunt.Api.Models.Authentication.ExternalLoginRequest;
+using ResetPasswordRequest = Selrerix.Hunt.Api.Models.Authentication.ResetPasswordRequest;
+using GetBookingDetailsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingDetailsRequest;
+using GetBookingsRequest = Selrerix.Hunt.Commands.Bookings.Hunter.GetBookingsRequest;
+using CreateTransactionRequest = Selrerix.Hunt.Commands.Bookings.Hunter.CreateTransactionRequest;
+using CreateTransactionResponse = Selrerix.Hunt.Commands.Bookings.Hunter.CreateTransactionResponse;
 
 namespace Selrerix.Hunt.Services
 {
@@ -926,7 +943,7 @@ namespace Selrerix.Hunt.Services
 
         public Task CreateHunterSubscription(CreateSubscriptionRequest request)
         {
-            return InvokeApiMethod<VoidResponse>(HttpMethod.Post, _urlService.HunterSubscriptionsUrl(), request);
+            return InvokeApiMethod<VoidResponse>(HttpMethod.Post, _urlService.HunterSubscriptionsUrl(null), request);
         }
 
         public Task UpdateHunterSubscription(int subscriptionId, UpdateSubscriptionRequest request)

@@ -88,7 +88,7 @@ public static class HuntNotificationsHelper
 
     /// <summary>
     /// The tag is "&lt;group&gt;_&lt;objectId&gt;", with "0" when there is no payload.
-    /// DismissChatNotifications relies on the CHAT form "CHAT_&lt;chatId&gt;".
+    /// DismissChatNotifications relies on the Chat form "Chat_&lt;chatId&gt;".
     /// </summary>
     public static string GetNotificationTag(PushNotification notification)
     {
@@ -101,19 +101,19 @@ public static class HuntNotificationsHelper
 
         string objectId = "0";
 
-        if (notification.Group == PushNotificationGroup.CHAT)
+        if (notification.Group == PushNotificationGroup.Chat)
         {
             objectId = notification.GetChatPayload()?.ChatId.ToString() ?? "0";
         }
-        else if (notification.Group == PushNotificationGroup.BOOKINGS)
+        else if (notification.Group == PushNotificationGroup.Booking)
         {
             objectId = notification.GetBookingPayload()?.BookingId ?? "0";
         }
-        else if (notification.Group == PushNotificationGroup.SUBSCRIPTIONS)
+        else if (notification.Group == PushNotificationGroup.Subscription)
         {
             objectId = notification.GetSubscriptionPayload()?.SubscriptionId.ToString() ?? "0";
         }
-        else if (notification.Group == PushNotificationGroup.CHAT_LEADS)
+        else if (notification.Group == PushNotificationGroup.CLR)
         {
             objectId = notification.GetChatLeadsPayload()?.ChatLeadsNotificationId.ToString() ?? "0";
         }

@@ -52,7 +52,7 @@ public class HuntPresenter : MvxAndroidViewPresenter
         // Forward or inner search opens its own activity, with the MvvmCross request extras copied
         // over so its view model is rebuilt.
         if (request.ViewModelType == typeof(SearchHuntsViewModel) &&
-            (request.ContainsNavigationMode(PresentationNavigationMode.FORWARD) || request.ContainsNavigationMode(PresentationNavigationMode.INNER)))
+            (request.ContainsNavigationMode(PresentationNavigationMode.Child) || request.ContainsNavigationMode(PresentationNavigationMode.PushNotification)))
         {
             var searchHuntIntent = new AndroidIntent(AndroidApp.Context, typeof(SearchHuntsActivity));
 

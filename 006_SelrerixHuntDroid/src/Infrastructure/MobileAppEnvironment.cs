@@ -11,9 +11,9 @@ public static class MobileAppEnvironment
             #if DEBUG
                 return AppEnvironment.Test;
             #elif STAGINGCONFIGURATION
-                return AppEnvironment.Staging;
+                return AppEnvironment.Test;
             #else
-                return AppEnvironment.Production;
+                return AppEnvironment.Prod;
             #endif
         }
     }

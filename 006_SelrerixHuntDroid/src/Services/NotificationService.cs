@@ -75,7 +75,7 @@ public class NotificationService : NotificationServiceBase
         if (!token.IsEmpty())
         {
             // The token is sent as its ASCII bytes, so the server side reads it back as ASCII.
-            RegisterRemote(Encoding.ASCII.GetBytes(token), NotificationsPlatform.Android)
+            RegisterRemote(Encoding.ASCII.GetBytes(token), NotificationsPlatform.FCM)
                 .HandleException((Exception ex) =>
                 {
                     _logger.LogWarning(ex, "Error on sending push token to server");
@@ -115,7 +115,7 @@ public class NotificationService : NotificationServiceBase
         // makes this filter throw.
         var notifications = _notificationManager
             .GetActiveNotifications()
-            ?.Where(x => x.Tag.StartsWith(PushNotificationGroup.CHAT.ToString()) && x.Tag.Split("_")[1] == chatId.ToString());
+            ?.Where(x => x.Tag.StartsWith(PushNotificationGroup.Chat.ToString()) && x.Tag.Split("_")[1] == chatId.ToString());
 
         // The query is lazy, so Any() and the loop each run it again over the same snapshot array.
         if (notifications is not null && notifications.Any())

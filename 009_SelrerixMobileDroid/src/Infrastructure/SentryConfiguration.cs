@@ -9,7 +9,7 @@ public class SentryConfiguration
     public static void Configure(AppEnvironment environment, string sentryDsn)
     {
         // Dev builds never initialise Sentry, so development devices send no crash reports.
-        if (environment == AppEnvironment.Dev) return;
+        if (environment == AppEnvironment.Local) return;
         
         SentrySdk.Init(options => options.Dsn = sentryDsn);
         // Tags every event with the environment enum's name.

@@ -33,7 +33,7 @@ public class SerilogConfiguration
                 hooks: null
             );
 
-        if (environment != AppEnvironment.Dev)
+        if (environment != AppEnvironment.Local)
             config.WriteTo.Sentry(sentryDsn, minimumEventLevel: LogEventLevel.Error);
 
         // Replaces the global logger, so events logged before this call go to the previous logger.

@@ -13,6 +13,7 @@ using Selrerix.Hunt.Models;
 using Newtonsoft.Json;
 
 using static Selrerix.Hunt.Commands.Calendar.Outfitter.GetEventsResponse;
+using Chat = Selrerix.Hunt.Models.Chat;
 
 namespace Selrerix.Hunt.Infrastructure.DataUnits
 {

@@ -5,8 +5,6 @@ using Selrerix.EnumHelpers;
 using Selrerix.ExternalTypeExtensions;
 using Selrerix.Finance;
 using Selrerix.Hunt.Commands.Bookings.Hunter;
-using Selrerix.Hunt.Common;
-using Selrerix.Hunt.Common.Extensions;
 using Selrerix.Hunt.Domain.Booking;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Dto;
@@ -708,7 +706,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
             var depositPaid = booking.PaymentStructure.DepositIsPaid &&
                               booking.PaymentStructure.DepositBilledAmount == booking.PaymentStructure.DepositPaidAmount;
 
-            var depositPending = booking.Deposit.PendingTransactions.Any(x => x.State == TransactionState.Pending);
+            var depositPending = booking.Deposit.PendingTransactions.Any(x => x.State == TransactionState.NotPaid);
             
 
             DepositAmount = new PriceViewModel(price.Currency, price.Deposit, false);

@@ -185,7 +185,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
         {
             // "All" sends every BookingState explicitly instead of leaving out the state filter.
             if (filter == BookingsFilter.All)
-                _filterStates = Enum<BookingState>.GetValues().ToList();
+                _filterStates = Enum<BookingState>.GetValues().Distinct().ToList();
             else
                 _filterStates = new List<BookingState> { filter.ToEnum<BookingState>() };
         }

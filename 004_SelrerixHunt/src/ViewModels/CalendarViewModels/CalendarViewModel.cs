@@ -2,7 +2,6 @@ using System;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Models;
 using System.Linq;
-using Selrerix.Hunt.Commands.ServiceCategories.Outfitter;
 using Selrerix.Hunt.Commands.Territories.Outfitter;
 using Selrerix.Hunt.Domain.Hunts;
 using Selrerix.Hunt.Infrastructure;

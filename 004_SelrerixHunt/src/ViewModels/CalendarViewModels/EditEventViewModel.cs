@@ -4,8 +4,6 @@ using Selrerix.Hunt.Domain.Calendar;
 using Selrerix.Hunt.Dto.Calendar;
 using Selrerix.Hunt.Models;
 using Selrerix.Hunt.Services;
-using Selrerix.Hunt.Utils;
-using Selrerix.Microsoft;
 using Selrerix.Mobile.Infrastructure;
 using Selrerix.Mobile.Services;
 using MvvmCross.Commands;

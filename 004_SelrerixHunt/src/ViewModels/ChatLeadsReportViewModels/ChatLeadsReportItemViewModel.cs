@@ -26,7 +26,7 @@ namespace Selrerix.Hunt.ViewModels.ChatLeadsReportViewModels
     public ChatLeadsReportItemViewModel(GetChatsWithLeadsResponse.ChatDto chat, IMvxCommand<ChatLeadsReportItemViewModel> decisionChangedCommand,
       IMvxAsyncCommand<ChatLeadsReportItemViewModel> showChatDetailsCommand)
     {
-      _decisionsDict = Enum<ChatLeadDecision>.GetValues().Where(x => x != ChatLeadDecision.None).ToDictionary(x => x, y => y.Humanize());
+      _decisionsDict = Enum<ChatLeadDecision>.GetValues().Where(x => x != ChatLeadDecision.Undefined).ToDictionary(x => x, y => y.Humanize());
       Title = $"Chat with {chat.Interlocutor.Hunter.FirstName} {chat.Interlocutor.Hunter.LastName}";
       InterlocutorPhotoUrl = chat.Interlocutor.Hunter.PhotoUrl;
       ChatContextName = chat.ChatContextItemName;
@@ -34,7 +34,7 @@ namespace Selrerix.Hunt.ViewModels.ChatLeadsReportViewModels
       Decisions = _decisionsDict.Values.ToArray();
       // None, or a decision missing from the dictionary, leaves nothing selected, so the picker
       // starts blank.
-      SelectedDecision = chat.ChatLastLeadDecision != ChatLeadDecision.None ? _decisionsDict.GetValueOrDefault(chat.ChatLastLeadDecision) : null;
+      SelectedDecision = chat.ChatLastLeadDecision != ChatLeadDecision.Undefined ? _decisionsDict.GetValueOrDefault(chat.ChatLastLeadDecision) : null;
       ShowChatDetailsCommand = new MvxAsyncCommand(() => showChatDetailsCommand.ExecuteAsync(this));
       DecisionChangedCommand = decisionChangedCommand;
       // Set after SelectedDecision, so it takes the server's decision directly instead of relying

@@ -84,7 +84,7 @@ namespace Selrerix.Hunt.ViewModels.ChatLeadsReportViewModels
       var transactionSessionId = _chatLeadsNotificationId;
 
       var decisions = ChatLeadsReportItems.Items
-        .Where(x => x.SelectedDecisionValue != ChatLeadDecision.None)
+        .Where(x => x.SelectedDecisionValue != ChatLeadDecision.Undefined)
         .Select(x => new ReportChatLeadsRequest.ChatLeadDecisionDto{ChatId = x.Chat.ChatId, Decision = x.SelectedDecisionValue}).ToList();
       // Nothing is sent when every item is still None. Submit stays quiet even though it is the
       // command's job.
@@ -130,7 +130,7 @@ namespace Selrerix.Hunt.ViewModels.ChatLeadsReportViewModels
     {
       // Submit is enabled only while at least one loaded item has a decision. A null item list
       // counts as none.
-      SubmitCommandEnabled = ChatLeadsReportItems.Items?.Any(x => x.SelectedDecisionValue != ChatLeadDecision.None) ?? false;
+      SubmitCommandEnabled = ChatLeadsReportItems.Items?.Any(x => x.SelectedDecisionValue != ChatLeadDecision.Undefined) ?? false;
     }
     
     private async Task<PageCollectionResponse<ChatLeadsReportItemViewModel>> GetChatLeadsReportPage(int index,

@@ -15,6 +15,8 @@ using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
 using Newtonsoft.Json;
+using Chat = Selrerix.Hunt.Models.Chat;
+using ChatMessage = Selrerix.Hunt.Models.ChatMessage;
 
 namespace Selrerix.Hunt.ViewModels.ChatViewModels
 {

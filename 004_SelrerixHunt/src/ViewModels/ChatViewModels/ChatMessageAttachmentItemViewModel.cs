@@ -1,6 +1,8 @@
 using Selrerix.Hunt.Api.Models.Chats;
 using Selrerix.Hunt.Models;
 using MvvmCross.Commands;
+using Chat = Selrerix.Hunt.Models.Chat;
+using ChatMessage = Selrerix.Hunt.Models.ChatMessage;
 
 namespace Selrerix.Hunt.ViewModels.ChatViewModels
 {

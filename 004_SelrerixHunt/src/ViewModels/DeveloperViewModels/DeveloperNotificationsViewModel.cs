@@ -77,7 +77,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     {
         var result = await RequestPayload("ChatLeadsNotificationId");
         if (!result.hasValue) return;
-        ShowNotification("Test CLR notification", $"This is a test CLR notification with NotificationId= {result.value}", new Dictionary<string, string>() { { "chatLeadsNotificationId", result.value } }, PushNotificationGroup.ChatLeadRequest, PushNotificationType.ChatLeadRequest);
+        ShowNotification("Test CLR notification", $"This is a test CLR notification with NotificationId= {result.value}", new Dictionary<string, string>() { { "chatLeadsNotificationId", result.value } }, PushNotificationGroup.CLR, PushNotificationType.ChatLeadRequest);
     }
     
     /// <summary>

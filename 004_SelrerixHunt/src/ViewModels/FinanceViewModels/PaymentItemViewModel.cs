@@ -1,7 +1,6 @@
 using System;
 using Selrerix.Hunt.Dto.Outfitters;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.Services.Converters;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Humanizer;
 

@@ -1,15 +1,9 @@
 using Selrerix.ExternalTypeExtensions;
 using Selrerix.Hunt.Api.Models.Hunts;
-using Selrerix.Hunt.ApiInfrastructure.RestProxy;
-using Selrerix.Hunt.Converters.ApiModels;
-using Selrerix.Hunt.Core.Interactions;
 using Selrerix.Hunt.Domain.Hunts;
-using Selrerix.Hunt.Domain.Users;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Infrastructure;
-using Selrerix.Hunt.Infrastructure.Builders.Messaging;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.Resources;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Selrerix.Mobile.Extensions;

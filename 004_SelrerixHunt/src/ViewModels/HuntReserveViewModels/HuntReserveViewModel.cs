@@ -427,7 +427,7 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
                 VoucherCode = bookingParameters.PromoCode,
                 SelectedAccommodationId = bookingParameters.SelectedAccommodationId,
                 
-                BookingType = BookingType.BookingRequest,
+                BookingType = BookingType.Regular,
                 FirstName = FirstName.Text,
                 LastName = LastName.Text,
                 Phone = Phone.Text,

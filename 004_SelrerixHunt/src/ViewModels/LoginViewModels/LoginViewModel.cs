@@ -52,7 +52,7 @@ public class LoginViewModel : PageViewModel
         _loggingInToken = messenger.SubscribeOnMainThread<LoggingInEvent>(OnLoggingIn);
         _loggedInToken = messenger.SubscribeOnMainThread<LoggedInEvent>(OnLoggedIn);
 
-        if (configurationService.CurrentEnvironment == AppEnvironment.Debug)
+        if (configurationService.CurrentEnvironment == AppEnvironment.Local)
         {
             // Debug builds start with credentials filled in so the login form can be submitted at
             // once; other environments start empty.

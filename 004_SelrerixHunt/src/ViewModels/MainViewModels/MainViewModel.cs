@@ -2,25 +2,18 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using Selrerix.EnumHelpers;
-using Selrerix.Ext.AsyncCommand;
-using Selrerix.Ext.Command;
 using Selrerix.ExternalTypeExtensions;
 using Selrerix.Finance;
 using Selrerix.Hunt.Commands.MobileApp;
 using Selrerix.Hunt.Commands.Subscriptions.Hunter;
 using Selrerix.Hunt.DomainEvents;
 using Selrerix.Hunt.Infrastructure;
-using Selrerix.Hunt.Io.Api.Hunts;
-using Selrerix.Hunt.Io.Api.Leads;
-using Selrerix.Hunt.Io.Api.Subscriptions;
-using Selrerix.Hunt.Models.ChatLeadsReport;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.BookingsHunterViewModels;
 using Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels;
 using Selrerix.Hunt.ViewModels.CalendarViewModels;
 using Selrerix.Hunt.ViewModels.ChatLeadsReportViewModels;
 using Selrerix.Hunt.ViewModels.ChatViewModels;
-using Selrerix.Hunt.ViewModels.ContactViewModels;
 using Selrerix.Hunt.ViewModels.FeedbackViewModels;
 using Selrerix.Hunt.ViewModels.HomeViewModels;
 using Selrerix.Hunt.ViewModels.HuntSearchViewModels;
@@ -31,10 +24,8 @@ using Selrerix.Mobile.ViewModels;
 using Microsoft.Extensions.Logging;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
-using Selrerix.Hunt.Infrastructure.Bundles;
 using Selrerix.Hunt.Domain.PushNotifications;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.ViewModels.OutfittersViewModels;
 using Selrerix.Mobile.Infrastructure.Configuration;
 using MvvmCross.Plugin.Messenger;
 
@@ -311,7 +302,7 @@ namespace Selrerix.Hunt.ViewModels.MainViewModels
                 }
             }
       
-            else if (notification.Group == PushNotificationGroup.Schedule)
+            else if (notification.Group == PushNotificationGroup.Calendar)
             {
                 if (AccountService.CurrentUserRoles.ContainsOutfitterRole())
                 {
@@ -348,7 +339,7 @@ namespace Selrerix.Hunt.ViewModels.MainViewModels
                 await NavigationService.Navigate<SearchHuntsViewModel, SearchHuntsViewRequest>(huntsViewRequest, PresentationHelper.PushNotificationPresentation);
             }
             
-            else if (notification.Group == PushNotificationGroup.ChatLeads)
+            else if (notification.Group == PushNotificationGroup.CLR)
             {
                 var payload = notification.GetChatLeadsPayload();
                 if (payload == null) return;
@@ -503,8 +494,8 @@ namespace Selrerix.Hunt.ViewModels.MainViewModels
         
         private void HandleFeedbackAnswer(FeedbackAnswer answer)
         {
-            // Every answer other than NoIdea sends the user to the store review page.
-            if (answer != FeedbackAnswer.NoIdea)
+            // Every answer other than Ignored sends the user to the store review page.
+            if (answer != FeedbackAnswer.Ignored)
             {
                 UserInteraction.OpenStoreReviewPage();
             }
@@ -583,9 +574,8 @@ namespace Selrerix.Hunt.ViewModels.MainViewModels
         
         private void OnPaymentTransactionProcessed(PaymentTransactionProcessedEvent e)
         {
-            // Success and Incomplete states are filtered out here. A notice is shown 300 ms later
-            // for every other state.
-            if (e.State != TransactionState.Success && e.State != TransactionState.Incomplete)
+            // A notice is shown 300 ms later once the transaction is paid.
+            if (e.State == TransactionState.Paid)
             {
                 Timer.SheduleAction(() => ShowNotification("You transaction was successful", true), 300);    
             }

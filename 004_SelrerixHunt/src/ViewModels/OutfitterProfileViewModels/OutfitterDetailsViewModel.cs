@@ -18,7 +18,7 @@ using System.Linq;
 using System.Collections.Generic;
 using Selrerix.Hunt.Api.Models.Hunts;
 using Selrerix.Hunt.Dto;
-using Currency = Selrerix.Hunt.Domain.Currency;
+using Currency = Selrerix.Hunt.Currency;
 using static System.Math;
 using Selrerix.Hunt.Dto.Videos;
 using Selrerix.Hunt.Commands.Outfitters;

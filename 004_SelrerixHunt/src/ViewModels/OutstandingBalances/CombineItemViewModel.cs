@@ -1,5 +1,4 @@
 using MvvmCross.Commands;
-using Selrerix.Hunt.Commands.Payments;
 
 namespace Selrerix.Hunt.ViewModels.OutstandingBalances;
 

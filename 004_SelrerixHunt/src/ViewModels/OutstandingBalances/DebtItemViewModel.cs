@@ -53,9 +53,9 @@ public class DebtItemViewModel : ItemViewModel
         // PayVisible and InProgressVisible are opposites for outfitter debts: any Processing
         // transaction hides Pay and shows In Progress. For debts owed to the outfitter, both stay
         // hidden and ExpectPayment is shown instead.
-        PayVisible = !selrerixDebt && unpaidBooking.Payment.PendingTransactions.All(x => x.State != TransactionState.Processing);
+        PayVisible = !selrerixDebt && unpaidBooking.Payment.PendingTransactions.All(x => x.State != TransactionState.InProgress);
         ExpectPaymentVisible = selrerixDebt;
-        InProgressVisible = !selrerixDebt && unpaidBooking.Payment.PendingTransactions.Any(x => x.State == TransactionState.Processing);
+        InProgressVisible = !selrerixDebt && unpaidBooking.Payment.PendingTransactions.Any(x => x.State == TransactionState.InProgress);
         UnpaidBooking = unpaidBooking;
     }
 

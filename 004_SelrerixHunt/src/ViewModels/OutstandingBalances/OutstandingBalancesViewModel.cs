@@ -12,7 +12,6 @@ using Selrerix.Hunt.Infrastructure;
 using Selrerix.Hunt.Models;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels;
-using Selrerix.Hunt.ViewModels.RefundOptions;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Selrerix.Mobile.Extensions;
 using Humanizer;

@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Selrerix.EnumHelpers;
 using Selrerix.ExternalTypeExtensions;
-using Selrerix.HumanExtensions;
-using Selrerix.Infrastructure.Currencies;
 using Selrerix.Mobile.Extensions;
 
 namespace Selrerix.Hunt.ViewModels.OutstandingBalances

@@ -69,7 +69,7 @@ public class ProfileViewModel : PageViewModel
     /// Null in production, so the version label is shown only in other environments, e.g. "Staging
     /// v1.2.45".
     /// </summary>
-    public string Environment => ConfigurationService.CurrentEnvironment != AppEnvironment.Production
+    public string Environment => ConfigurationService.CurrentEnvironment != AppEnvironment.Prod
         ? $"{ConfigurationService.CurrentEnvironment} v{ConfigurationService.AppVersion}.{ConfigurationService.AppBuild}"
         : null;
 
@@ -234,7 +234,7 @@ public class ProfileViewModel : PageViewModel
         
         menuItems = menuItems.Union(settingsItems).ToArray();
 
-        if (ConfigurationService.CurrentEnvironment != AppEnvironment.Production)
+        if (ConfigurationService.CurrentEnvironment != AppEnvironment.Prod)
             menuItems = menuItems.Union(developerItems).ToArray();
 
         // Replaces the whole collection, so any row reference held elsewhere goes stale.

@@ -25,7 +25,7 @@ public class AboutAppViewModel : PageViewModel
         var version = $"Version {ConfigurationService.AppVersion} build {ConfigurationService.AppBuild}";
         // Release builds show only version and build; every other environment appends its name,
         // e.g. "Version 2.1 build 40 (Staging)".
-        if (ConfigurationService.CurrentEnvironment != AppEnvironment.Release)
+        if (ConfigurationService.CurrentEnvironment != AppEnvironment.Prod)
             version += $" ({ConfigurationService.CurrentEnvironment})";
 
         AppVersion = version;

@@ -14,6 +14,8 @@ using Selrerix.Hunt.Commands;
 using Selrerix.Hunt.Commands.Hunters.Hunter;
 using Selrerix.Hunt.Commands.Dictionaries;
 using Selrerix.Hunt.Commands.Outfitters.Outfitter;
+using GetPersonalInfoResponse = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoResponse;
+using GetPersonalInfoV2Response = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Response;
 
 namespace Selrerix.Hunt.ViewModels.SettingsViewModels;
 

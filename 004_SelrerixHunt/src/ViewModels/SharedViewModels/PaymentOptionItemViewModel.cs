@@ -1,5 +1,4 @@
 using Selrerix.Hunt.Commands.Finance;
-using Selrerix.Hunt.Extensions;
 using MvvmCross.Commands;
 using System.Collections.Generic;
 

@@ -4,7 +4,6 @@ using MvvmCross.Commands;
 using System.Threading.Tasks;
 using System.Globalization;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.Domain.Currencies;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.Infrastructure;
 using Selrerix.Hunt.Api.Models.Hunts;

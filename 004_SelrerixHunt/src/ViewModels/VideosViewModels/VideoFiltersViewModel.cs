@@ -12,7 +12,6 @@ using Humanizer;
 using JetBrains.Annotations;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
-using Selrerix.Hunt.Services.Extensions;
 using Selrerix.Hunt.Services;
 
 namespace Selrerix.Hunt.ViewModels.VideosViewModels

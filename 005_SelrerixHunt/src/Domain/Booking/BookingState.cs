@@ -20,5 +20,9 @@ public enum BookingState
     Cancelled = 3,
 
     [Display(Name = "Declined")]
-    Declined = 4
+    Declined = 4,
+
+    // The names the app reads, joined to the states above.
+    Inquiry = New, Pending = New, WaitingApprove = New, Confirmed = InProgress, Approved = InProgress,
+    Rejected = Declined
 }

@@ -7,5 +7,8 @@ public enum CalendarLockType
 {
     None = 0,
     Territory = 1,
-    Tour = 2
+    Tour = 2,
+
+    // The names the app reads, joined to the locks above.
+    Block = Territory, BlockTerritory = Territory, ExternalBooking = Tour, NoBlock = None
 }

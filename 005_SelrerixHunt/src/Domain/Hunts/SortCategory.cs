@@ -10,5 +10,10 @@ public enum SortCategory
     Price,
     ClosestToMe,
     Date,
-    ResponseTime
+    ResponseTime,
+
+    // The names the app reads: the name orders are new, the others join the orders above.
+    NameInAscendingOrder, NameInDescendingOrder,
+    Relevance = Popular, BestMatch = Popular, Rating = Popular, CreationDate = Date, NewestFirst = Date,
+    Distance = ClosestToMe, Closest = ClosestToMe
 }

@@ -7,5 +7,8 @@ public enum MobileAppReviewDecision
 {
     NoAnswer,
     Like,
-    DontLike
+    DontLike,
+
+    // The names the app reads, joined to the decisions above.
+    Liked = Like, Disliked = DontLike, Ignored = NoAnswer
 }

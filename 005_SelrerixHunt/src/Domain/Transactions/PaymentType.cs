@@ -80,5 +80,11 @@ namespace Selrerix.Hunt.Domain.Transactions
         /// </summary>
         [Display(Name = "SELRERIX Invoice")]
         CustomInvoice = 11,
+
+        // The names the app reads, joined to the commissions and payouts above.
+        CommissionDeposit = DepositSelrerixCommission, HunterToOutfitterCommissionDeposit = DepositSelrerixCommission,
+        CommissionFinalPayment = FinalPaymentSelrerixCommission, HunterToOutfitterCommissionFinalPayment = FinalPaymentSelrerixCommission,
+        OutfitterPayoutDeposit = DepositPayout, OutfitterToHunterCommissionDepositPayout = DepositPayout,
+        OutfitterPayoutFinalPayment = FinalPaymentPayout, OutfitterToHunterCommissionFinalPaymentPayout = FinalPaymentPayout,
     }
 }

@@ -18,5 +18,9 @@ namespace Selrerix.Hunt.Domain.Videos
 
         [Display(Name = "Reviews")]
         Reviews,
+
+        // The names the app reads: the icon types are new, the last three join the types above.
+        CoHunter, HuntReports, HuntingCalls, LiveBroadcast, Lifestyle, SpeciesInfo, TNC, Presentation,
+        OutfitterTv = Outfitter, HuntipediaTv = Huntipedia, Review = Reviews,
     }
 }

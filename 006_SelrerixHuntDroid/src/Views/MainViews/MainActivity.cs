@@ -338,8 +338,8 @@ public class MainActivity : Activity<MainViewModel>
         // null and the badge is hidden.
         BadgeGroupType? groupType = itemId switch
         {
-            Resource.Id.menu_chat => BadgeGroupType.Chat,
-            Resource.Id.menu_bookings when ViewModel.UserRoles.ContainsOutfitterRole() => BadgeGroupType.Booking,
+            Resource.Id.menu_chat => BadgeGroupType.Chats,
+            Resource.Id.menu_bookings when ViewModel.UserRoles.ContainsOutfitterRole() => BadgeGroupType.Bookings,
             Resource.Id.menu_profile => BadgeGroupType.Profile,
             _ => null
         };

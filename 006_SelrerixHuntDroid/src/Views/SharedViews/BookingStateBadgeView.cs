@@ -97,7 +97,6 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 case BookingState.WaitingApprove:
                     return Resource.Drawable.badge_pending_back;
                 case BookingState.Approved:
-                case BookingState.Waiting:
                     return Resource.Drawable.badge_approved_back;
                 case BookingState.Cancelled:
                 case BookingState.Rejected:
@@ -118,7 +117,6 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 case BookingState.WaitingApprove:
                     return Resource.Drawable.ic_badge_pending;
                 case BookingState.Approved:
-                case BookingState.Waiting:
                     return Resource.Drawable.ic_badge_approved;
                 case BookingState.Cancelled:
                 case BookingState.Rejected:

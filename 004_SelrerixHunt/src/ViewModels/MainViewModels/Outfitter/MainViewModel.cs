@@ -1,4 +1,3 @@
-using Selrerix.Ext.AsyncCommand;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.MainViewModels;
 using Selrerix.Mobile.Services.Interfaces;
