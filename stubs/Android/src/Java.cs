@@ -22,6 +22,25 @@ namespace Java.Lang
         public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class => null;
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
+        public static explicit operator int(Object value) => Convert.ToInt32(((Box)value).Value);
+        public static explicit operator float(Object value) => Convert.ToSingle(((Box)value).Value);
+        public static explicit operator string(Object value) => value?.ToString();
+        public static implicit operator Object(string value) => value == null ? null : new String(value);
+        public static implicit operator Object(int value) => new Box(value);
+        public static implicit operator Object(long value) => new Box(value);
+        public static implicit operator Object(bool value) => new Box(value);
+        public static implicit operator Object(double value) => new Box(value);
+        public static explicit operator long(Object value) => Convert.ToInt64(((Box)value).Value);
+        public static explicit operator bool(Object value) => Convert.ToBoolean(((Box)value).Value);
+        internal static Object FromValue(object value) => new Box(value);
+        sealed class Box : Object
+        {
+            internal readonly object Value;
+            internal Box(object value) { Value = value; }
+            public override string ToString() => Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
+            public override bool Equals(object obj) => obj is Box b && Equals(Value, b.Value);
+            public override int GetHashCode() => Value?.GetHashCode() ?? 0;
+        }
     }
 
     public interface ICharSequence { string ToString(); }
