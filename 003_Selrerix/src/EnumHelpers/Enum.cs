@@ -77,6 +77,12 @@ public static class EnumExtensions
     public static TEnum ToEnum<TEnum>(object value) where TEnum : struct =>
         value is string s ? Enum<TEnum>.Parse(s) : (TEnum)Enum.ToObject(typeof(TEnum), value);
 
+    /// <summary>
+    /// The single defined flags set in a flags value, in declaration order; None (0) is left out.
+    /// </summary>
+    public static IEnumerable<TEnum> ExtractFlags<TEnum>(this TEnum value) where TEnum : struct, Enum =>
+        Enum.GetValues<TEnum>().Where(flag => Convert.ToInt64(flag) != 0 && (Convert.ToInt64(flag) & (Convert.ToInt64(flag) - 1)) == 0 && value.HasFlag(flag));
+
     public static bool IsFlagsEnum<TEnum>(this TEnum value) where TEnum : struct =>
         typeof(TEnum).IsDefined(typeof(FlagsAttribute), false);
 

@@ -66,7 +66,7 @@ namespace Selrerix.Hunt.Infrastructure
 		{
 			return new HuntSearchFilter
 			{
-				Currency = filter.Currency ?? Currency.USD,
+				Currency = filter.Currency ?? Currency.UsDollar,
 				Destination = filter.Country,
 				Species = filter.Animals,
 				ComboHunt = filter.ComboHunt,

@@ -18,6 +18,7 @@ using Microsoft.Extensions.Logging;
 using MvvmCross.Plugin.Messenger;
 using GetPersonalInfoRequest = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoRequest;
 using GetPersonalInfoResponse = Selrerix.Hunt.Commands.Hunters.Hunter.GetPersonalInfoResponse;
+using UpdatePersonalInfoRequest = Selrerix.Hunt.Commands.Hunters.Hunter.UpdatePersonalInfoRequest;
 using GetPersonalInfoV2Request = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Request;
 using GetPersonalInfoV2Response = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetPersonalInfoV2Response;
 using GetNotificationPreferencesRequest = Selrerix.Hunt.Commands.Outfitters.Outfitter.GetNotificationPreferencesRequest;

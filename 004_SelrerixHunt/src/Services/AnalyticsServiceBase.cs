@@ -94,7 +94,7 @@ namespace Selrerix.Hunt.Services
         /// </summary>
         private void OnNavigationChanged(NavigationEvent eventInfo)
         {
-            if (eventInfo.NavigationType == NavigationType.Next && eventInfo.ViewModel is PageViewModel page && !IsInternalOrSupportScreen(page))
+            if (eventInfo.NavigationType == NavigationEventType.Opened && eventInfo.ViewModel is PageViewModel page && !IsInternalOrSupportScreen(page))
             {
                 var className = eventInfo.ViewModel.GetType().Name;
                 // For example "HuntDetailsViewModel" becomes "HuntDetails", which Humanizer turns
@@ -103,7 +103,7 @@ namespace Selrerix.Hunt.Services
                 TrackScreen(className, name);
             }
 
-            if (eventInfo.NavigationType == NavigationType.Next && eventInfo.ViewModel is HuntDetailsViewModel huntDetailsViewModel)
+            if (eventInfo.NavigationType == NavigationEventType.Opened && eventInfo.ViewModel is HuntDetailsViewModel huntDetailsViewModel)
             {
                 // Detaches itself on the first DetailsVisible change, so the view-item event is
                 // sent once per navigation and the handler does not outlive that need.
@@ -125,12 +125,12 @@ namespace Selrerix.Hunt.Services
                     huntDetailsViewModel.PropertyChanged += TrackHuntCard;
             }
 
-            if (eventInfo.NavigationType == NavigationType.Next && eventInfo.ViewModel is HuntPriceCalculatorViewModel huntPriceCalculatorViewModel)
+            if (eventInfo.NavigationType == NavigationEventType.Opened && eventInfo.ViewModel is HuntPriceCalculatorViewModel huntPriceCalculatorViewModel)
             {
                 TrackEvent(AnalyticsConstants.Events.AddToCart, GetHuntTrackingData(huntPriceCalculatorViewModel.HuntDetails));
             }
 
-            if (eventInfo.NavigationType == NavigationType.Next && eventInfo.ViewModel is HuntReserveViewModel huntReserveViewModel)
+            if (eventInfo.NavigationType == NavigationEventType.Opened && eventInfo.ViewModel is HuntReserveViewModel huntReserveViewModel)
             {
                 TrackEvent(AnalyticsConstants.Events.BeginCheckout, GetHuntTrackingData(huntReserveViewModel.HuntDetails));
             }

@@ -370,7 +370,7 @@ public class BookingsService : IBookingsService
         // The busy flag and the busy event are set before any await, so subscribers see the reload
         // start at once.
         _isReloading = true;
-        _messenger.Publish(new BookingsReloadEvent(this, isBusy: true));
+        _messenger.Publish(new BookingsReloadEvent(this, reloading: true));
 
         try
         {
@@ -387,7 +387,7 @@ public class BookingsService : IBookingsService
             }
 
             _isReloading = false;
-            _messenger.Publish(new BookingsReloadEvent(this, isBusy: false));
+            _messenger.Publish(new BookingsReloadEvent(this, reloading: false));
         }
         catch (Exception ex)
         {
@@ -401,7 +401,7 @@ public class BookingsService : IBookingsService
             }
 
             _isReloading = false;
-            _messenger.Publish(new BookingsReloadEvent(this, isBusy: false, ex));
+            _messenger.Publish(new BookingsReloadEvent(this, reloading: false, ex));
         }
         finally
         {

@@ -88,7 +88,7 @@ public class CalendarService : ICalendarService
         await _webApiService.CreateOutfitterCalendarEvent(request);
         // Listeners reload after the server accepts the change; the local table is not touched
         // here, so it stays stale until the next refresh.
-        _messenger.Publish(new CalendarEventUpdatedEvent(this));
+        _messenger.Publish(new CalendarEventUpdatedEvent(this, null));
     }
 
     public async Task UpdateCalendarEvent(int eventId, string title, DateTime from, DateTime to, int territoryId, CalendarLockType blockingType, int? huntId = null, ExternalBookingDetailsDto externalBooking = null)

@@ -420,7 +420,7 @@ public class ChatService : IChatService
         // hides only chat-message pushes for this chat; everything else still shows.
         _notificationService.AddNotificationShowRule($"chat_{chatId}", notification =>
         {
-            if (notification.Type != PushNotificationType.ChatMessage)
+            if (notification.Type != PushNotificationType.ChatNewMessage)
                 return true;
 
             ChatPayload payload = notification.GetChatPayload();
@@ -442,7 +442,7 @@ public class ChatService : IChatService
     private async Task HandleNotificationReceived(PushNotificationType type, int chatId)
     {
         Chat chat = await GetChat(chatId, DataReadMode.Remote);
-        if ((chat != null) && type == PushNotificationType.ChatMessage)
+        if ((chat != null) && type == PushNotificationType.ChatNewMessage)
             _messenger.Publish(new ChatMessageReceivedEvent(this, chat));
     }
 

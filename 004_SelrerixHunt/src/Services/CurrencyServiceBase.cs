@@ -34,7 +34,7 @@ public abstract class CurrencyServiceBase : ICurrencyService
 
     private Currency GetSelectedCurrencyOrDefault()
     {
-        return _settingsService.SelectedCurrency ?? LocaleCurrency ?? Currency.USD;
+        return _settingsService.SelectedCurrency ?? LocaleCurrency ?? Currency.UsDollar;
     }
 
     private Currency? GeLocaleCurrencyOrNull()

@@ -290,7 +290,7 @@ namespace Selrerix.Hunt.Services
             switch (platform)
             {
                 case PlatformType.Android: return MobileAppType.Android;
-                case PlatformType.iOS: return MobileAppType.Ios;
+                case PlatformType.Ios: return MobileAppType.Ios;
                 // Any platform other than Android or iOS throws. Both sync and send fail on such a
                 // platform.
                 default: throw new NotSupportedException($"Platform {platform} is not supported");

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 
-using Selrerix.Mobile.Core.Services.Notifications;
 
 using Microsoft.Extensions.Logging;
 

@@ -4,7 +4,6 @@ using Selrerix.Hunt.Api.Models.Hunts;
 using Selrerix.Hunt.Commands.SearchFilters;
 using Selrerix.Hunt.Commands.Subscriptions.Hunter;
 using Selrerix.Mobile.Services;
-using Selrerix.Mobile.Services.Cache;
 
 namespace Selrerix.Hunt.Services
 {

@@ -3,7 +3,8 @@ namespace Selrerix.Mobile.Exceptions;
 public enum ConnectionExceptionType
 {
     Timeout,
-    HttpError
+    HttpError,
+    Cancelled
 }
 
 /// <summary>
@@ -15,6 +16,11 @@ public class ConnectionException : SelrerixException
         base(message, innerException)
     {
         ExceptionType = exceptionType;
+    }
+
+    public ConnectionException(string? message, Exception? innerException) :
+        this(message, innerException, innerException is OperationCanceledException ? ConnectionExceptionType.Timeout : ConnectionExceptionType.HttpError)
+    {
     }
 
     public ConnectionExceptionType ExceptionType { get; }

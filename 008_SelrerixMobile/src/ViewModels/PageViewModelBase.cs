@@ -83,6 +83,23 @@ namespace Selrerix.Mobile.ViewModels
             return new MvxCommand<TParam>(commandFunc);
         }
 
+        // The same commands for the callers that give no name.
+        public IMvxAsyncCommand CreateLongOperationCommand(Func<Task> commandFunc, string message = LongOperationDefaultMessage, Func<bool> canExecute = null, bool allowConcurrentExecutions = false)
+            => CreateLongOperationCommand(null, commandFunc, message, canExecute, allowConcurrentExecutions);
+
+        public IMvxAsyncCommand<TParam> CreateLongOperationCommand<TParam>(Func<TParam, Task> commandFunc, string message = LongOperationDefaultMessage, Func<TParam, bool> canExecute = null, bool allowConcurrentExecutions = false)
+            => CreateLongOperationCommand(null, commandFunc, message, canExecute, allowConcurrentExecutions);
+
+        public IMvxAsyncCommand CreateAsyncCommand(Func<Task> commandFunc, Func<bool> canExecute = null, bool allowConcurrentExecutions = false, Action onBeforeExecute = null, Action onAfterExecute = null)
+            => CreateAsyncCommand(null, commandFunc, canExecute, allowConcurrentExecutions, onBeforeExecute, onAfterExecute);
+
+        public IMvxAsyncCommand<TParam> CreateAsyncCommand<TParam>(Func<TParam, Task> commandFunc, Func<TParam, bool> canExecute = null, bool allowConcurrentExecutions = false, Action onBeforeExecute = null, Action onAfterExecute = null)
+            => CreateAsyncCommand(null, commandFunc, canExecute, allowConcurrentExecutions, onBeforeExecute, onAfterExecute);
+
+        public IMvxCommand CreateCommand(Action commandFunc) => CreateCommand(null, commandFunc);
+
+        public IMvxCommand<TParam> CreateCommand<TParam>(Action<TParam> commandFunc) => CreateCommand(null, commandFunc);
+
         /// <summary>
         /// Same guarded handling as the commands, but progress is off unless requested.
         /// </summary>

@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using AndroidX.Core.App;
-using Selrerix.Mobile.Core;
 using Java.Lang;
 using Serilog;
 

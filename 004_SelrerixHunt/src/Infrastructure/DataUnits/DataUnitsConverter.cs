@@ -14,6 +14,7 @@ using Newtonsoft.Json;
 
 using static Selrerix.Hunt.Commands.Calendar.Outfitter.GetEventsResponse;
 using Chat = Selrerix.Hunt.Models.Chat;
+using ChatMessage = Selrerix.Hunt.Models.ChatMessage;
 
 namespace Selrerix.Hunt.Infrastructure.DataUnits
 {

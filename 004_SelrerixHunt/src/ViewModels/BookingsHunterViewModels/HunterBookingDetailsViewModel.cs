@@ -15,6 +15,7 @@ using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.ChatViewModels;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Selrerix.Mobile.Infrastructure;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 using Selrerix.Mobile.Services;
 using Humanizer;
 using MvvmCross.Commands;
@@ -92,7 +93,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
             OpenHuntTermsCommand = CreateAsyncCommand(OpenHuntTerms);
             ShowOutfitterPaymentMethodsCommand = CreateAsyncCommand(ShowOutfitterPaymentMethods);
             SendMessageCommand = CreateAsyncCommand(SendMessage);
-            PayDepositCommand = CreateLongOperationCommand(PayDeposit, preWaitString: "Please wait...");
+            PayDepositCommand = CreateLongOperationCommand(PayDeposit, message: "Please wait...");
             DialOutfitterCommand = CreateCommand(DialOutfitter);
             ShowCancellationPolicyCommand = CreateCommand(ShowCancellationPolicy);
             MoveCommand = CreateAsyncCommand(Move);

@@ -3,7 +3,6 @@ using Selrerix.Hunt.Commands.Bookings.Hunter;
 using Selrerix.Hunt.Models;
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
-using Selrerix.Mobile.Commands;
 using Selrerix.Mobile.Services;
 using Selrerix.Mobile.ViewModels;
 using MvvmCross.Commands;

@@ -95,11 +95,11 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
             var lastRequestState = booking.LastVersionVersionState;
             // A date-change message needs both a Requested state and a proposed arrival date; any
             // other state, or a missing date, yields no panel text.
-            if (lastRequestState == BookingMoveDatesRequestState.Requested && booking.LastVersionArrivalDate.HasValue)
+            if (lastRequestState == BookingMoveDatesRequestState.Pending && booking.LastVersionArrivalDate.HasValue)
             {
                 // Any author other than Customer, including values not handled here, is shown as
                 // the outfitter ("You").
-                var author = booking.LastVersionAuthor == BookingMoveDatesRequestAuthor.Customer ? "Hunter" : "You";
+                var author = booking.LastVersionAuthor == BookingMoveDatesRequestAuthor.Hunter ? "Hunter" : "You";
                 // Example: arrival 2024-03-05 moved to 2024-04-12 reads "from Mar 5,24 to Apr
                 // 12,24".
                 return $"{author} requested a date change from {booking.ArrivalDate:MMM d,yy} " +

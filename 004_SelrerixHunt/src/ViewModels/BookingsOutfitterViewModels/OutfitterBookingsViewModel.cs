@@ -40,7 +40,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
             
             // Pages are fetched 20 at a time; GetBookingsPage reads _filterStates, so that field
             // must be set before any load runs.
-            Bookings = new PagedCollectionViewModel<OutfitterBookingItemViewModel>(this, GetBookingsPage, loadPageSize: 20);
+            Bookings = new PagedCollectionViewModel<OutfitterBookingItemViewModel>(this, GetBookingsPage, pageSize: 20);
 
             LoginCommand = CreateAsyncCommand(nameof(LoginCommand), Login);
             ChangeFilterCommand = CreateAsyncCommand(nameof(ChangeFilterCommand), ChangeFilter);
@@ -187,7 +187,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
             if (filter == BookingsFilter.All)
                 _filterStates = Enum<BookingState>.GetValues().Distinct().ToList();
             else
-                _filterStates = new List<BookingState> { filter.ToEnum<BookingState>() };
+                _filterStates = new List<BookingState> { EnumExtensions.ToEnum<BookingState>(filter.ToString()) };
         }
 
         private void OnUserLoggedIn(LoggedInEvent e)

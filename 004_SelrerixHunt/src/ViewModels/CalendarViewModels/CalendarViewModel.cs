@@ -256,7 +256,7 @@ namespace Selrerix.Hunt.ViewModels.CalendarViewModels
       {
         var selectedTerritoryId = _settingsService.CalendarTerritoryId;
 
-        _territories = await _territoriesService.GetTerritories(readMode);
+        _territories = await _territoriesService.GetTerritories(readMode, 0, int.MaxValue);
 
         if (_territories.TotalCount == 0)
         {

@@ -8,6 +8,7 @@ using Selrerix.Mobile.Infrastructure;
 using Selrerix.Mobile.Services;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 
 namespace Selrerix.Hunt.ViewModels.CalendarViewModels
 {

@@ -232,7 +232,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
             // Null Chat and unsaved chats are skipped, since they have no server Id to fetch.
             if(Chat?.IsNew == false)
             {
-                Chat = await _chatService.GetChat(Chat.Id);
+                Chat = await _chatService.GetChat(Chat.Id, DataReadMode.Cache);
                 // The last Id is read after Chat is replaced but before Messages is rebuilt, so it
                 // still reflects the old list. The view scrolls only when the newest message
                 // changed.
@@ -254,7 +254,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
             // Events for other chats are ignored. Unlike ProcessNewChatData, this always scrolls.
             if(Chat?.Id == updatedChat.Id)
             {
-                Chat = await _chatService.GetChat(Chat.Id);
+                Chat = await _chatService.GetChat(Chat.Id, DataReadMode.Cache);
                 UpdateMessages();
                 ScrollToBottom();
                 
@@ -336,7 +336,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
                 return;
             }
 
-            var cachedChat = await _chatService.GetChat(Chat.Id);
+            var cachedChat = await _chatService.GetChat(Chat.Id, DataReadMode.Cache);
             // If there is no cache hit, the chat passed in is kept.
             if(cachedChat != null) Chat = cachedChat;
 
@@ -413,7 +413,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
             {
                 var chatMessage = await _chatService.SendMessage(Chat.Id, message, file);
                 // After sending, the whole chat is fetched again instead of appending locally.
-                Chat = await _chatService.GetChat(chatMessage.ChatId);
+                Chat = await _chatService.GetChat(chatMessage.ChatId, DataReadMode.Cache);
                 UpdateMessages();
             }
         }

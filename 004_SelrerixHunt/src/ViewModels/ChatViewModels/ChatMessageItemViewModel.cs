@@ -27,7 +27,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
             Info = message.Sender.Name + " " + message.SendTime.ToLocalTime().ToShortTimeString();
             // Messages are Out only when the sender Id matches the current participant, and In
             // otherwise.
-            Direction = chat.CurrentParticipant.Id == message.Sender.Id ? ChatMessageDirection.Out : ChatMessageDirection.In;
+            Direction = chat.CurrentParticipant.Id == message.Sender.Id ? ChatMessageDirection.Outcome : ChatMessageDirection.Income;
             
             Chat = chat;
             Message = message;

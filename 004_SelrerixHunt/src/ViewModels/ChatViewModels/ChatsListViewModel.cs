@@ -135,7 +135,7 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
       if (!loggedIn) 
         return;
       
-      var request = new ChatDetailsViewRequest(Chat.ChatWithSupport(), isNewChat: true);
+      var request = new ChatDetailsViewRequest(Chat.ChatWithSupport(), showKeyboard: true);
       await NavigationService.Navigate<ChatDetailsViewModel, ChatDetailsViewRequest>(request);
     }
     

@@ -44,7 +44,7 @@ public class GiftCardItemViewModel : VoucherItemViewModel
     {
         // Without a currency, US is used, e.g. 250 gives the US display name followed by "250
         // used".
-        var currency = voucher.AbsoluteDiscountCurrency ?? Currency.US;
+        var currency = voucher.AbsoluteDiscountCurrency ?? Currency.UsDollar;
         return $"{currency.DisplayName()}{voucher.UsedAmount:N0} used";
     }
 }

@@ -1,4 +1,3 @@
-using Selrerix.Mobile.Controls;
 using Selrerix.EnumHelpers;
 using Selrerix.Hunt.Dto.Vouchers;
 
@@ -31,7 +30,7 @@ public abstract class VoucherItemViewModel : ItemViewModel
     /// </summary>
     string GetDiscount(VoucherDto voucher)
     {
-        var currency = voucher.AbsoluteDiscountCurrency ?? Currency.US;
+        var currency = voucher.AbsoluteDiscountCurrency ?? Currency.UsDollar;
         return voucher.AbsoluteDiscount.HasValue ? $"{currency.DisplayName()}{voucher.AbsoluteDiscount:N0}" : $"{voucher.PercentageDiscount}%";
     }
 }

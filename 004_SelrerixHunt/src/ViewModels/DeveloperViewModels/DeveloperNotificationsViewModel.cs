@@ -35,7 +35,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     {
         var result = await RequestPayload("Chat ID");
         if (!result.hasValue) return;
-        ShowNotification("Test chat notification", $"This is a test chat notification with ChatId= {result.value}", new Dictionary<string, string>() { { "chatId", result.value } }, PushNotificationGroup.Chat, PushNotificationType.NewChatMessage);
+        ShowNotification("Test chat notification", $"This is a test chat notification with ChatId= {result.value}", new Dictionary<string, string>() { { "chatId", result.value } }, PushNotificationGroup.Chat, PushNotificationType.ChatNewMessage);
     }
     
     public IMvxAsyncCommand ShowBookingNotificationCommand { get; }
@@ -44,7 +44,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     {
         var result = await RequestPayload("Booking ID");
         if (!result.hasValue) return;
-        ShowNotification("Test booking notification", $"This is a test booking notification with BookingId= {result.value}", new Dictionary<string, string>() { { "bookingId", result.value } }, PushNotificationGroup.Booking, PushNotificationType.BookingNotification);
+        ShowNotification("Test booking notification", $"This is a test booking notification with BookingId= {result.value}", new Dictionary<string, string>() { { "bookingId", result.value } }, PushNotificationGroup.Booking, PushNotificationType.BookingRequested);
     }
     
     public IMvxCommand ShowCalendarNotificationCommand { get; }
@@ -55,7 +55,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     /// </summary>
     void ShowCalendarNotification()
     {
-        ShowNotification("Test calendar notification", "This is a test calendar notification", new Dictionary<string, string>(), PushNotificationGroup.Calendar, PushNotificationType.BookingNotification);
+        ShowNotification("Test calendar notification", "This is a test calendar notification", new Dictionary<string, string>(), PushNotificationGroup.Calendar, PushNotificationType.BookingRequested);
     }
     
     public IMvxAsyncCommand ShowSubscriptionNotificationCommand { get; }
@@ -64,7 +64,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     {
         var result = await RequestPayload("Subscription ID");
         if (!result.hasValue) return;
-        ShowNotification("Test subscription notification", $"This is a test subscription notification with SubscriptionId= {result.value}", new Dictionary<string, string>() { { "subscriptionId", result.value } }, PushNotificationGroup.Subscription, PushNotificationType.Subscription);
+        ShowNotification("Test subscription notification", $"This is a test subscription notification with SubscriptionId= {result.value}", new Dictionary<string, string>() { { "subscriptionId", result.value } }, PushNotificationGroup.Subscription, PushNotificationType.SubscriptionNewOffers);
     }
     
     public IMvxAsyncCommand ShowClrNotificationCommand { get; }
@@ -77,7 +77,7 @@ public class DeveloperNotificationsViewModel : PageViewModel
     {
         var result = await RequestPayload("ChatLeadsNotificationId");
         if (!result.hasValue) return;
-        ShowNotification("Test CLR notification", $"This is a test CLR notification with NotificationId= {result.value}", new Dictionary<string, string>() { { "chatLeadsNotificationId", result.value } }, PushNotificationGroup.CLR, PushNotificationType.ChatLeadRequest);
+        ShowNotification("Test CLR notification", $"This is a test CLR notification with NotificationId= {result.value}", new Dictionary<string, string>() { { "chatLeadsNotificationId", result.value } }, PushNotificationGroup.CLR, PushNotificationType.ChatLeadsReportRequired);
     }
     
     /// <summary>

@@ -105,7 +105,7 @@ namespace Selrerix.Hunt.ViewModels.FinanceViewModels
             // A missing badge shows 0; Error styling is used only when the badge is flagged high
             // severity.
             itemViewModel.ItemsCount = badge?.Count ?? 0;
-            itemViewModel.ItemsCountType = badge?.HighSeverity == true ? MenuItemsCountType.Error : MenuItemsCountType.Info;
+            itemViewModel.ItemsCountType = badge?.HighSeverity == true ? MenuItemsCountType.Warning : MenuItemsCountType.Info;
         }
 
         private Badge GetProfileBadge(BadgeType type)

@@ -26,8 +26,7 @@ namespace Selrerix.Hunt.ViewModels.FinanceViewModels
             Hunt = unpaidBooking.Booking.HuntName;
             // A missing first or last name leaves a stray space in the hunter name.
             Hunter = $"{unpaidBooking.Booking.CustomerFirstName} {unpaidBooking.Booking.CustomerLastName}";
-            Amount = new PriceViewModel(unpaidBooking.Payment.Currency, unpaidBooking.Payment.EstAmount, 
-                displayCurrencySign: true);
+            Amount = new PriceViewModel(unpaidBooking.Payment.Currency, unpaidBooking.Payment.EstAmount);
             DebtType = GetDebtType(minCriticalOverdueInMonths, unpaidBooking);
             DebtTypeTitle = _debtType.Humanize();
             

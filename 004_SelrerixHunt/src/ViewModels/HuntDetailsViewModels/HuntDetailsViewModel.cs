@@ -580,7 +580,7 @@ namespace Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 				// FavoriteHuntsUpdatedEvent arrives, so a second tap before that event repeats the
 				// same request.
 				if (_favorite)
-					await _huntsService.RemoveHuntsFromFavorites(HuntId);
+					await _huntsService.RemoveHuntsFromFavorites(new[] { HuntId });
 				else
 					await _huntsService.AddHuntToFavorites(HuntId);
 			}
@@ -656,7 +656,7 @@ namespace Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 			SoldOut = hunt.SoldOut;
 			// The roaming sticker is set when the hunt's methods include the FreeRoaming flag,
 			// even alongside other methods.
-			Stickers = new HuntStickersViewModel(hunt.PremiumHunt, hunt.TourType.HasFlag(HuntingMethods.FreeRoaming), hunt.CancellationHunt, hunt.HasTourPriceDiscount, hunt.HasDailyRateDiscount, hunt.HasTrophyFeeDiscount, hunt.IsSeasonSpecial);
+			Stickers = new HuntStickersViewModel(hunt.PremiumHunt, hunt.TourType.HasFlag(HuntingMethods.MeatHunt), hunt.CancellationHunt, hunt.HasTourPriceDiscount, hunt.HasDailyRateDiscount, hunt.HasTrophyFeeDiscount, hunt.IsSeasonSpecial);
 		}
 
 		private void UpdateHuntFavorite(int[] favoriteHunts)

@@ -99,7 +99,7 @@ public class HuntFavoritesViewModel : PageViewModel
         Hunts.Remove(hunt);
         try
         {
-            await _huntsService.RemoveHuntsFromFavorites(hunt.Hunt.Id);
+            await _huntsService.RemoveHuntsFromFavorites(new[] { hunt.Hunt.Id });
         }
         catch
         {

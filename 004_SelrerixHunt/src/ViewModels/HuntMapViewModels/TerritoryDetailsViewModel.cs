@@ -210,7 +210,7 @@ public class TerritoryDetailsViewModel : PageViewModel<TerritoryDetailsViewReque
         // Checks the saved favorite ids rather than the item's own flag; the item is updated only
         // when the favorites event arrives.
         if (HuntIsFavorite(hunt.Hunt.Id))
-            await _huntsService.RemoveHuntsFromFavorites(hunt.Hunt.Id);
+            await _huntsService.RemoveHuntsFromFavorites(new[] { hunt.Hunt.Id });
         else
             await _huntsService.AddHuntToFavorites(hunt.Hunt.Id);
     }
@@ -239,7 +239,7 @@ public class TerritoryDetailsViewModel : PageViewModel<TerritoryDetailsViewReque
         {
             // Asks for as many results as the marker's trip count, so the whole territory list
             // arrives in one page.
-            var hunts = await _huntsService.Search(_filter, 0, _mapMarker.ToursCount);
+            var hunts = await _huntsService.Search(_filter, 0, _mapMarker.ToursCount, Domain.Hunts.SortCategory.Relevance);
             // When nothing matches, the existing list is left as it is, not cleared.
             if (!hunts.NoMatches)
                 Hunts.ReplaceWith(hunts.Items.Select(x => new HuntItemViewModel(x, HuntIsFavorite(x.Id), ViewHuntMediaCommand, ToggleHuntFavoriteCommand)));

@@ -15,6 +15,7 @@ using Humanizer;
 using Microsoft.Extensions.Logging;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 
 namespace Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels
 {
@@ -701,7 +702,7 @@ namespace Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels
             yield return new PricePartViewModel(this, PricePartType.GuestsCount);
             yield return new PricePartViewModel(this, PricePartType.Accommodation);
 
-            yield return new PriceSpeciesCategoryViewModel(headerView: true, HasFlexSpecies(hunt), this);
+            yield return new PriceSpeciesCategoryViewModel(isPrimary: true, HasFlexSpecies(hunt), this);
             foreach (var animal in hunt.Species.Where(x => x.IsPrimary))
             {
                 yield return GetSpeciesItem(hunt, animal);
@@ -709,7 +710,7 @@ namespace Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels
 
             // The second header appears only when there are non-primary species.
             if (hunt.Species.Any(x => !x.IsPrimary))
-                yield return new PriceSpeciesCategoryViewModel(headerView: false, false, this);
+                yield return new PriceSpeciesCategoryViewModel(isPrimary: false, false, this);
             foreach (var animal in hunt.Species.Where(x => !x.IsPrimary))
             {
                 yield return GetSpeciesItem(hunt, animal);

@@ -1,8 +1,6 @@
 using Selrerix.Hunt.Api.Models.Hunts;
 using Selrerix.Hunt.Commands.Hunts;
 using Selrerix.Hunt.Services;
-using Selrerix.Mobile.Common.Validation.Extensions;
-using Selrerix.Mobile.Helpers;
 using Microsoft.Maui.Graphics;
 using MvvmCross.Commands;
 using MvvmCross.Logging;

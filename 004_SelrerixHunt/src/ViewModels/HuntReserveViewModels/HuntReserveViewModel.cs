@@ -255,7 +255,7 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
                 return;
             }
             
-            UserInteraction.StartProgress();
+            UserInteraction.StartProgress(null);
             try
             {
                 var parameters = GetBookingParameters(_currency, _promocode);
@@ -286,7 +286,7 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
             if (_voucherApplied == null)
                 return;
             
-            UserInteraction.StartProgress();
+            UserInteraction.StartProgress(null);
             try
             {
                 var parameters = GetBookingParameters(_currency);

@@ -38,7 +38,7 @@ public class VoucherItemViewModel : ItemViewModel
         // AbsoluteDiscount is null. The currency string must parse as a Currency, and its display
         // name is placed directly before the amount without a space.
         var part2 = voucher.AbsoluteDiscount != null ? 
-            $"{Enum<Currency>.Parse(voucher.AbsoluteDiscountCurrency).DisplayName()}{voucher.AbsoluteDiscount}" :
+            $"{voucher.AbsoluteDiscountCurrency?.DisplayName()}{voucher.AbsoluteDiscount}" :
             $"{voucher.PercentageDiscount}%";
         return part1 + " " + part2;
     }
@@ -47,6 +47,6 @@ public class VoucherItemViewModel : ItemViewModel
     {
         // Both Coupon and PartnerCoupon count as coupons; every other voucher type is labelled a
         // gift card.
-        return voucher.VoucherType == VoucherType.Coupon || voucher.VoucherType == VoucherType.PartnerCoupon;
+        return voucher.VoucherType == VoucherType.Coupon || voucher.VoucherType == VoucherType.PromoCode;
     }
 }

@@ -20,13 +20,13 @@ using Selrerix.Hunt.ViewModels.HuntSearchViewModels;
 using Selrerix.Hunt.ViewModels.ProfileViewModels;
 using Selrerix.Hunt.ViewModels.UpdateAppViewModels;
 using Selrerix.Mobile.Infrastructure;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 using Selrerix.Mobile.ViewModels;
 using Microsoft.Extensions.Logging;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
 using Selrerix.Hunt.Domain.PushNotifications;
 using Selrerix.Hunt.Models;
-using Selrerix.Mobile.Infrastructure.Configuration;
 using MvvmCross.Plugin.Messenger;
 
 namespace Selrerix.Hunt.ViewModels.MainViewModels

@@ -47,7 +47,7 @@ namespace Selrerix.Hunt.ViewModels.OutfitterDetailsViewModels
             // hunt"; a null distance gives the fallback text.
             NearestHunt = outfitter.DistanceToNearestHuntInKm is object ? $"{outfitter.DistanceToNearestHuntInKm.Value:N1}{outfitter.DistanceToNearestHuntInKm.Units.DisplayName()} to the nearest hunt" : "No info about nearest hunts";
             // Stays null when the response has no territories.
-            Territories = outfitter.Territories?.Select(x => new GeoLocationViewModel(x.Geolocation.Latitude, x.Geolocation.Longitude)).ToArray();
+            Territories = outfitter.Territories?.Select(x => new GeoLocationViewModel((double)x.Geolocation.Latitude, (double)x.Geolocation.Longitude)).ToArray();
             // The map region falls back to GeoRegionViewModel.Empty when there are no territories,
             // so FromLocations is never given an empty list.
             TerritoriesRegion = !Territories.IsEmpty() ? GeoRegionViewModel.FromLocations(Territories) : GeoRegionViewModel.Empty;

@@ -123,7 +123,7 @@ namespace Selrerix.Hunt.ViewModels.OutfitterProfileViewModels
             {
                 // The null-conditional lets the chat open with no company name if details have not
                 // loaded yet.
-                var request = new ChatDetailsViewRequest(Chat.ChatWithOutfitter(_outfitterId, _outfitterDetails?.CompanyName), chatDataRequested: true);
+                var request = new ChatDetailsViewRequest(Chat.ChatWithOutfitter(_outfitterId, _outfitterDetails?.CompanyName), showKeyboard: true);
                 await NavigationService.Navigate<ChatDetailsViewModel, ChatDetailsViewRequest>(request);
             }
             else

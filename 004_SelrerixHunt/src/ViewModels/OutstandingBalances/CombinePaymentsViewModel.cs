@@ -88,7 +88,7 @@ public class CombinePaymentsViewModel : PageViewModel
 
     private async Task UpdatePaymentItems()
     {
-        _outstandingBalance = await _outfittersService.GetOutfitterOutstandingBalance();
+        _outstandingBalance = await _outfittersService.GetOutfitterOutstandingBalance(null);
         UpdatePaymentItems(_outstandingBalance.OutfitterDebtsList);
     }
 

@@ -279,7 +279,7 @@ public class ProfileViewModel : PageViewModel
         FinanceCount = userBadgeGroup?.TotalCount ?? 0;
         // High-severity badges appear as a task indicator instead of a notification.
         FinanceCountType = userBadgeGroup?.HighSeverity == true
-            ? MenuItemsCountType.TaskIndicator
+            ? MenuItemsCountType.Warning
             : MenuItemsCountType.Notification;
     }
 

@@ -40,7 +40,7 @@ public class EditProfileViewModel : PageViewModel
         FirstName = new InputViewModel();
         LastName = new InputViewModel();
         PhoneNumber = new InputViewModel();
-        Country = new AutoCompleteViewModel<string>();
+        Country = new AutoCompleteViewModel<string>(false);
         CompanyName = new InputViewModel();
         ContactName = new InputViewModel();
         WhyHuntWithUs = new InputViewModel();
@@ -107,7 +107,7 @@ public class EditProfileViewModel : PageViewModel
         if (_avatarUrl.IsEmpty())
             return;
 
-        var mediaGalleryRequest = new MediaGalleryViewRequest(new List<string> { _avatarUrl });
+        var mediaGalleryRequest = new MediaGalleryViewRequest(new List<string> { _avatarUrl }, 0);
         await NavigationService.Navigate<MediaGalleryViewModel, MediaGalleryViewRequest>(mediaGalleryRequest);
     }
 
@@ -122,7 +122,7 @@ public class EditProfileViewModel : PageViewModel
         if (!_avatarUrl.IsEmpty() && !_outfitterUserRole)
             selectItems.Add(new Tuple<string, bool>("Remove photo", true));
 
-        var selectedIndex = await UserInteraction.ShowMultipleItems("Select image", selectItems: selectItems);
+        var selectedIndex = await UserInteraction.ShowMultipleItems("Select image", null, selectItems);
         if (selectedIndex != null)
         {
             NamedFile photo = null;

@@ -80,12 +80,11 @@ public class PrivacyViewModel : PageViewModel
     {
         var (shouldContinue, email) = await UserInteraction.ShowContinueWithField(
             title: "WARNING!",
-            text: "Deleting your account can not be undone. All personal information will be lost. " +
+            message: "Deleting your account can not be undone. All personal information will be lost. " +
                   "To proceed with the deletion process please enter your account email below.",
-            continueText: "Delete",
-            cancelText: "Cancel",
-            fieldPlaceholder: "Email",
-            showCancel: true);
+            positiveTitle: "Delete",
+            negativeTitle: "Cancel",
+            placeholder: "Email");
 
         if (!shouldContinue) return;
 

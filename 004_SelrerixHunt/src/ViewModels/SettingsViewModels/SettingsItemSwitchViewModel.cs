@@ -10,7 +10,7 @@ public class SettingsItemSwitchViewModel : SettingsItemViewModel
     private bool _enabled;
     private IMvxCommand<SettingsItemSwitchViewModel> _switchCommand;
 
-    public SettingsItemSwitchViewModel(string title, bool enabled) : base(title)
+    public SettingsItemSwitchViewModel(string title, bool enabled = false) : base(title)
     {
         // Runs before SwitchCommand is assigned, so the initial value never invokes the command.
         Enabled = enabled;

@@ -317,7 +317,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             }));
             // Here the package flag comes from the price type, not from whether a package count
             // was chosen.
-            PackageTour = huntDetails.TourPriceType == HuntPriceType.Package;
+            PackageTour = huntDetails.TourPriceType == HuntPriceType.PackagePrice;
             PackageDetails = bookingParameters.NumberOfPackages.HasValue
                 ? "package".ToQuantity(bookingParameters.NumberOfPackages.Value)
                 : null;
@@ -357,7 +357,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             // An absolute discount takes precedence over a percentage, for example "$50 discount
             // applied" or "10% discount applied". The currency string must parse as Currency.
             var result = voucher.AbsoluteDiscount.HasValue
-                ? $"{EnumHelpers.Enum<Currency>.Parse(voucher.AbsoluteDiscountCurrency).DisplayName()}{voucher.AbsoluteDiscount}"
+                ? $"{voucher.AbsoluteDiscountCurrency.Value.DisplayName()}{voucher.AbsoluteDiscount}"
                 : $"{voucher.PercentageDiscount}%";
             return result + " discount applied";
         }

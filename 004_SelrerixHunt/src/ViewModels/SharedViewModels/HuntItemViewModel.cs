@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Selrerix.EnumHelpers;
 using Selrerix.Hunt.Api.Models.Hunts;
+using Selrerix.Hunt.Domain.AnimalTypes;
 using Selrerix.Hunt.Domain.Hunts;
 using Humanizer;
 using MvvmCross.Commands;
@@ -144,7 +145,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             // No-lead is taken from the hunting method flags, not from a separate field.
             this.Stickers = new HuntStickersViewModel(
                 hunt.PremiumHunt,
-                hunt.TourType.HasFlag(Domain.Hunts.HuntingMethods.NoLead),
+                hunt.TourType.HasFlag(Domain.Hunts.HuntingMethods.MeatHunt),
                 hunt.CancellationHunt,
                 hunt.HasTourPriceDiscount,
                 hunt.HasDailyRateDiscount,
@@ -426,27 +427,27 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             var features = HuntFeature.None;
 
             if (hunt.PackageTour)
-                features |= HuntFeature.Package;
+                features |= HuntFeature.PackageTour;
 
             // The guidance type is one value, so at most one of SelfGuided and Guided is ever
             // added.
             if (hunt.GuidanceType == GuidanceType.SelfGuided)
                 features |= HuntFeature.SelfGuided;
 
-            if (hunt.GuidanceType == GuidanceType.FullyGuided)
+            if (hunt.GuidanceType == GuidanceType.Guided)
                 features |= HuntFeature.Guided;
 
             if (hunt.FamilyFriendly)
-                features |= HuntFeature.Family;
+                features |= HuntFeature.FamilyFriendly;
 
             if (hunt.DisabledFriendly)
-                features |= HuntFeature.Disabled;
+                features |= HuntFeature.DisabledFriendly;
 
             if (hunt.HasFishing)
                 features |= HuntFeature.Fishing;
 
             if (hunt.FencedTerritory)
-                features |= HuntFeature.Fenced;
+                features |= HuntFeature.FencedArea;
 
             if(hunt.HasGunRental)
                 features |= HuntFeature.GunRental;
@@ -462,14 +463,14 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             if ((hunt.GameClassification & GameClassification.DangerousGame) == GameClassification.DangerousGame)
                 features |= HuntFeature.DangerousGame;
 
-            if ((hunt.GameClassification & GameClassification.GameBird) == GameClassification.GameBird)
-                features |= HuntFeature.GameBird;
+            if ((hunt.GameClassification & GameClassification.WingShooting) == GameClassification.WingShooting)
+                features |= HuntFeature.WingShooting;
 
             if ((hunt.GameClassification & GameClassification.Boar) == GameClassification.Boar)
                 features |= HuntFeature.Boar;
 
-            if ((hunt.GameClassification & GameClassification.Predator) == GameClassification.Predator)
-                features |= HuntFeature.Predator;
+            if ((hunt.GameClassification & GameClassification.Predators) == GameClassification.Predators)
+                features |= HuntFeature.Predators;
 
             if ((hunt.GameClassification & GameClassification.Waterfowl) == GameClassification.Waterfowl)
                 features |= HuntFeature.Waterfowl;
@@ -485,7 +486,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
 
             // Needs both GameBird and PlainsGame at once; either one alone does not add this
             // feature.
-            if((hunt.GameClassification & GameClassification.GameBird) == GameClassification.GameBird
+            if((hunt.GameClassification & GameClassification.WingShooting) == GameClassification.WingShooting
             && (hunt.GameClassification & GameClassification.PlainsGame) == GameClassification.PlainsGame)
                 features |= HuntFeature.PredatorAndSmallGames;
 

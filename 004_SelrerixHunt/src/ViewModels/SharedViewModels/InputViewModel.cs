@@ -2,6 +2,7 @@ using Selrerix.Mobile.Infrastructure;
 using MvvmCross.ViewModels;
 using System;
 using System.Runtime.CompilerServices;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 
 namespace Selrerix.Hunt.ViewModels.SharedViewModels
 {

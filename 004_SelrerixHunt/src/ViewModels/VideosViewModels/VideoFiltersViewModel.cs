@@ -13,6 +13,7 @@ using JetBrains.Annotations;
 using MvvmCross.Commands;
 using MvvmCross.Plugin.Messenger;
 using Selrerix.Hunt.Services;
+using Selrerix.Mobile.Extensions;
 
 namespace Selrerix.Hunt.ViewModels.VideosViewModels
 {
@@ -54,7 +55,7 @@ namespace Selrerix.Hunt.ViewModels.VideosViewModels
             
             // Execution changes are reported automatically so bindings follow whether a search is
             // running.
-            TriggerSearchCommand = CreateAsyncCommand(nameof(TriggerSearchCommand), TriggerSearch, autoExecuteChange: true);
+            TriggerSearchCommand = CreateAsyncCommand(nameof(TriggerSearchCommand), TriggerSearch, allowConcurrentExecutions: true);
             ResetCommand = CreateCommand(nameof(ResetCommand), Reset);
             CloseCommand = CreateAsyncCommand<bool>(nameof(CloseCommand), Close);
         }
@@ -137,7 +138,7 @@ namespace Selrerix.Hunt.ViewModels.VideosViewModels
 
             // Autocomplete load failures are swallowed without a message; the screen still works
             // with free text.
-            ExceptionGuardedCall(InitAutoComplete, showError: false);
+            InitAutoComplete().Forget();
                         
             return base.Initialize();
         }

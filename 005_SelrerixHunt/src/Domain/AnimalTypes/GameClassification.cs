@@ -20,5 +20,8 @@ public enum GameClassification : long
     Predators = 64,
     WingShooting = 128,
     Waterfowl = 256,
-    [Display(Name = "Sheep & Goat")] SheepGoat = 512
+    [Display(Name = "Sheep & Goat")] SheepGoat = 512,
+    Boar = 1024,
+    FishingInBoat = 2048,
+    DeerAndMooseFamily = 4096
 }

@@ -30,5 +30,10 @@ public enum HuntFeature
     Waterfowl = 1 << 15,
     BigFive = 1 << 16,
     SheepAndGoat = 1 << 17,
-    NoAccommodation = 1 << 18
+    NoAccommodation = 1 << 18,
+    Guided = 1 << 19,
+    Boar = 1 << 20,
+    FishingInBoat = 1 << 21,
+    DeerAndMooseFamily = 1 << 22,
+    PredatorAndSmallGames = 1 << 23
 }

@@ -5,7 +5,6 @@ using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Views;
 using AndroidX.Core.Widget;
-using Selrerix.Mobile.Events;
 using static Android.Graphics.Paint;
 
 namespace Selrerix.Mobile.Droid.Views.DatesCalendar

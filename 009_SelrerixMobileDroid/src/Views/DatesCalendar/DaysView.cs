@@ -186,8 +186,8 @@ namespace Selrerix.Mobile.Droid.Views.DatesCalendar
         {
             // With only one end set, that day shows as Single and no middle is drawn.
             var isRangeSelected = _startDay != null && _endDay != null;
-            if (day == _startDay) return isRangeSelected ? DaySelectionState.StartPoint : DaySelectionState.Single;
-            if (day == _endDay) return isRangeSelected ? DaySelectionState.EndPoint : DaySelectionState.Single;
+            if (day == _startDay) return isRangeSelected ? DaySelectionState.StartPoint : DaySelectionState.SinglePoint;
+            if (day == _endDay) return isRangeSelected ? DaySelectionState.EndPoint : DaySelectionState.SinglePoint;
             // Comparisons with a null bound are false, so a middle exists only when both bounds
             // are set.
             if (day > _startDay && day < _endDay) return DaySelectionState.MiddlePoint;

@@ -1,6 +1,5 @@
 using Selrerix.Hunt.Services;
 using Selrerix.Hunt.ViewModels.MainViewModels;
-using Selrerix.Mobile.Services.Interfaces;
 using Selrerix.Mobile.ViewModels;
 using MvvmCross.ViewModels;
 
