@@ -1,0 +1,55 @@
+using Selrerix.Hunt.Models;
+using Xunit;
+
+namespace Selrerix.Tests;
+
+/// <summary>
+/// Rules of 004 that sign-in, lists and chats rest on.
+/// </summary>
+public class CoreRulesTests
+{
+    [Fact]
+    public void Tokens_AreRefreshableOnlyWithBothTokensAndALiveRefreshToken()
+    {
+        var tokens = new JwtTokens { AccessToken = "a", RefreshToken = "r", RefreshTokenExpiresOn = DateTime.UtcNow.AddDays(1) };
+        Assert.True(tokens.IsRefreshable);
+
+        tokens.RefreshTokenExpiresOn = DateTime.UtcNow.AddMinutes(-1);
+        Assert.False(tokens.IsRefreshable);
+
+        tokens.RefreshTokenExpiresOn = DateTime.UtcNow.AddDays(1);
+        tokens.AccessToken = "";
+        Assert.False(tokens.IsRefreshable);
+    }
+
+    [Fact]
+    public void PagedList_KnowsItsLastPageAndMapsItems()
+    {
+        var page = PageCollectionResponse<string>.FromPagedResponse(
+            new PagedResponse<int> { Items = new List<int> { 1, 2 }, PageIndex = 2, PageSize = 10, TotalCount = 20 },
+            i => $"#{i}");
+
+        Assert.True(page.IsLastPage);
+        Assert.False(page.IsFirstPage);
+        Assert.Equal(new[] { "#1", "#2" }, page.Items);
+    }
+
+    [Fact]
+    public void ChatFilter_MatchesTitleOrLastRealMessageIgnoringCase()
+    {
+        var chat = new Chat
+        {
+            Title = "Elk hunt in Montana",
+            Messages = new List<ChatMessage>
+            {
+                new() { Text = "Are the dates free?", SendTime = DateTime.UtcNow.AddHours(-1) },
+                new() { Text = "system note", SendTime = DateTime.UtcNow, IsSystemMessage = true }
+            }
+        };
+
+        Assert.True(chat.MatchesFilter("MONTANA"));
+        Assert.True(chat.MatchesFilter("dates"));
+        Assert.False(chat.MatchesFilter("system"));
+        Assert.True(chat.MatchesFilter("  "));
+    }
+}
