@@ -1,4 +1,7 @@
+using MvvmCross.ViewModels;
 using Selrerix.Hunt.Models;
+using Selrerix.Hunt.ViewModels.HuntSearchViewModels;
+using Selrerix.Mobile.Infrastructure;
 using Xunit;
 
 namespace Selrerix.Tests;
@@ -51,5 +54,17 @@ public class CoreRulesTests
         Assert.True(chat.MatchesFilter("dates"));
         Assert.False(chat.MatchesFilter("system"));
         Assert.True(chat.MatchesFilter("  "));
+    }
+
+    [Fact]
+    public void NavigationMode_TravelsInThePresentationBundleToThePresenter()
+    {
+        var request = new MvxViewModelRequest(typeof(SearchHuntsViewModel), null, PresentationHelper.ChildPresentaion);
+
+        Assert.True(request.ContainsNavigationMode(PresentationNavigationMode.Child));
+        Assert.False(request.ContainsNavigationMode(PresentationNavigationMode.PushNotification));
+        Assert.True(request.ContainsNavigationMode(out PresentationNavigationMode? mode));
+        Assert.Equal(PresentationNavigationMode.Child, mode);
+        Assert.False(new MvxViewModelRequest(typeof(SearchHuntsViewModel)).ContainsNavigationMode(out _));
     }
 }
