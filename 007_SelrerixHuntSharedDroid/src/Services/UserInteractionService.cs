@@ -174,7 +174,7 @@ public class UserInteractionService : UserInteractionServiceBase
         return tcs.Task;
     }
 
-    public override Task<(bool isOk, string text)> ShowContinueWithField(string title, string message, string positiveTitle, string negativeTitle, string placeholder, bool destructive = false)
+    public override Task<(bool, string)> ShowContinueWithField(string title, string message, string positiveTitle, string negativeTitle, string placeholder, bool destructive = false)
     {
         var tcs = new TaskCompletionSource<(bool, string)>();
 

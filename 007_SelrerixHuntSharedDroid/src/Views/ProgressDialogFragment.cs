@@ -63,7 +63,7 @@ public class ProgressDialogFragment : AndroidX.Fragment.App.DialogFragment
         UpdateLayout();
     }
 
-    public override void OnConfigurationChanged(Configuration newConfig)
+    public override void OnConfigurationChanged(Android.Content.Res.Configuration newConfig)
     {
         base.OnConfigurationChanged(newConfig);
         UpdateLayout();
