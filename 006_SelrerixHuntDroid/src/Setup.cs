@@ -1,7 +1,6 @@
 using Android.Views;
 using Android.Widget;
 using Selrerix.Mobile.Droid.Infrastructure;
-using Selrerix.Hunt.Core;
 using Selrerix.Hunt.Droid.Binders;
 using Selrerix.Hunt.Droid.Converters;
 using Selrerix.Hunt.Droid.Infrastructure;

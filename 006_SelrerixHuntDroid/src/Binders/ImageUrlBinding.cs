@@ -66,7 +66,7 @@ namespace Selrerix.Hunt.Droid.Binders
 
                 if (Uri.IsWellFormedUriString(data, UriKind.Relative))
                 {
-                    Glide.With(Android.App.Application.Context).Load(new File(data)).Into(layout);
+                    Glide.With(Android.App.Application.Context).Load(new Java.IO.File(data)).Into(layout);
                 }
             }
         }

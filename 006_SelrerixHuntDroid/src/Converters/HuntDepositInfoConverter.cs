@@ -26,11 +26,11 @@ public class HuntDepositInfoConverter : BulletListTextConverter
 
         var list = new List<SpannableString>();
 
-        if (terms.DepositType != DepositType.Undefined)
+        if (terms.DepositType != DepositType.NoDeposit)
         {
             // Percentage types show, for example, "20% <type name>"; Fixed shows the currency and
             // the amount, for example "$1,500".
-            if (terms.DepositType != DepositType.Fixed)
+            if (terms.DepositType != DepositType.FixedSum)
             {
                 list.Add(new SpannableString($"{terms.DepositAmount}% {terms.DepositType.DisplayName().ToLower()}"));
             }

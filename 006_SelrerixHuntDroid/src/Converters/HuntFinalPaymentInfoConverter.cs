@@ -34,7 +34,7 @@ namespace Selrerix.Hunt.Droid.Converters
             // Every period except day of arrival reads FinalPaymentDeadlineInDays.Value, so it
             // must be set there; for example 3 gives "3 days" followed by the lowercased period
             // name.
-            if(terms.FinalPaymentPeriod != FinalPaymentPeriod.DayOfArrival)
+            if(terms.FinalPaymentPeriod != FinalPaymentPeriod.Onsite)
             {
                 finalPayment.Add(new SpannableString("day".ToQuantity(terms.FinalPaymentDeadlineInDays.Value) + " " + 
                     terms.FinalPaymentPeriod.DisplayName().ToLower()));

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Graphics;
 using AndroidX.Core.Content;
-using Selrerix.Hunt.Droid.Resources;
 using MvvmCross.Converters;
 using System;
 using System.Globalization;

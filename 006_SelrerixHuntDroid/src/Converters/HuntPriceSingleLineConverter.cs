@@ -2,7 +2,6 @@ using Android.App;
 using Android.Graphics;
 using Android.Text;
 using Android.Text.Style;
-using Selrerix.Hunt.Droid.Resources;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using MvvmCross.Converters;
 using System;

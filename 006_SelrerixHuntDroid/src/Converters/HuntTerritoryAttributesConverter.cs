@@ -40,7 +40,7 @@ namespace Selrerix.Hunt.Droid.Converters
             }
 
             // Turns the language flags into a list; an empty result leaves the line out.
-            var languagesSpoken = value.LanguagesSpokenByStaff.FromFlags(true).ToList();
+            var languagesSpoken = value.LanguagesSpokenByStaff.ExtractFlags().ToList();
             if (languagesSpoken.Any())
             {
                 output.Append(GetSpanString("Languages spoken by staff: ", string.Join(", ", languagesSpoken)));

@@ -1,4 +1,3 @@
-using Selrerix.Hunt.Droid.Resources;
 using Selrerix.Hunt.Models;
 using MvvmCross.Converters;
 using System;
@@ -15,8 +14,8 @@ namespace Selrerix.Hunt.Droid.Converters
         {
             return value switch
             {
-                MenuItemsCountType.Exclamation => Resource.Drawable.RedBadge,
-                MenuItemsCountType.Alert => Resource.Drawable.GoldBadge,
+                MenuItemsCountType.Warning => Resource.Drawable.RedBadge,
+                MenuItemsCountType.Notification => Resource.Drawable.GoldBadge,
                 _ => Resource.Drawable.WhiteBadge,
             };
         }

@@ -1,7 +1,6 @@
 using Android.App;
 using Android.Graphics;
 using AndroidX.Core.Content;
-using Selrerix.Hunt.Droid.Resources;
 using Selrerix.Hunt.Models;
 using MvvmCross.Converters;
 using System;
@@ -16,7 +15,7 @@ namespace Selrerix.Hunt.Droid.Converters
     {
         protected override Color Convert(MenuItemsCountType value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value == MenuItemsCountType.Alert)
+            if (value == MenuItemsCountType.Notification)
             {
                 return new Color(ContextCompat.GetColor(Application.Context, Resource.Color.gold));
             }

@@ -1,4 +1,3 @@
-using Selrerix.Hunt.Droid.Resources;
 using MvvmCross.Converters;
 using System;
 using System.Globalization;

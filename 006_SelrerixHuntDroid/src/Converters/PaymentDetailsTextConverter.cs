@@ -8,7 +8,6 @@ using Android.Text.Style;
 using AndroidX.Core.Content;
 using Selrerix.ExternalTypeExtensions;
 using Selrerix.Hunt.Commands.Finance;
-using Selrerix.Hunt.Extensions;
 using MvvmCross.Converters;
 
 namespace Selrerix.Hunt.Droid.Converters

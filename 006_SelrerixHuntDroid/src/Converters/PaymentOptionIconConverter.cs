@@ -1,6 +1,5 @@
 using System.Globalization;
 using Selrerix.Finance;
-using Selrerix.Hunt.Extensions;
 using MvvmCross.Converters;
 
 namespace Selrerix.Hunt.Droid.Converters
@@ -16,9 +15,8 @@ namespace Selrerix.Hunt.Droid.Converters
             return value switch
             {
                 PaymentMethod.Card => Resource.Drawable.ic_payment_card,
-                PaymentMethod.DirectTransfer => Resource.Drawable.ic_payment_directransfer,
-                PaymentMethod.AccountPayment => Resource.Drawable.ic_payment_account,
-                PaymentMethod.Cash => Resource.Drawable.ic_payment_cash,
+                PaymentMethod.BankTransfer => Resource.Drawable.ic_payment_directransfer,
+                PaymentMethod.ACH => Resource.Drawable.ic_payment_account,
                 _ => -1
             };
         }

@@ -13,8 +13,8 @@ namespace Selrerix.Hunt.Droid.Converters
         {
             return value switch
             {
-                SearchItemType.Region => Resource.Drawable.ic_favourites_fill,
-                SearchItemType.Species => Resource.Drawable.ic_species,
+                SearchItemType.Destination => Resource.Drawable.ic_favourites_fill,
+                SearchItemType.Animal => Resource.Drawable.ic_species,
                 _ => -1
             };
         }

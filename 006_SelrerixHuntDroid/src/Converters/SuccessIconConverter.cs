@@ -1,5 +1,4 @@
 using System.Globalization;
-using Selrerix.Hunt.Extensions;
 using MvvmCross.Converters;
 
 namespace Selrerix.Hunt.Droid.Converters

@@ -26,7 +26,7 @@ namespace Selrerix.Hunt.Droid.Converters
             {
                 // Deposit types other than a fixed amount are shown as a percentage followed by
                 // the type's name, e.g. "Deposit: 30% of total".
-                if (termsOfPayment.DepositType != Domain.Hunts.DepositType.FixedAmount)
+                if (termsOfPayment.DepositType != Domain.Hunts.DepositType.FixedSum)
                 {
                     list.Add($"Deposit: {termsOfPayment.DepositAmount}% {termsOfPayment.DepositType.DisplayName().ToLower()}");
                 }
@@ -49,7 +49,7 @@ namespace Selrerix.Hunt.Droid.Converters
                 list.Add(termsOfPayment.DepositType.DisplayName());
             }
 
-            if (termsOfPayment.FinalPaymentPeriod != Domain.Hunts.FinalPaymentPeriod.OnArrival)
+            if (termsOfPayment.FinalPaymentPeriod != Domain.Hunts.FinalPaymentPeriod.Onsite)
             {
                 // Every period other than on arrival reads FinalPaymentDeadlineInDays.Value, which
                 // throws if that value is null.

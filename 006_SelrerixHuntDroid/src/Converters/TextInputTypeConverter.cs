@@ -17,16 +17,14 @@ namespace Selrerix.Hunt.Droid.Converters
                     return InputTypes.TextVariationEmailAddress;
 
                 case InputContentType.Name:
-                case InputContentType.Address:
-                case InputContentType.City:
                     return InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
-                case InputContentType.Website:
+                case InputContentType.Uri:
                     return InputTypes.TextVariationUri;
                 case InputContentType.Phone:
                     return InputTypes.ClassPhone;
                 case InputContentType.Number:
                     return InputTypes.ClassNumber;
-                case InputContentType.Weight:
+                case InputContentType.Decimal:
                     return InputTypes.ClassNumber | InputTypes.NumberFlagDecimal;
                 default:
                     return InputTypes.ClassText;

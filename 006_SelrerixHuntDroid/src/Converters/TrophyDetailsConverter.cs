@@ -6,7 +6,6 @@ using Android.Text;
 using Android.Text.Style;
 using AndroidX.Core.Content;
 using Selrerix.EnumHelpers;
-using Selrerix.Hunt.Domain.AnimalSpecies;
 using Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels;
 using MvvmCross.Converters;
 

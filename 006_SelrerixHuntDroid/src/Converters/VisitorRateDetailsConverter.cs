@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.Text;
 using Android.Text.Style;
 using Selrerix.EnumHelpers;
-using Selrerix.Hunt.Domain.ObservingPrice;
 using Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels;
 using MvvmCross.Converters;
 

@@ -4,7 +4,6 @@ using Android.OS;
 
 using Selrerix.ExternalTypeExtensions;
 using Selrerix.Hunt.Services;
-using Selrerix.Mobile.Infrastructures.TaskScheduler;
 
 using MvvmCross;
 using MvvmCross.Platforms.Android.Core;

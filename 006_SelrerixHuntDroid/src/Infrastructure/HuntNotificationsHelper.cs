@@ -10,7 +10,6 @@ using Selrerix.ExternalTypeExtensions;
 using Selrerix.Hunt.Domain.PushNotifications;
 using Selrerix.Hunt.Models;
 using Selrerix.Mobile.Droid.Infrastructure;
-using Selrerix.Mobile.Infrastructures.TaskScheduler;
 
 using Firebase.Messaging;
 

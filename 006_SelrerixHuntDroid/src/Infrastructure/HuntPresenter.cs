@@ -25,8 +25,6 @@ using Selrerix.Hunt.Droid.Views.LoginViews;
 using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Selrerix.Hunt.ViewModels.LoginViewModels;
 using Selrerix.Hunt.Models;
-using Selrerix.Hunt.Droid.Views.MembershipViews;
-using Selrerix.Hunt.ViewModels.MembershipViewModels;
 using Selrerix.Hunt.ViewModels;
 using Selrerix.Hunt.ViewModels.BookingsHunterViewModels;
 

@@ -25,7 +25,7 @@ public static class HuntViewHelper
     /// Lets content draw under a transparent status bar, unlike UpdateStatusBarState which makes
     /// the window fit the system bars.
     /// </summary>
-    public static void TransparentStatusBar(Activity activity, StatusBarState state)
+    public static void TransparentStatusBar(this Activity activity, StatusBarState state)
     {
         // The window must draw the system bar backgrounds itself, and the translucent flag must be
         // off, or the transparent colour set next has no effect.
@@ -81,7 +81,7 @@ public static class HuntViewHelper
         controller.AppearanceLightStatusBars = state == StatusBarState.Light;
     }
 
-    public static void SetDarkBottomNavigation(Activity activity)
+    public static void SetDarkBottomNavigation(this Activity activity)
     {
         SetBottomNavigationBackground(
             activity,

@@ -7,7 +7,6 @@ using Android.OS;
 using Firebase.Analytics;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
 using MvvmCross.Plugin.Messenger;
-using Selrerix.Mobile.Models.Core;
 using Selrerix.Hunt.Infrastructure;
 using Selrerix.Hunt.Services;
 

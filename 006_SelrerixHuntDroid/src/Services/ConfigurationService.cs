@@ -1,6 +1,7 @@
 using Selrerix.Hunt.Droid.Infrastructure;
 using Selrerix.Hunt.Services;
 using Selrerix.Mobile.Infrastructure;
+using Selrerix.Mobile.Droid.Infrastructure;
 using Selrerix.Mobile.Services;
 
 namespace Selrerix.Hunt.Droid.Services

@@ -49,7 +49,7 @@ public class NotificationReceiver : FirebaseMessagingService
         var mvx = MvxAndroidSetupSingleton.EnsureSingletonAvailable(Application);
         mvx.EnsureInitialized();
 
-        if (NotificationService.TryParseNotification(message, out var notification))
+        if (Selrerix.Hunt.Droid.Services.NotificationService.TryParseNotification(message, out var notification))
         {
             // A notification is shown only if the shared service accepts it, so the shared logic
             // can suppress it, e.g. for a chat already open.

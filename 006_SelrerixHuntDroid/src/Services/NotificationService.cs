@@ -24,7 +24,6 @@ using Selrerix.Hunt.Droid.Views.MainViews;
 using Selrerix.Hunt.Models;
 using Selrerix.Hunt.Services;
 using Selrerix.Mobile.Extensions;
-using Selrerix.Mobile.Infrastructures.TaskScheduler;
 
 using Microsoft.Extensions.Logging;
 using Microsoft.Maui.ApplicationModel;

@@ -22,7 +22,6 @@ using MvvmCross.Platforms.Android.Binding.Views;
 using Selrerix.Mobile.Droid.Infrastructure;
 using Android.Gms.Maps.Model;
 using Android.Util;
-using Selrerix.Hunt.Droid.Views.UIKit;
 using AndroidX.RecyclerView.Widget;
 using Selrerix.Mobile.Droid.Extensions;
 using MvvmCross.Binding.BindingContext;

@@ -24,7 +24,7 @@ public static class ViewHelper
     /// <summary>
     /// Uses system display metrics and truncates, e.g. 15 dp at density 2.625 gives 39 px.
     /// </summary>
-    public static int DpToPx(int dp) {
+    public static int DpToPx(this int dp) {
         return (int)TypedValue.ApplyDimension(ComplexUnitType.Dip, dp, Resources.System.DisplayMetrics);
     }
     

@@ -875,6 +875,7 @@ namespace Bumptech.Glide
     {
         public RequestBuilder Load(string url) => new(url);
         public RequestBuilder Load(int resourceId) => new(null) { ResourceId = resourceId };
+        public RequestBuilder Load(Java.IO.File file) => new("file://" + file.AbsolutePath);
     }
     public sealed class RequestBuilder : Java.Lang.Object
     {

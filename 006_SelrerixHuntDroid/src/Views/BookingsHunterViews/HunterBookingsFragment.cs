@@ -10,7 +10,6 @@ using Selrerix.Hunt.ViewModels.BookingsHunterViewModels;
 using Selrerix.Hunt.Droid.Infrastructure;
 using Selrerix.Hunt.Droid.Views.SharedViews;
 using Selrerix.Mobile.Droid.Infrastructure;
-using Selrerix.Mobile.ViewModels.BaseViewModels;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;

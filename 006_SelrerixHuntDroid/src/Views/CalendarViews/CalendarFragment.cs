@@ -8,7 +8,6 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Selrerix.ExternalTypeExtensions;
-using Selrerix.Hunt.Core;
 using Selrerix.Hunt.Droid.Extensions;
 using Selrerix.Hunt.Droid.Infrastructure;
 using Selrerix.Hunt.ViewModels.CalendarViewModels;

@@ -1,6 +1,5 @@
 using Android.Views;
 using MvvmCross.Converters;
-using Selrerix.Hunt.Droid.Views.CalendarViews.FieldItemTemplates;
 using Selrerix.Hunt.ViewModels;
 using Selrerix.Hunt.ViewModels.CalendarViewModels;
 

@@ -203,7 +203,7 @@ namespace Selrerix.Hunt.Droid.Views.ChatViews
                 switch (item)
                 {
                     case ChatMessageTextItemViewModel textItem:
-                        if (item.Direction != Models.ChatMessageDirection.Incoming)
+                        if (item.Direction != Models.ChatMessageDirection.Income)
                         {
                             return _textOutcomingType;
                         }
@@ -212,7 +212,7 @@ namespace Selrerix.Hunt.Droid.Views.ChatViews
                             return _textIncomingType;
                         }
                     case ChatMessageImageItemViewModel imageItem:
-                        if (item.Direction != Models.ChatMessageDirection.Incoming)
+                        if (item.Direction != Models.ChatMessageDirection.Income)
                         {
                             return _imageOutcomingType;
                         }
@@ -221,7 +221,7 @@ namespace Selrerix.Hunt.Droid.Views.ChatViews
                             return _imageIncomingType;
                         }
                     case ChatMessageFileItemViewModel fileItem:
-                        if (item.Direction != Models.ChatMessageDirection.Incoming)
+                        if (item.Direction != Models.ChatMessageDirection.Income)
                         {
                             return _fileOutcomingType;
                         }

@@ -20,26 +20,19 @@ namespace Selrerix.Hunt.Droid.Views.HuntPriceCalculatorViews
             var menuItem = item as PricePartViewModel;
             switch (menuItem.Type)
             {
-                case PricePartType.HeadTitle: return Resource.Layout.HuntPriceHeadTitleItem;
-                case PricePartType.DatesTitle: return Resource.Layout.HuntPriceDatesTitleItem;
+                case PricePartType.HuntingPeriod: return Resource.Layout.HuntPriceDatesTitleItem;
                 // Accommodation and hunting-area parts pick their layout from flags on the shared
                 // calculator, so changing those flags needs the list rebound to take effect.
                 case PricePartType.Accommodation:
                     return menuItem.Calculator.HasMultipleAccommodation
                         ? Resource.Layout.HuntPriceMultipleAccommodationItem
                         : Resource.Layout.HuntPriceSingleAccommodationItem;
-                case PricePartType.HuntingArea:
-                    return menuItem.Calculator.PackageTour
-                        ? Resource.Layout.HuntPricePackageHuntingAreaItem
-                        : Resource.Layout.HuntPriceRegularHuntingAreaItem;
-                case PricePartType.SpeciesCategory:
+                case PricePartType.TrophyCategoryHeader:
                     // SpeciesCategory items must be PriceSpeciesCategoryViewModel; another subtype
                     // fails on the cast result.
                     return (menuItem as PriceSpeciesCategoryViewModel).IsPrimary
                         ? Resource.Layout.HuntPricePrimarySpeciesCategoryItem
                         : Resource.Layout.HuntPriceSecondarySpeciesCategoryItem;
-                case PricePartType.NoHuntingOption: return Resource.Layout.HuntPriceNoHuntingOptionItem;
-                case PricePartType.Options: return Resource.Layout.HuntPriceOptionsItem;
             }
 
             // A new PricePartType must be added here or its row throws while the list is built.

@@ -149,7 +149,7 @@ namespace Selrerix.Hunt.Droid.Views.HuntSearchViews
 
         private void ViewModelPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(ViewModel!.MapVisible))
+            if (e.PropertyName == nameof(ViewModel.MapVisible))
             {
                 UpdateMapButton();
                 // The map fragment is created lazily the first time the map is shown and then
@@ -163,7 +163,7 @@ namespace Selrerix.Hunt.Droid.Views.HuntSearchViews
 
         private void HuntsSearchPanelPropertyChanged(object? sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(ViewModel!.HuntsSearchPanel.Reloading))
+            if (e.PropertyName == nameof(ViewModel.HuntsSearchPanel.Reloading))
             {
                 UpdateShimmerTitle();
             }

@@ -13,7 +13,6 @@ using AndroidX.Core.SplashScreen;
 using Google.Android.Material.AppBar;
 
 using Selrerix.Hunt.Droid.Infrastructure;
-using Selrerix.Hunt.Resources;
 using Selrerix.Hunt.ViewModels.LoginViewModels;
 
 using MvvmCross.Base;

@@ -37,6 +37,7 @@ using Selrerix.Hunt.ViewModels.MainViewModels;
 using Selrerix.Hunt.ViewModels.ProfileViewModels;
 using Selrerix.Mobile.Droid.Infrastructure;
 using Selrerix.Mobile.Infrastructure;
+using Timer = Selrerix.Mobile.Infrastructure.Timer;
 using Microsoft.Maui.ApplicationModel;
 using MvvmCross;
 using MvvmCross.Base;
@@ -183,7 +184,7 @@ public class MainActivity : Activity<MainViewModel>
             Timer.SheduleAction(() =>
             {
                 ViewModel.ProcessNotificationCommand.Execute(pushNotification);
-            }, ms: 100);
+            }, 100);
         }
     }
 

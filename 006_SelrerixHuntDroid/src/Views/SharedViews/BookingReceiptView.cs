@@ -4,7 +4,6 @@ using Android.Util;
 using MvvmCross.Base;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.Views;
-using Selrerix.Mobile.Bookings.ViewModels;
 using MvvmCross.Commands;
 using Color = Android.Graphics.Color;
 using Android.Text;

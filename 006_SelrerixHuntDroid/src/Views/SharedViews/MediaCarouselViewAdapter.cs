@@ -511,11 +511,11 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 // resuming after buffering or a seek reports Play again.
                 if (playbackState == IPlayer.StateReady && playWhenReady)
                 {
-                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Play);
+                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Started);
                 }
                 else if (playbackState == IPlayer.StateEnded)
                 {
-                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Stop);
+                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Ended);
                 }
             }
 
@@ -529,7 +529,7 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 {
                     // With repeat-one, a loop back to the start arrives as an auto transition
                     // rather than an ended state, so each loop is reported as Stop.
-                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Stop);
+                    _videoItem.RisePlaybackEventCommand.Execute(VideoPlaybackEventType.Ended);
                 }
             }
 

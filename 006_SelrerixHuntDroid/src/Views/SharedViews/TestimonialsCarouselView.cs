@@ -4,8 +4,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using AndroidX.RecyclerView.Widget;
-using Selrerix.Hunt.Droid.Presenters.Popups;
-using Selrerix.Hunt.Droid.Presenters.SnapHelpers;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
 
 namespace Selrerix.Hunt.Droid.Views.SharedViews
