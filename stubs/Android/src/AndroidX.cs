@@ -39,6 +39,7 @@ namespace AndroidX.Lifecycle
             if (now >= State.Resumed) o.OnStateChanged(_owner, Event.OnResume);
         }
         public void RemoveObserver(ILifecycleObserver observer) { lock (_observers) _observers.Remove(observer); }
+        internal void Clear() { lock (_observers) _observers.Clear(); }
         internal void Dispatch(Event e)
         {
             ILifecycleObserver[] all;
@@ -62,6 +63,8 @@ namespace AndroidX.Lifecycle
             _state = e switch { Lifecycle.Event.OnStart or Lifecycle.Event.OnPause => Lifecycle.State.Started, Lifecycle.Event.OnResume => Lifecycle.State.Resumed, _ => Lifecycle.State.Created };
             Lifecycle.Dispatch(e);
         }
+        /// <summary>A new app process: created again, without observers.</summary>
+        internal void Reset() { _state = Lifecycle.State.Created; Lifecycle.Clear(); }
     }
 }
 
@@ -163,6 +166,12 @@ namespace AndroidX.Fragment.App
         public FragmentContainerView(Context context, Android.Util.IAttributeSet attrs) : base(context, attrs) { }
         internal string FragmentClass;
         internal bool Attached;
+        // Like Android's fragment inflater factory: a <fragment> in a fragment's layout joins that fragment's child manager as it is inflated.
+        protected override void OnFinishInflate()
+        {
+            base.OnFinishInflate();
+            if (FragmentClass != null && !Attached && Fragment.Inflating is Fragment parent) parent.ChildFragmentManager.AttachInflated(this);
+        }
     }
 
     public class FragmentFactory : Java.Lang.Object
@@ -244,7 +253,9 @@ namespace AndroidX.Fragment.App
             {
                 holder.Attached = true;
                 var type = LayoutInflater.ResolveClass(holder.FragmentClass) ?? throw new Java.Lang.Exception("ClassNotFoundException: " + holder.FragmentClass);
-                BeginTransaction().Add(holder.Id, (Fragment)Activator.CreateInstance(type), holder.Tag?.ToString()).Commit();
+                var fragment = (Fragment)Activator.CreateInstance(type);
+                fragment.LayoutContainer = holder;
+                Add(fragment, holder.Id, holder.Tag?.ToString());
             }
         }
         static IEnumerable<View> Descendants(View v) => v is ViewGroup g ? g.Children.SelectMany(Descendants).Prepend(v) : new[] { v };
@@ -287,6 +298,9 @@ namespace AndroidX.Fragment.App
         FragmentManager _child;
         internal FragmentManager Manager;
         internal bool Removing;
+        internal ViewGroup LayoutContainer;
+        /// <summary>The fragment whose OnCreateView runs on this thread.</summary>
+        [ThreadStatic] internal static Fragment Inflating;
         public Fragment()
         {
             Lifecycle = new Lifecycle.Lifecycle(this, () => State);
@@ -338,8 +352,12 @@ namespace AndroidX.Fragment.App
 
         internal virtual View CreateView(LayoutInflater inflater, Bundle state)
         {
-            var container = Manager.FindContainer(Id);
-            var view = OnCreateView(inflater, container, state);
+            var container = LayoutContainer ?? Manager.FindContainer(Id);
+            var outer = Inflating;
+            Inflating = this;
+            View view;
+            try { view = OnCreateView(inflater, container, state); }
+            finally { Inflating = outer; }
             if (view != null && container != null && view.Parent == null) container.AddView(view);
             return view;
         }

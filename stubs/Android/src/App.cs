@@ -172,6 +172,30 @@ namespace Android.App
             Top?.OnBackPressed();
         }
 
+        /// <summary>
+        /// The phone switched off and on, for a new app process: activities finished (top first), dialogs, queued
+        /// work, notifications, handed-out intents, permissions and the process lifecycle cleared; a new Application
+        /// and data folder (DataDir) on next use; the sign-in answers back to their defaults.
+        /// </summary>
+        public static void Reset()
+        {
+            foreach (var a in Activities.AsEnumerable().Reverse()) Run(() => Finish(a, false));
+            foreach (var d in Dialogs) Run(d.Dismiss);
+            Queue.Clear();
+            NotificationManager.Instance.CancelAll();
+            foreach (var c in NotificationManager.Instance.NotificationChannels) NotificationManager.Instance.DeleteNotificationChannel(c.Id);
+            lock (External) External.Clear();
+            lock (Granted) Granted.Clear();
+            ProcessLifecycleOwner.Instance.Reset();
+            _processResumed = false;
+            _application = null;
+            _dataDir = null;
+            Focused = null;
+            GrantPermissions = true;
+            Biometrics = false;
+            GoogleIdToken = FacebookAccessToken = null;
+        }
+
         /// <summary>The home key and coming back: the top activity is paused and stopped, then restarted and resumed.</summary>
         public static void MoveToBackground() { Top?.PerformPause(); Top?.PerformStop(); UpdateProcess(); }
         public static void BringToForeground()

@@ -35,7 +35,8 @@ namespace AndroidX.RecyclerView.Widget
             _adapter?.Attached.Remove(this);
             _adapter = adapter;
             adapter?.Attached.Add(this);
-            Populate();
+            // As on Android, the items are bound on the next layout pass, not inside SetAdapter.
+            Android.App.Device.Post(Populate);
         }
         public Adapter GetAdapter() => _adapter;
         public void SetLayoutManager(LayoutManager layout) { _layout = layout; if (layout != null) layout.RecyclerView = this; }

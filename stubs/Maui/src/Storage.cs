@@ -21,6 +21,14 @@ namespace Microsoft.Maui
             get { lock (_outbox) return _outbox.ToList(); }
         }
 
+        /// <summary>A new app process: this data folder, an empty outbox, no sign-in page waiting.</summary>
+        public static void Reset(string dataFolder)
+        {
+            DataFolder = dataFolder;
+            lock (_outbox) _outbox.Clear();
+            Authentication.WebAuthenticator.Cancel();
+        }
+
         public static void Record(string kind, string detail)
         {
             var entry = $"{kind}: {detail}";

@@ -21,6 +21,8 @@ namespace Selrerix.Hunt.Droid.Views.HuntPriceCalculatorViews
             switch (menuItem.Type)
             {
                 case PricePartType.HuntingPeriod: return Resource.Layout.HuntPriceDatesTitleItem;
+                case PricePartType.PackagesCount: return Resource.Layout.HuntPricePackageHuntingAreaItem;
+                case PricePartType.GuestsCount: return Resource.Layout.HuntPriceNoHuntingOptionItem;
                 // Accommodation and hunting-area parts pick their layout from flags on the shared
                 // calculator, so changing those flags needs the list rebound to take effect.
                 case PricePartType.Accommodation:
@@ -33,6 +35,7 @@ namespace Selrerix.Hunt.Droid.Views.HuntPriceCalculatorViews
                     return (menuItem as PriceSpeciesCategoryViewModel).IsPrimary
                         ? Resource.Layout.HuntPricePrimarySpeciesCategoryItem
                         : Resource.Layout.HuntPriceSecondarySpeciesCategoryItem;
+                case PricePartType.FixedTrophy or PricePartType.FlexTrophy: return Resource.Layout.HuntPriceOptionsItem;
             }
 
             // A new PricePartType must be added here or its row throws while the list is built.

@@ -188,16 +188,24 @@ namespace MvvmCross.Binding
             return depth;
         }
 
+        /// <summary>Every binding diagnostic as it happens (warnings before their once-only logging, and errors).</summary>
+        public static event Action<string> Reported;
+
         /// <summary>Binding diagnostics (each message once): through the app's logger, else standard error.</summary>
         public static void Warn(string message)
         {
+            Reported?.Invoke(message);
             if (!Warned.TryAdd(message, true)) return;
             var log = MvxLogHost.Default;
             if (log != null) log.LogWarning("MvxBind: {Message}", message);
             else Console.Error.WriteLine("MvxBind: " + message);
         }
 
-        public static void Error(Exception e, string message) => MvxLogHost.Error(e, "MvxBind: " + message);
+        public static void Error(Exception e, string message)
+        {
+            Reported?.Invoke($"{message}: {e.GetBaseException().GetType().Name}: {e.GetBaseException().Message}");
+            MvxLogHost.Error(e, "MvxBind: " + message);
+        }
 
         /// <summary>"vm => vm.A.B" (boxing conversions ignored) → "A.B".</summary>
         public static string PathOf(LambdaExpression expression)

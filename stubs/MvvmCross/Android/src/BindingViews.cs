@@ -182,6 +182,24 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
     }
 
+    /// <summary>A drop-down picker: ItemsSource gives the choices, SelectedItem the picked one (two-way); SetSelection is the user picking one.</summary>
+    public class MvxSpinner : View
+    {
+        public MvxSpinner(Context context, IAttributeSet attrs) : base(context, attrs) => Clickable = true;
+
+        public event EventHandler SelectedItemChanged;
+
+        public IEnumerable ItemsSource { get; set; }
+
+        public object SelectedItem { get; set; }
+
+        public void SetSelection(int position)
+        {
+            SelectedItem = ItemsSource?.Cast<object>().ElementAtOrDefault(position);
+            SelectedItemChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+
     /// <summary>Auto-complete field: ItemsSource fills the suggestions, PartialText is the typed text, SelectedObject the picked suggestion (both two-way).</summary>
     public class MvxAutoCompleteTextView : AutoCompleteTextView
     {

@@ -250,6 +250,16 @@ namespace MvvmCross.Platforms.Android.Core
 
         private MvxAndroidSetupSingleton(MvxAndroidSetup setup) => Setup = setup;
 
+        /// <summary>For a new app process: the next EnsureSingletonAvailable creates a new Setup, and the container is gone.</summary>
+        public static void Reset()
+        {
+            lock (Lock)
+            {
+                _instance = null;
+                Mvx.IoCProvider = null;
+            }
+        }
+
         public MvxAndroidSetup Setup { get; }
 
         public static MvxAndroidSetupSingleton EnsureSingletonAvailable(Context applicationContext)

@@ -51,6 +51,7 @@ namespace MvvmCross.IoC
             public bool Singleton;
             public bool Created;
             public object Instance;
+            public Type OpenTarget;
         }
 
         private readonly Dictionary<Type, Entry> _entries = new();
@@ -60,7 +61,16 @@ namespace MvvmCross.IoC
 
         public bool CanResolve(Type type)
         {
-            lock (_entries) return _entries.ContainsKey(type);
+            lock (_entries) return _entries.ContainsKey(type) || (type.IsConstructedGenericType && Open(type) != null);
+        }
+
+        /// <summary>For IFoo&lt;T&gt; registered open (RegisterType(typeof(IFoo&lt;&gt;), typeof(Foo&lt;&gt;))): Foo&lt;T&gt;.</summary>
+        private Type Open(Type type)
+        {
+            lock (_entries)
+                return _entries.TryGetValue(type.GetGenericTypeDefinition(), out var entry) && entry.OpenTarget != null
+                    ? entry.OpenTarget.MakeGenericType(type.GetGenericArguments())
+                    : null;
         }
 
         public T Resolve<T>() where T : class => (T)Resolve(typeof(T));
@@ -83,6 +93,11 @@ namespace MvvmCross.IoC
         {
             Entry entry;
             lock (_entries) _entries.TryGetValue(type, out entry);
+            if (entry == null && type.IsConstructedGenericType && Open(type) is Type target)
+            {
+                resolved = IoCConstruct(target);
+                return true;
+            }
             if (entry == null)
             {
                 resolved = null;
@@ -163,7 +178,7 @@ namespace MvvmCross.IoC
 
         public void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class => Set(typeof(TInterface), new Entry { Create = constructor });
 
-        public void RegisterType(Type tFrom, Type tTo) => Set(tFrom, new Entry { Create = () => IoCConstruct(tTo) });
+        public void RegisterType(Type tFrom, Type tTo) => Set(tFrom, new Entry { Create = () => IoCConstruct(tTo), OpenTarget = tTo.IsGenericTypeDefinition ? tTo : null });
 
         public void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
             => RegisterSingleton(typeof(TInterface), () => IoCConstruct(typeof(TType)));

@@ -12,7 +12,7 @@ using MvvmCross.Views;
 namespace MvvmCross.Core
 {
     /// <summary>
-    /// InitializePrimary: new container (Mvx.IoCProvider), logging, main-thread dispatcher.
+    /// InitializePrimary: new container (Mvx.IoCProvider), logging (ILoggerFactory, ILogger&lt;T&gt;), main-thread dispatcher.
     /// InitializeSecondary: InitializeFirstChance, core services (plugin manager, view model loader, navigation,
     /// views container, converter registry, presenter), InitializeLifetimeMonitor, then the app: LoadPlugins,
     /// Initialize (its registrations win over first-chance ones), FillValueConverters.
@@ -31,6 +31,7 @@ namespace MvvmCross.Core
             if (logProvider != null)
                 logFactory.AddProvider(logProvider);
             iocProvider.RegisterSingleton<ILoggerFactory>(logFactory);
+            iocProvider.RegisterType(typeof(ILogger<>), typeof(Logger<>));
             iocProvider.RegisterSingleton<IMvxMainThreadAsyncDispatcher>(CreateMainThreadDispatcher());
         }
 
