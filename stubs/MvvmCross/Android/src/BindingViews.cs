@@ -200,7 +200,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
     }
 
-    /// <summary>Auto-complete field: ItemsSource fills the suggestions, PartialText is the typed text, SelectedObject the picked suggestion (both two-way).</summary>
+    /// <summary>Auto-complete field: ItemsSource fills the suggestions, PartialText is the typed text (to the source only), SelectedObject the picked suggestion (two-way).</summary>
     public class MvxAutoCompleteTextView : AutoCompleteTextView
     {
         private IEnumerable _itemsSource;
@@ -229,11 +229,8 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             }
         }
 
-        public string PartialText
-        {
-            get => Text;
-            set => Text = value ?? "";
-        }
+        /// <summary>The typed text, reported to the source only (the field's text is the Text binding's).</summary>
+        public string PartialText => Text;
 
         public object SelectedObject
         {

@@ -107,7 +107,7 @@ namespace MvvmCross.Binding.Bindings.Target
         }
     }
 
-    /// <summary>A public property of the target; two-way by default when the target has a "&lt;Property&gt;Changed" event.</summary>
+    /// <summary>A public property of the target; two-way by default when the target has a "&lt;Property&gt;Changed" event (to the source only when it has no setter).</summary>
     public class MvxPropertyInfoTargetBinding : MvxConvertingTargetBinding
     {
         private readonly PropertyInfo _property;
@@ -122,7 +122,7 @@ namespace MvvmCross.Binding.Bindings.Target
 
         public override Type TargetValueType => _property.PropertyType;
 
-        public override MvxBindingMode DefaultMode => _changed != null ? MvxBindingMode.TwoWay : MvxBindingMode.OneWay;
+        public override MvxBindingMode DefaultMode => _changed == null ? MvxBindingMode.OneWay : _property.CanWrite ? MvxBindingMode.TwoWay : MvxBindingMode.OneWayToSource;
 
         protected override void SetValueImpl(object target, object value)
             => _property.SetValue(target, MvxBindingHelpers.ConvertTo(value, _property.PropertyType));
