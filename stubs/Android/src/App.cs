@@ -477,6 +477,22 @@ namespace Android.App
             DateSet += callBack;
             DatePicker = new Android.Widget.DatePicker(context);
             DatePicker.UpdateDate(year, month, dayOfMonth);
+            // The picker's face on the device: the date as text (yyyy-MM-dd), OK and Cancel.
+            var field = new Android.Widget.EditText(context) { Hint = "Date", Text = DatePicker.DateTime.ToString("yyyy-MM-dd") };
+            var ok = new Android.Widget.Button(context) { Text = "OK" };
+            var cancel = new Android.Widget.Button(context) { Text = "Cancel" };
+            ok.Click += (_, _) =>
+            {
+                var d = DateTime.Parse(field.Text, System.Globalization.CultureInfo.InvariantCulture);
+                if (DatePicker.MinDate != 0) d = new[] { d, DateTime.UnixEpoch.AddMilliseconds(DatePicker.MinDate).Date }.Max();
+                if (DatePicker.MaxDate != 0) d = new[] { d, DateTime.UnixEpoch.AddMilliseconds(DatePicker.MaxDate).Date }.Min();
+                DatePicker.UpdateDate(d.Year, d.Month - 1, d.Day);
+                Set();
+            };
+            cancel.Click += (_, _) => Cancel();
+            var face = new Android.Widget.LinearLayout(context);
+            foreach (var v in new View[] { field, ok, cancel }) face.AddView(v);
+            SetContentView(face);
         }
         public Android.Widget.DatePicker DatePicker { get; }
         public string Title { get; private set; }

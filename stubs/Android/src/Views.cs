@@ -100,9 +100,11 @@ namespace Android.Views
         public virtual bool PerformClick()
         {
             if (!Enabled) return false;
+            // Handled is decided before the handlers run: a click that closes the screen unbinds them.
+            var handled = Click != null || _clickListener != null;
             Click?.Invoke(this, EventArgs.Empty);
             _clickListener?.OnClick(this);
-            return Click != null || _clickListener != null;
+            return handled;
         }
         public bool PerformLongClick()
         {
@@ -578,13 +580,21 @@ namespace Android.Animation
         public void AddListener(IAnimatorListener listener) => _listeners.Add(listener);
         public virtual Animator SetDuration(long duration) { Duration = duration; return this; }
         // No frames: an animator jumps to its end value at once.
+        [ThreadStatic] static int _ending;
         public virtual void Start()
         {
+            // A start from an end handler (an animation loop) waits for its delay and duration, so loops don't recurse.
+            if (_ending > 0) { Device.PostDelayed(Start, Math.Max(StartDelay + Duration, 1)); return; }
             AnimationStart?.Invoke(this, EventArgs.Empty);
             foreach (var l in _listeners.ToList()) l.OnAnimationStart(this);
             Run();
-            foreach (var l in _listeners.ToList()) l.OnAnimationEnd(this);
-            AnimationEnd?.Invoke(this, EventArgs.Empty);
+            _ending++;
+            try
+            {
+                foreach (var l in _listeners.ToList()) l.OnAnimationEnd(this);
+                AnimationEnd?.Invoke(this, EventArgs.Empty);
+            }
+            finally { _ending--; }
         }
         public virtual void Cancel() { foreach (var l in _listeners.ToList()) l.OnAnimationCancel(this); }
         protected virtual void Run() { }

@@ -185,7 +185,13 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     /// <summary>A drop-down picker: ItemsSource gives the choices, SelectedItem the picked one (two-way); SetSelection is the user picking one.</summary>
     public class MvxSpinner : View
     {
-        public MvxSpinner(Context context, IAttributeSet attrs) : base(context, attrs) => Clickable = true;
+        public MvxSpinner(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            Clickable = true;
+            // A tap opens the drop-down of the items; picking one selects it.
+            Click += (_, _) => new AndroidX.AppCompat.App.AlertDialog.Builder(context)
+                .SetItems(ItemsSource?.Cast<object>().Select(i => i?.ToString()).ToArray() ?? [], (_, e) => SetSelection(e.Which)).Show();
+        }
 
         public event EventHandler SelectedItemChanged;
 
