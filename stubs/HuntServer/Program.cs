@@ -39,7 +39,7 @@ public static class Program
         app.WaitForShutdown();
     }
 
-    // Test-only hooks: read the codes that would go out by email, settle a payment, expire access tokens.
+    // Test-only hooks: read the codes that would go out by email, settle a payment, expire access tokens (and sessions).
     static void MapTestHooks(Api api)
     {
         api.Get("/test/pins", c => c.S.Pins.Where(p => c.Q("email") == null || p.Email.Equals(c.Q("email"), StringComparison.OrdinalIgnoreCase))
@@ -53,6 +53,8 @@ public static class Program
         api.Post("/test/tokens/expire", c =>
         {
             foreach (var t in c.S.AccessTokens.Values) t.Expires = DateTime.UtcNow.AddSeconds(-1);
+            // ?refresh=true: the sessions end too (refresh tokens expire), as after a long time away.
+            if (c.Q("refresh") == "true") foreach (var k in c.S.RefreshTokens.Keys.ToList()) c.S.RefreshTokens[k] = (c.S.RefreshTokens[k].UserId, DateTime.UtcNow.AddSeconds(-1));
             return null;
         });
         api.Post("/test/app-versions", c => c.S.AppVersions = c.Body<AppVersionPolicy>());
