@@ -166,6 +166,7 @@ public static class AppHost
         view.RequestFocus();
         if (view is AndroidX.AppCompat.Widget.SearchView search) search.SetQuery(text, false);
         else if (view is TextView field) field.Text = text;
+        else if (view is Com.Goodiebag.Pinview.Pinview pin) pin.Value = text;
         else throw new ArgumentException($"{Describe(view)} takes no text");
     });
 

@@ -32,7 +32,7 @@ public static class EnumCache
         lock (Cache)
         {
             if (Cache.TryGetValue(enumType, out var infos)) return infos;
-            infos = enumType.GetFields(BindingFlags.Public | BindingFlags.Static)
+            infos = (Nullable.GetUnderlyingType(enumType) ?? enumType).GetFields(BindingFlags.Public | BindingFlags.Static)
                 .Select((f, i) => new EnumInfo
                 {
                     Value = f.GetValue(null),

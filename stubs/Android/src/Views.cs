@@ -100,9 +100,10 @@ namespace Android.Views
         public virtual bool PerformClick()
         {
             if (!Enabled) return false;
+            var handled = Click != null || _clickListener != null;
             Click?.Invoke(this, EventArgs.Empty);
             _clickListener?.OnClick(this);
-            return Click != null || _clickListener != null;
+            return handled;
         }
         public bool PerformLongClick()
         {
