@@ -106,6 +106,21 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
     }
 
     [Fact]
+    public void AWrongCurrentPasswordIsRefusedByTheServer()
+    {
+        ToHome();
+        LogIn(Hunter, HunterPassword);
+        Tap("Settings");
+        Tap("Change password");
+        Type("Current password", "Wrong999");
+        Type("New password", "Changed99");
+        Type("Confirm new password", "Changed99");
+        Tap("Change password");
+        Assert.Contains("\"CurrentPassword: incorrect password\"", Screen);
+        Assert.Contains("== ChangePasswordActivity", Screen);
+    }
+
+    [Fact]
     public void J65_SetsUpAPasswordForASocialAccount()
     {
         var email = $"social-{Guid.NewGuid():N}"[..15] + "@example.com";
