@@ -152,6 +152,12 @@ public static class AppHost
     /// <summary>A tap on a list's item; "-" is the first list without an id.</summary>
     public static void Item(string listId, int index) => Run(() =>
     {
+        if (listId == "map" && Maps().FirstOrDefault()?.Map is { } map)
+        {
+            if (index < 0 || index >= map.Markers.Count) throw new ArgumentException($"map has {map.Markers.Count} markers");
+            map.ClickMarker(map.Markers[index]);
+            return;
+        }
         var list = Shown().OfType<RecyclerView>().FirstOrDefault(v => Same(IdName(v.Id) ?? "-", listId)) ?? throw new ArgumentException($"No list {listId}");
         if (index < 0 || index >= list.ViewHolders.Count) throw new ArgumentException($"{listId} has {list.ViewHolders.Count} items");
         list.ViewHolders[index].ItemView.PerformClick();
@@ -160,6 +166,17 @@ public static class AppHost
     /// <summary>Types into the field with this id name (or, for fields without an id, this hint).</summary>
     public static void Type(string id, string text) => Run(() =>
     {
+        // A date picker takes the typed date (yyyy-MM-dd), kept within its bounds as Android's is, and OK.
+        if (Device.Dialogs.LastOrDefault() is DatePickerDialog picker)
+        {
+            var p = picker.DatePicker;
+            var date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+            if (p.MinDate != 0 && date < DateTime.UnixEpoch.AddMilliseconds(p.MinDate)) date = DateTime.UnixEpoch.AddMilliseconds(p.MinDate);
+            if (p.MaxDate != 0 && date > DateTime.UnixEpoch.AddMilliseconds(p.MaxDate)) date = DateTime.UnixEpoch.AddMilliseconds(p.MaxDate);
+            p.UpdateDate(date.Year, date.Month - 1, date.Day);
+            picker.Set();
+            return;
+        }
         var views = Shown().ToList();
         var view = views.FirstOrDefault(v => Same(IdName(v.Id), id))
             ?? views.FirstOrDefault(v => Same((v as TextView)?.Hint ?? (v as AndroidX.AppCompat.Widget.SearchView)?.QueryHint, id)) ?? throw new ArgumentException($"No field {id}");
@@ -187,12 +204,16 @@ public static class AppHost
             foreach (var f in fa.SupportFragmentManager.Fragments.Where(f => f is not DialogFragment))
                 sb.AppendLine($"   fragment {f.GetType().Name}{Model(f)}");
         if (top != null) Dump(sb, top.Window.DecorView, 1);
+        foreach (var map in Maps())
+            for (int i = 0; i < map.Map.Markers.Count; i++)
+                sb.AppendLine($"   map marker [{i}] {map.Map.Markers[i].Title ?? $"{map.Map.Markers[i].Position.Latitude:0.###}, {map.Map.Markers[i].Position.Longitude:0.###}"}");
         foreach (var option in top?.OptionsMenu?.Items.Where(i => i.IsVisible) ?? [])
             sb.AppendLine($"   option {IdName(option.ItemId)} \"{option.TitleFormatted}\"{(option.IsEnabled ? "" : " [disabled]")}");
         foreach (var dialog in Device.Dialogs)
         {
             var fragment = (top as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<DialogFragment>().FirstOrDefault(f => f.Dialog == dialog);
             sb.AppendLine($"-- dialog {(fragment != null ? fragment.GetType().Name + Model(fragment) : dialog.GetType().Name)}");
+            if (dialog is DatePickerDialog dp) sb.AppendLine($"   \"{dp.Title}\" {dp.DatePicker.DateTime:yyyy-MM-dd} (type a date)");
             if (dialog is AlertDialog a)
             {
                 if (a.Title != null || a.Message != null) sb.AppendLine($"   \"{a.Title}\" \"{a.Message}\"");
@@ -265,6 +286,14 @@ public static class AppHost
     static string Model(object view) => (view as IMvxView)?.ViewModel is { } vm ? $" ({vm.GetType().Name})" : "";
 
     static bool Same(string a, string b) => a != null && string.Equals(a.Trim(), b.Trim(), StringComparison.OrdinalIgnoreCase);
+
+    /// <summary>The shown maps of the top activity's fragments and their child fragments (`item map <i>` taps a marker).</summary>
+    static IEnumerable<Android.Gms.Maps.SupportMapFragment> Maps()
+    {
+        return Device.Top is FragmentActivity fa ? In(fa.SupportFragmentManager) : [];
+        static IEnumerable<Android.Gms.Maps.SupportMapFragment> In(FragmentManager fm) => fm.Fragments.SelectMany(f =>
+            (f is Android.Gms.Maps.SupportMapFragment m && f.View?.IsShown == true ? [m] : Enumerable.Empty<Android.Gms.Maps.SupportMapFragment>()).Concat(In(f.ChildFragmentManager)));
+    }
 
     /// <summary>Visible views of the top dialog, else of the top activity.</summary>
     static IEnumerable<View> Shown()

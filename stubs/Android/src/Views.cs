@@ -100,9 +100,11 @@ namespace Android.Views
         public virtual bool PerformClick()
         {
             if (!Enabled) return false;
+            // Whether a handler was there before the click (a click that closes the screen unbinds it).
+            var handled = Click != null || _clickListener != null;
             Click?.Invoke(this, EventArgs.Empty);
             _clickListener?.OnClick(this);
-            return Click != null || _clickListener != null;
+            return handled;
         }
         public bool PerformLongClick()
         {
