@@ -1,5 +1,6 @@
 // J10-J24: home carousels, quick search, the hunt list (search, sort, filters, map, favorites), the media gallery,
 // hunt details (favorite, share, reviews), the outfitter page and its reviews, and the price calculator.
+using System.Globalization;
 using DeviceHost;
 using Xunit;
 
@@ -74,6 +75,22 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
     }
 
     [Fact]
+    public void J12_NoMatchesShowNoHuntsAndOfferASubscription()
+    {
+        ToHome();
+        Tap("Hunts");
+        Tap("Where to?");
+        Type("speciesEditText", "Leopard");
+        Type("destinationsEditText", "Sweden");
+        Type("Min price", "1");
+        Show();
+        Tap("Close (no matches)");
+        Assert.Contains("\"No hunts\"", Screen);
+        Assert.Contains("\"Sweden • Leopard\"", Screen);
+        Assert.Contains("empty_button Button \"Subscribe to your search creteria\"", Screen);
+    }
+
+    [Fact]
     public void J13_SortsTheHuntsByNameAndCancellingChangesNothing()
     {
         ToHome();
@@ -132,6 +149,24 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
     }
 
     [Fact]
+    public void J14_FromDateIsNoEarlierThanTodayAndNoLaterThanTo()
+    {
+        ToHome();
+        Tap("Hunts");
+        Tap("Where to?");
+        Tap("dateFromText");
+        Type("date", "2020-01-01");
+        Assert.Contains($"dateFromText TextView \"{DateTime.Today.ToString(CultureInfo.InvariantCulture)}\"", Screen);
+        var to = DateTime.Today.AddDays(30);
+        Tap("dateToText");
+        Type("date", to.ToString("yyyy-MM-dd"));
+        Tap("dateFromText");
+        Type("date", to.AddDays(10).ToString("yyyy-MM-dd"));
+        Assert.Contains($"dateFromText TextView \"{to.ToString(CultureInfo.InvariantCulture)}\"", Screen);
+        Assert.Contains($"dateToText TextView \"{to.ToString(CultureInfo.InvariantCulture)}\"", Screen);
+    }
+
+    [Fact]
     public void J15_MapShowsMarkersAndOpensATerritory()
     {
         ToHome();
@@ -144,9 +179,6 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Assert.Contains("== TerritoryDetailsActivity", Screen);
         Assert.Contains("[1] Kalahari Plains Game Safari", Screen);
         Assert.Contains("[2] Kudu Trophy Package", Screen);
-        // Asking the outfitter needs a login.
-        Tap("Ask a question");
-        Assert.Contains("== LoginActivity", Screen);
     }
 
     [Fact]
@@ -210,13 +242,29 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
     }
 
     [Fact]
-    public void J19_FavoriteFromDetailsAsksToLogInAndIsOnlyForHunters()
+    public void LoggedOut_ProfileAskAndDetailsHeartOpenLoginAndTheServerRefusesTheListHeart()
     {
-        ToDetails();
+        ToHome();
+        Tap("homeProfileImage");
+        Assert.Contains("== LoginActivity", Screen);
+        Back();
+        Tap("Kalahari Plains Game Safari");
         Tap("Favorite");
         Assert.Contains("== LoginActivity", Screen);
         Back();
+        Tap("Ask a question");
+        Assert.Contains("== LoginActivity", Screen);
         Back();
+        Back();
+        Tap("Hunts");
+        Tap("huntFavoriteButton");
+        Assert.Contains("Authorization has been denied for this request.", Screen);
+    }
+
+    [Fact]
+    public void J19_FavoriteFromDetailsIsOnlyForHunters()
+    {
+        ToHome();
         LogIn("outfitter@example.com", "Outfitter1");
         Tap("Home");
         Tap("Kalahari Plains Game Safari");
