@@ -220,6 +220,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         foreach (var text in new[] { "\"Kalahari Safaris\"", "\"Classic walk-and-stalk plains game hunt.\"", "\"Deposit is not refundable.\"",
                      "map marker [0] Kalahari Plains Game Safari", "\"More hunts from this outfitter\"", "\"Calculate price\"" })
             Assert.Contains(text, Screen);
+        Tap("image1");
+        Assert.Contains("== MediaGalleryActivity", Screen);
     }
 
     [Fact]
@@ -289,6 +291,9 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Assert.Contains("== HuntReviewsActivity", Screen);
         Assert.Contains("John Walker | United States | 4.8", Screen);
         Assert.Contains("Hunt of a lifetime", Screen);
+        Tap("first_photo");
+        Assert.Contains("== MediaGalleryActivity", Screen);
+        Assert.Contains("\"1 of 1\"", Screen);
     }
 
     [Fact]

@@ -34,8 +34,9 @@ namespace MvvmCross.Commands
         public void RaiseCanExecuteChanged()
             => MvvmCross.Base.MvxMainThreadAsyncDispatcher.Current.ExecuteOnMainThreadAsync(() => CanExecuteChanged?.Invoke(this, EventArgs.Empty));
 
-        /// <summary>A parameter of another type (or null) becomes default(T).</summary>
-        protected static T Cast<T>(object parameter) => parameter is T t ? t : default;
+        /// <summary>A number of another numeric type is converted (a binding's CommandParameter=1 is a long); any other type (or null) becomes default(T).</summary>
+        protected static T Cast<T>(object parameter) => parameter is T t ? t
+            : parameter != null && parameter.GetType().IsPrimitive && typeof(T).IsPrimitive ? (T)Convert.ChangeType(parameter, typeof(T), System.Globalization.CultureInfo.InvariantCulture) : default;
     }
 
     public class MvxCommand : MvxCommandBase, IMvxCommand
