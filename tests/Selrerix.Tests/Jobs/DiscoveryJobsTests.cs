@@ -211,6 +211,9 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Assert.Contains("Share: Kalahari kudu at dawn | https://vimeo.com/", Outbox);
         Tap("Kalahari Safaris");
         Assert.Contains("== OutfitterDetailsActivity", Screen);
+        // The tag closed the gallery first.
+        Back();
+        Assert.Contains("fragment SearchHuntsFragment", Screen);
     }
 
     [Fact]
