@@ -154,7 +154,7 @@ public static class AppHost
     {
         var list = Shown().OfType<RecyclerView>().FirstOrDefault(v => Same(IdName(v.Id) ?? "-", listId)) ?? throw new ArgumentException($"No list {listId}");
         if (index < 0 || index >= list.ViewHolders.Count) throw new ArgumentException($"{listId} has {list.ViewHolders.Count} items");
-        list.ViewHolders[index].ItemView.PerformClick();
+        list.TapItem(index);
     });
 
     /// <summary>Types into the field with this id name (or, for fields without an id, this hint).</summary>

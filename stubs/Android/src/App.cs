@@ -477,6 +477,12 @@ namespace Android.App
             DateSet += callBack;
             DatePicker = new Android.Widget.DatePicker(context);
             DatePicker.UpdateDate(year, month, dayOfMonth);
+            var ok = new Android.Widget.Button(context) { Text = "OK" };
+            ok.Click += (_, _) => Set();
+            var content = new Android.Widget.LinearLayout(context);
+            content.AddView(DatePicker);
+            content.AddView(ok);
+            SetContentView(content);
         }
         public Android.Widget.DatePicker DatePicker { get; }
         public string Title { get; private set; }

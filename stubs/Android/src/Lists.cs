@@ -56,6 +56,16 @@ namespace AndroidX.RecyclerView.Widget
         /// <summary>Rows are taken as ItemHeight pixels tall, starting at the first visible one.</summary>
         public View FindChildViewUnder(float x, float y) => GetChildAt((_layout?.FirstVisible ?? 0) + (int)(y / LayoutManager.ItemHeight));
 
+        /// <summary>A user's tap on a row: down and up reach the touch listeners first; unless one takes the touch, the row gets the click.</summary>
+        public bool TapItem(int position)
+        {
+            var y = (position - (_layout?.FirstVisible ?? 0)) * LayoutManager.ItemHeight + 1;
+            var taken = false;
+            foreach (var action in new[] { MotionEventActions.Down, MotionEventActions.Up })
+                taken |= _touchListeners.ToList().Any(l => l.OnInterceptTouchEvent(this, new MotionEvent(action, 1, y)));
+            return taken || _holders[position].ItemView.PerformClick();
+        }
+
         /// <summary>A user's drag: the viewport moves by dy pixels (ItemHeight per row) and the scroll listeners hear it.</summary>
         public void ScrollBy(int dx, int dy)
         {

@@ -285,7 +285,14 @@ namespace Android.Widget
 
     public class DatePicker : FrameLayout
     {
-        public DatePicker(Context context) : base(context) { }
+        readonly EditText _field;
+        /// <summary>The day is typed into its field (yyyy-mm-dd), as the wheels would set it.</summary>
+        public DatePicker(Context context) : base(context)
+        {
+            _field = new EditText(context) { Hint = "yyyy-mm-dd" };
+            _field.AfterTextChanged += (_, _) => { if (DateTime.TryParseExact(_field.Text, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var d)) DateTime = d; };
+            AddView(_field);
+        }
         public DateTime DateTime { get; private set; } = DateTime.Today;
         /// <summary>Bounds in milliseconds since the Unix epoch, as Android has them.</summary>
         public long MinDate { get; set; }
@@ -293,7 +300,7 @@ namespace Android.Widget
         public int Year => DateTime.Year;
         public int Month => DateTime.Month - 1;
         public int DayOfMonth => DateTime.Day;
-        public void UpdateDate(int year, int month, int dayOfMonth) => DateTime = new DateTime(year, month + 1, dayOfMonth);
+        public void UpdateDate(int year, int month, int dayOfMonth) => _field.Text = (DateTime = new DateTime(year, month + 1, dayOfMonth)).ToString("yyyy-MM-dd");
     }
 }
 

@@ -182,16 +182,31 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
     }
 
-    /// <summary>A drop-down picker: ItemsSource gives the choices, SelectedItem the picked one (two-way); SetSelection is the user picking one.</summary>
-    public class MvxSpinner : View
+    /// <summary>A drop-down picker: shows the picked item; a tap opens the choices (as a spinner in dialog mode), picking one is SetSelection. ItemsSource gives the choices, SelectedItem the picked one (two-way).</summary>
+    public class MvxSpinner : TextView
     {
-        public MvxSpinner(Context context, IAttributeSet attrs) : base(context, attrs) => Clickable = true;
+        private object _selectedItem;
+
+        public MvxSpinner(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            Clickable = true;
+            Click += (_, _) =>
+            {
+                var items = ItemsSource?.Cast<object>().ToList() ?? [];
+                new AndroidX.AppCompat.App.AlertDialog.Builder(Context)
+                    .SetSingleChoiceItems(items.Select(i => i?.ToString()).ToArray(), items.IndexOf(SelectedItem), (_, e) => SetSelection(e.Which)).Show();
+            };
+        }
 
         public event EventHandler SelectedItemChanged;
 
         public IEnumerable ItemsSource { get; set; }
 
-        public object SelectedItem { get; set; }
+        public object SelectedItem
+        {
+            get => _selectedItem;
+            set { _selectedItem = value; Text = value?.ToString(); }
+        }
 
         public void SetSelection(int position)
         {

@@ -1,0 +1,221 @@
+// J33-J49: the outfitter's bookings, calendar and finance, and the chats, run on the device as a user does.
+using System.Text;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Selrerix.Tests;
+
+public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputHelper output) : AppTest(server)
+{
+    // A booking request from a hunter without an account (the public booking form), for Nordic Hunts' Driven Boar Hunt (hunt 5).
+    // Each test books its own week, so tests sharing the server do not meet.
+    private (string Id, string Key) Book(string firstName, string arrival)
+    {
+        using var http = new HttpClient { BaseAddress = new Uri(server.Url) };
+        var body = new JObject { ["HuntId"] = 5, ["FirstName"] = firstName, ["LastName"] = "Lind", ["Phone"] = "+46 70 555 0300", ["Email"] = $"{firstName.ToLowerInvariant()}@example.org", ["ArrivalDate"] = arrival };
+        var response = http.PostAsync("/Bookings", new StringContent(body.ToString(), Encoding.UTF8, "application/json")).GetAwaiter().GetResult();
+        var json = JObject.Parse(response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+        Assert.True(response.IsSuccessStatusCode, json.ToString());
+        return ((string)json["BookingId"], (string)json["Key"]);
+    }
+
+    // What the hunter's own device sends with the booking's key (J30).
+    private void HunterMoves((string Id, string Key) booking, string arrival)
+    {
+        using var http = new HttpClient { BaseAddress = new Uri(server.Url) };
+        var body = new JObject { ["Key"] = booking.Key, ["NewArrivalDate"] = arrival, ["Remarks"] = "Our flight moved" };
+        http.PostAsync($"/Hunter/Bookings/{booking.Id}/Move", new StringContent(body.ToString(), Encoding.UTF8, "application/json")).GetAwaiter().GetResult().EnsureSuccessStatusCode();
+    }
+
+    private static void AsOutfitter(string email = "nordic@example.com", string password = "Nordic123")
+    {
+        ToHome();
+        LogIn(email, password);
+    }
+
+    private static void OpenBooking(string hunterName)
+    {
+        Tap("Bookings");
+        Tap(hunterName);
+        Assert.Contains("== OutfitterBookingDetailsActivity", Screen);
+    }
+
+    private static void PickDate(string field, string date)
+    {
+        Tap(field);
+        Type("yyyy-mm-dd", date);
+        Tap("OK");
+    }
+
+    private string Shown()
+    {
+        var screen = Screen;
+        output.WriteLine(screen);
+        return screen;
+    }
+
+    [Fact]
+    public void J33_BookingsListFiltersByState()
+    {
+        Book("Astrid", "2028-03-06");
+        AsOutfitter();
+        Tap("Bookings");
+        Assert.Contains("Astrid Lind | Waiting confirmation", Shown());
+        Tap("All");
+        Tap("Confirmed");
+        Tap("Select");
+        var confirmed = Shown();
+        Assert.Contains("- Button \"Confirmed\"", confirmed);
+        Assert.DoesNotContain("Astrid Lind", confirmed);
+        Tap("Confirmed");
+        Tap("Waiting for confirmation");
+        Tap("Select");
+        Assert.Contains("Astrid Lind | Waiting confirmation", Shown());
+    }
+
+    [Fact]
+    public void J34_OutfitterAcceptsBookingRequest()
+    {
+        Book("Bo", "2028-03-13");
+        AsOutfitter();
+        OpenBooking("Bo Lind");
+        Assert.Contains("Bo Lind would like to book this hunt.", Shown());
+        Tap("Accept");
+        var screen = Shown();
+        Assert.Contains("\"Booking is confirmed\"", screen);
+        Assert.Contains("notice Info: Booking has been confirmed.", screen);
+    }
+
+    [Fact]
+    public void J34_DeclineNeedsAReason()
+    {
+        Book("Cecilia", "2028-03-20");
+        AsOutfitter();
+        OpenBooking("Cecilia Lind");
+        Tap("Decline");
+        Tap("Submit");
+        Assert.Contains("notice Error: Please select a reason", Shown());
+        Tap("close");
+        Tap("reasonSpinner");
+        Tap("Other reason");
+        Tap("Submit");
+        Assert.Contains("notice Error: Please describe your reason", Shown());
+        Tap("close");
+        Type("Other reason", "Our guides are away");
+        Tap("Submit");
+        var screen = Shown();
+        Assert.Contains("The booking was declined with the following reason: Our guides are away", screen);
+        Assert.Contains("notice Info: Booking has been declined.", screen);
+    }
+
+    [Fact]
+    public void J35_OutfitterUnblocksMovesAndCancels()
+    {
+        Book("David", "2028-03-27");
+        AsOutfitter();
+        OpenBooking("David Lind");
+        Tap("Accept");
+        Tap("close");
+        Assert.Contains("CheckBox \"Block territory\" [checked]", Shown());
+        Tap("Block territory");
+        Assert.Contains("CheckBox \"Block territory\" [unchecked]", Shown());
+
+        Tap("Change dates");
+        Tap("Submit");
+        Assert.Contains("notice Error: Please select a new arrival date", Shown());
+        Tap("close");
+        PickDate("newArrivalDate", "2028-03-29");
+        Type("Comment", "Drive moved");
+        Tap("Submit");
+        var moved = Shown();
+        Assert.Contains("Requested dates: 29 Mar 2028 - 31 Mar 2028.", moved);
+        Assert.Contains("Request to change dates has been sent to the hunter.", moved);
+        Tap("close");
+
+        Tap("Cancel booking");
+        Tap("reasonSpinner");
+        Tap("The hunt is no longer available");
+        Tap("Submit");
+        Assert.Contains("The booking was cancelled with the following reason: The hunt is no longer available", Shown());
+    }
+
+    [Fact]
+    public void J35_OutfitterAcceptsHuntersNewDates()
+    {
+        var booking = Book("Elsa", "2028-04-03");
+        AsOutfitter();
+        OpenBooking("Elsa Lind");
+        Tap("Accept");
+        Tap("close");
+        HunterMoves(booking, "2028-04-05");
+        Back();
+        OpenBooking("Elsa Lind");
+        Assert.Contains("Hunter requested a change of the trip date to April 5, 2028.", Shown());
+        Tap("Accept");
+        var screen = Shown();
+        Assert.Contains("Dates of visit from 5 Apr 2028 to 7 Apr 2028.", screen);
+        Assert.Contains("notice Info: New booking dates has been accepted.", screen);
+    }
+
+    [Fact]
+    public void J36_CalendarShowsEventsPerTerritory()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Calendar");
+        Tap("next");
+        Tap("next");
+        Tap("list");
+        var february = Shown();
+        Assert.Contains("\"Kalahari Ranch\"", february);
+        Assert.Contains("Ranch maintenance | 1 Feb - 14 Feb, 2027 (14 days)", february);
+        Tap("Kalahari Ranch");
+        Tap("Etosha Border Concession");
+        Tap("Select");
+        var etosha = Shown();
+        Assert.Contains("\"Etosha Border Concession\"", etosha);
+        Assert.DoesNotContain("Ranch maintenance", etosha);
+    }
+
+    [Fact]
+    public void J37_BlockDatesOnTheCalendar()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Calendar");
+        Tap("Add event");
+        Tap("Save");
+        Assert.Contains("notice Error: Please give a name to your block", Shown());
+        Tap("close");
+        Type("Give a name", "Fence repair");
+        Tap("Save");
+        var screen = Shown();
+        Assert.Contains("fragment CalendarFragment", screen);
+        Assert.Contains($"Fence repair | {DateTime.Today:d MMM, yyyy}", screen);
+    }
+
+    [Fact]
+    public void J39_EditAndDeleteACalendarEvent()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Calendar");
+        Tap("Kalahari Ranch");
+        Tap("Etosha Border Concession");
+        Tap("Select");
+        Tap("Add event");
+        Type("Give a name", "Road works");
+        Tap("Save");
+        Tap("list");
+        Item("events", 0);
+        Assert.Contains("Block name* | Road works", Shown());
+        Type("Give a name", "Road grading");
+        Tap("Save");
+        Assert.Contains("Road grading |", Shown());
+        Item("events", 0);
+        Tap("Delete");
+        Assert.Contains("Are you sure you want to delete this event?", Shown());
+        Tap("Delete");
+        var screen = Shown();
+        Assert.Contains("fragment CalendarFragment", screen);
+        Assert.DoesNotContain("Road grading", screen);
+    }
+}
