@@ -262,7 +262,9 @@ public static class BookingsEndpoints
                 {
                     var sf = c.S.SaveFile(f.FileName, ms.ToArray());
                     var url = $"{c.Origin}/files/{sf.Id}/{Uri.EscapeDataString(sf.Name)}";
-                    return new FileUploadResult { Name = sf.Name, Size = ms.Length, Url = url, ThumbnailUrl = url };
+                    // Only pictures get a thumbnail; other files are sent as plain attachments.
+                    var picture = new[] { ".jpg", ".jpeg", ".png", ".gif", ".webp", ".heic" }.Contains(Path.GetExtension(sf.Name).ToLowerInvariant());
+                    return new FileUploadResult { Name = sf.Name, Size = ms.Length, Url = url, ThumbnailUrl = picture ? url : null };
                 }
                 catch (ApiError e) { return new FileUploadResult { Name = f.FileName, Size = ms.Length, Error = e.Detail }; }
             }).ToArray();

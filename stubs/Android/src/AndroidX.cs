@@ -477,6 +477,16 @@ namespace AndroidX.AppCompat.App
         public void SetSupportActionBar(AndroidX.AppCompat.Widget.Toolbar toolbar)
         {
             SupportActionBar = toolbar == null ? null : new ActionBar(toolbar);
+            _toolbar = toolbar;
+        }
+        AndroidX.AppCompat.Widget.Toolbar _toolbar;
+        readonly List<View> _actionViews = new();
+        internal override void ShowActionViews(Menu menu)
+        {
+            foreach (var v in _actionViews) _toolbar?.RemoveView(v);
+            _actionViews.Clear();
+            foreach (var v in menu.Items.Where(i => i.IsVisible && i.ActionView != null).Select(i => i.ActionView))
+                if (_toolbar != null) { _toolbar.AddView(v); _actionViews.Add(v); }
         }
     }
 

@@ -326,7 +326,10 @@ namespace Android.App
             var menu = new Menu();
             OnCreateOptionsMenu(menu);
             OptionsMenu = menu;
+            ShowActionViews(menu);
         }
+        /// <summary>Where the toolbar shows the items' action views (e.g. a SearchView); a plain activity has no toolbar.</summary>
+        internal virtual void ShowActionViews(Menu menu) { }
         /// <summary>What a tap on a toolbar item (or the up arrow: Android.Resource.Id.Home) does.</summary>
         public virtual bool PerformOptionsItemSelected(int itemId)
         {

@@ -86,7 +86,9 @@ namespace Android.Views
         public bool HasFocus => _focused;
         public bool IsFocused => _focused;
 
-        public event EventHandler Click;
+        EventHandler _click;
+        /// <summary>As on Android, listening for clicks makes the view clickable.</summary>
+        public event EventHandler Click { add { _click += value; Clickable = true; } remove => _click -= value; }
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -100,9 +102,9 @@ namespace Android.Views
         public virtual bool PerformClick()
         {
             if (!Enabled) return false;
-            Click?.Invoke(this, EventArgs.Empty);
+            _click?.Invoke(this, EventArgs.Empty);
             _clickListener?.OnClick(this);
-            return Click != null || _clickListener != null;
+            return _click != null || _clickListener != null;
         }
         public bool PerformLongClick()
         {
@@ -119,7 +121,7 @@ namespace Android.Views
         }
         public virtual bool OnTouchEvent(MotionEvent e)
         {
-            if (e.Action == MotionEventActions.Up && (Clickable || Click != null)) return PerformClick();
+            if (e.Action == MotionEventActions.Up && (Clickable || _click != null)) return PerformClick();
             return false;
         }
 

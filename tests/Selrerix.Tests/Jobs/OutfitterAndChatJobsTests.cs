@@ -218,4 +218,109 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Assert.Contains("fragment CalendarFragment", screen);
         Assert.DoesNotContain("Road grading", screen);
     }
+
+    [Fact]
+    public void J40_ChatListSearchesLocally()
+    {
+        ToHome();
+        LogIn("hunter@example.com", "Hunter123");
+        Tap("Chat");
+        Assert.Contains("Kalahari Safaris · Kalahari Plains Game Safari", Shown());
+        Type("Search chats", "support");
+        var screen = Shown();
+        Assert.Contains("[0] Support | Support | Settings > Edit profile > Change email.", screen);
+        Assert.DoesNotContain("Kalahari Safaris · Kalahari Plains Game Safari", screen);
+    }
+
+    [Fact]
+    public void J40_ChatListAsksAnonymousUsersToLogIn()
+    {
+        ToHome();
+        Tap("Chat");
+        Assert.Contains("Log in to view your chats", Shown());
+    }
+
+    [Fact]
+    public void J41_ReadAndReplyInAChat()
+    {
+        ToHome();
+        LogIn("anna@example.com", "Anna1234");
+        Tap("Chat");
+        Tap("Kalahari Safaris · Kudu Trophy Package");
+        Assert.Contains("Can my husband join as a guest?", Shown());
+        Assert.Contains("- Button \"Send\" [disabled]", Screen);
+        Type("messageText", "He would hunt too");
+        Tap("Send");
+        var screen = Shown();
+        Assert.Contains("| He would hunt too |", screen);
+        Assert.Contains("messageText EditText\n", screen.Replace("\r", ""));
+    }
+
+    [Fact]
+    public void J42_SendAFileAfterTextAndPreviewIt()
+    {
+        var file = Path.Combine(Directory.CreateTempSubdirectory("j42-").FullName, "licence.pdf");
+        File.WriteAllText(file, "%PDF-1.4 hunting licence");
+        ToHome();
+        LogIn("developer@hunting-app.example", "Developer1");
+        Tap("Home");
+        Tap("Kudu Trophy Package");
+        Tap("Ask a question");
+        Microsoft.Maui.Storage.FilePicker.NextPicks.Enqueue(file);
+        Tap("sendFileButton");
+        Tap("Upload file");
+        Assert.Contains("notice Error: Send text as first message to outfitter!", Shown());
+        Tap("close");
+        Type("messageText", "My licence follows");
+        Tap("Send");
+        Microsoft.Maui.Storage.FilePicker.NextPicks.Enqueue(file);
+        Tap("sendFileButton");
+        Tap("Upload file");
+        var sent = Shown();
+        Assert.Contains("[1] licence.pdf |", sent);
+        Assert.Contains("[2] licence.pdf |", sent);
+        Tap("licence.pdf");
+        Assert.Contains("-- sent to another app: android.intent.action.VIEW", Shown());
+    }
+
+    [Fact]
+    public void J43_AskAnOutfitterAboutAHunt()
+    {
+        ToHome();
+        LogIn("developer@hunting-app.example", "Developer1");
+        Tap("Home");
+        Tap("Driven Boar Hunt");
+        Tap("Ask a question");
+        Assert.Contains("Any questions about the hunt? Just ask!", Shown());
+        Type("messageText", "Are dogs allowed?");
+        Tap("Send");
+        Assert.Contains("| Are dogs allowed? |", Shown());
+        Back();
+        Back();
+        Tap("Chat");
+        Assert.Contains("Nordic Hunts · Driven Boar Hunt", Shown());
+    }
+
+    [Fact]
+    public void J43_OutfittersCannotAskOutfitters()
+    {
+        AsOutfitter();
+        Tap("Home");
+        Tap("Kudu Trophy Package");
+        Tap("Ask a question");
+        Assert.Contains("Sorry, option is available only for hunters", Shown());
+    }
+
+    [Fact]
+    public void J44_ContactSupport()
+    {
+        AsOutfitter();
+        Tap("Chat");
+        Tap("Support");
+        Assert.Contains("\"Contact Trailmark\"", Shown());
+        Assert.Contains("Any questions - just ask!", Screen);
+        Type("messageText", "How do I add a territory?");
+        Tap("Send");
+        Assert.Contains("| How do I add a territory? |", Shown());
+    }
 }
