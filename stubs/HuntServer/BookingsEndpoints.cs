@@ -314,7 +314,7 @@ public static class BookingsEndpoints
                 return new GetChatsWithLeadsResponse.ChatDto
                 {
                     ChatId = ch.Id, ChatTitle = hunter?.Name, ChatContext = Context(ch), ChatContextItemName = h?.Name ?? c.S.Territory(ch.TerritoryId ?? 0)?.Name,
-                    Interlocutor = new ChatParticipantDto { Id = ch.UserId, IsInitiator = true, Hunter = hunter == null ? null : c.UserDto(hunter), UnreadMessagesCount = Unread(ch, c.User.Id) },
+                    Interlocutor = new ChatParticipantDto { Id = ch.UserId, IsInitiator = true, Hunter = hunter == null ? null : c.UserDto(hunter), UnreadMessagesCount = Unread(ch, c.User.Id), LastDeliveryDate = ch.Messages.LastOrDefault()?.Time },
                     ChatLastLeadDecision = ch.Lead, ChatLastLeadDecisionDate = ch.LeadDate,
                 };
             }).ToList();
@@ -484,7 +484,14 @@ public static class BookingsEndpoints
     {
         PublicId = p.Id, Type = p.Type, Description = $"{p.Type} for booking {p.BookingId}", Currency = new SelrerixCurrency(p.Currency.GetIso4217Alpha3Code()),
         EstAmount = p.Amount, EstAmountUsd = Store.Conv(p.Amount, p.Currency, Currency.UsDollar), EstDate = p.EstDate, IsPaid = p.IsPaid, PaidAmount = p.PaidAmount, PaidDate = p.PaidDate,
-        RemainingUnpaidAmount = p.Amount - p.PaidAmount, BookingPublicId = p.BookingId,
+        RemainingUnpaidAmount = p.Amount - p.PaidAmount, BookingPublicId = p.BookingId, BaseAmountCurrency = new SelrerixCurrency(p.Currency.GetIso4217Alpha3Code()),
+        // A commission is a share of the booking's deposit or final payment.
+        BaseAmount = p.Type switch
+        {
+            PaymentType.DepositSelrerixCommission => c.S.Bookings.First(b => b.Id == p.BookingId).Price.Deposit,
+            PaymentType.FinalPaymentSelrerixCommission => c.S.Bookings.First(b => b.Id == p.BookingId).Price.Final,
+            _ => null
+        },
         PendingTransactions = c.S.Transactions.Where(t => t.State == TransactionState.InProgress && t.PaymentIds.Contains(p.Id)).Select(t => new TransactionDto { PublicId = t.Id, State = t.State, Amount = p.Amount }).ToList(),
     };
 

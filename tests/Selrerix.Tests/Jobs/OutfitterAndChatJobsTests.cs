@@ -323,4 +323,80 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Tap("Send");
         Assert.Contains("| How do I add a territory? |", Shown());
     }
+
+    [Fact]
+    public void J45_FinanceHubShowsCategoriesWithBadges()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Finance");
+        var screen = Shown();
+        Assert.Contains("== FinanceCategoriesActivity", screen);
+        Assert.Contains("[0] Outstanding balances | 1", screen);
+        Assert.Contains("[1] Chat leads report | 1", screen);
+    }
+
+    [Fact]
+    public void J45_HuntersHaveNoFinance()
+    {
+        ToHome();
+        LogIn("anna@example.com", "Anna1234");
+        Assert.DoesNotContain("Finance", Shown());
+    }
+
+    [Fact]
+    public void J46_OutstandingBalancesListTotalsAndDebts()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Finance");
+        Tap("Outstanding balances");
+        var screen = Shown();
+        Assert.Contains("Critical overdue |", screen);
+        Assert.Contains("Total outstanding commission |", screen);
+        Assert.Contains("Critical | Kalahari Plains Game Safari | John Walker | Jun 10, 2026 - Jun 17, 2026 | BK1 | $178 | 10% of $1,780.5 | Deposit SELRERIX commission", screen);
+    }
+
+    [Fact]
+    public void J47_PayOneDebtOpensThePaymentPage()
+    {
+        AsOutfitter();
+        Tap("Finance");
+        Tap("Outstanding balances");
+        Tap("Pay");
+        Assert.Contains("PaymentOptionsBottomFragment", Shown());
+        Tap("Credit or debit card");
+        Assert.Matches(@"-- sent to another app: android\.intent\.action\.VIEW http://127\.0\.0\.1:\d+/test/stripe/TX\d+", Shown());
+    }
+
+    [Fact]
+    public void J48_CombineDebtsIntoOneInvoice()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Finance");
+        Tap("Outstanding balances");
+        Tap("Combine payments");
+        Assert.Contains("- Button \"Pay\" [disabled]", Shown());
+        Tap("Select all");
+        var selected = Shown();
+        Assert.Contains("option menu_select_combine_payment_action \"Deselect all\"", selected);
+        Assert.DoesNotContain("- Button \"Pay\" [disabled]", selected);
+        Tap("Pay");
+        Tap("Credit or debit card");
+        Assert.Contains("/test/stripe/TX", Shown());
+    }
+
+    [Fact]
+    public void J49_ReportChatLeads()
+    {
+        AsOutfitter("outfitter@example.com", "Outfitter1");
+        Tap("Finance");
+        Tap("Chat leads report");
+        Assert.Contains("[1] Chat with Anna Berg | Kudu Trophy Package | Last message: 9 Dec 26", Shown());
+        Assert.Contains("- Button \"Submit\" [disabled]", Screen);
+        Tap("decisionSpinner");
+        Tap("Booked");
+        Tap("Submit");
+        Back();
+        Tap("Chat leads report");
+        Assert.Contains("[0] Chat with John Walker | Kalahari Plains Game Safari | Last message: 3 Nov 26 | Booked", Shown());
+    }
 }
