@@ -86,7 +86,9 @@ namespace Android.Views
         public bool HasFocus => _focused;
         public bool IsFocused => _focused;
 
-        public event EventHandler Click;
+        EventHandler _click;
+        /// <summary>As on Android, listening for clicks makes the view clickable.</summary>
+        public event EventHandler Click { add { _click += value; Clickable = true; } remove => _click -= value; }
         public event EventHandler<LongClickEventArgs> LongClick;
         public event EventHandler<TouchEventArgs> Touch;
         public event EventHandler<FocusChangeEventArgs> FocusChange;
@@ -101,8 +103,8 @@ namespace Android.Views
         {
             if (!Enabled) return false;
             // Handled is decided before the handlers run: a click that closes the screen unbinds them.
-            var handled = Click != null || _clickListener != null;
-            Click?.Invoke(this, EventArgs.Empty);
+            var handled = _click != null || _clickListener != null;
+            _click?.Invoke(this, EventArgs.Empty);
             _clickListener?.OnClick(this);
             return handled;
         }
@@ -121,7 +123,7 @@ namespace Android.Views
         }
         public virtual bool OnTouchEvent(MotionEvent e)
         {
-            if (e.Action == MotionEventActions.Up && (Clickable || Click != null)) return PerformClick();
+            if (e.Action == MotionEventActions.Up && (Clickable || _click != null)) return PerformClick();
             return false;
         }
 
