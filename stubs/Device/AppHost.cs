@@ -166,17 +166,6 @@ public static class AppHost
     /// <summary>Types into the field with this id name (or, for fields without an id, this hint).</summary>
     public static void Type(string id, string text) => Run(() =>
     {
-        // A date picker takes the typed date (yyyy-MM-dd), kept within its bounds as Android's is, and OK.
-        if (Device.Dialogs.LastOrDefault() is DatePickerDialog picker)
-        {
-            var p = picker.DatePicker;
-            var date = DateTime.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
-            if (p.MinDate != 0 && date < DateTime.UnixEpoch.AddMilliseconds(p.MinDate)) date = DateTime.UnixEpoch.AddMilliseconds(p.MinDate);
-            if (p.MaxDate != 0 && date > DateTime.UnixEpoch.AddMilliseconds(p.MaxDate)) date = DateTime.UnixEpoch.AddMilliseconds(p.MaxDate);
-            p.UpdateDate(date.Year, date.Month - 1, date.Day);
-            picker.Set();
-            return;
-        }
         var views = Shown().ToList();
         var view = views.FirstOrDefault(v => Same(IdName(v.Id), id))
             ?? views.FirstOrDefault(v => Same((v as TextView)?.Hint ?? (v as AndroidX.AppCompat.Widget.SearchView)?.QueryHint, id)) ?? throw new ArgumentException($"No field {id}");

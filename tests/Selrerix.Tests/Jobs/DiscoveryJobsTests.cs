@@ -155,13 +155,16 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Tap("Hunts");
         Tap("Where to?");
         Tap("dateFromText");
-        Type("date", "2020-01-01");
+        Type("Date", "2020-01-01");
+        Tap("OK");
         Assert.Contains($"dateFromText TextView \"{DateTime.Today.ToString(CultureInfo.InvariantCulture)}\"", Screen);
         var to = DateTime.Today.AddDays(30);
         Tap("dateToText");
-        Type("date", to.ToString("yyyy-MM-dd"));
+        Type("Date", to.ToString("yyyy-MM-dd"));
+        Tap("OK");
         Tap("dateFromText");
-        Type("date", to.AddDays(10).ToString("yyyy-MM-dd"));
+        Type("Date", to.AddDays(10).ToString("yyyy-MM-dd"));
+        Tap("OK");
         Assert.Contains($"dateFromText TextView \"{to.ToString(CultureInfo.InvariantCulture)}\"", Screen);
         Assert.Contains($"dateToText TextView \"{to.ToString(CultureInfo.InvariantCulture)}\"", Screen);
     }
@@ -331,7 +334,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Assert.Contains("== HuntPriceCalculatorActivity", Screen);
         Assert.Contains("\"$2,225\\n$2,450\"", Screen);
         Tap("arrivalDate");
-        Type("date", "2027-05-10");
+        Type("Date", "2027-05-10");
+        Tap("OK");
         // The departure follows to the minimum of 5 days.
         Assert.Contains("05/10/2027 00:00:00 | 05/14/2027 00:00:00", Screen);
         Tap("+");
@@ -347,7 +351,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Tap("Calculate price");
         Tap("arrivalDate");
         // The picker allows no date later than the period's end minus the minimum stay (2029-11-30, 5 days).
-        Type("date", "2030-06-01");
+        Type("Date", "2030-06-01");
+        Tap("OK");
         Assert.Contains("11/26/2029 00:00:00 | 11/30/2029 00:00:00", Screen);
     }
 }

@@ -44,7 +44,7 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
     private static void PickDate(string field, string date)
     {
         Tap(field);
-        Type("yyyy-mm-dd", date);
+        Type("Date", date);
         Tap("OK");
     }
 
