@@ -62,6 +62,14 @@ public abstract class AppTest : IDisposable
     protected static void Item(string list, int index) => AppHost.Item(list, index);
     protected static void Back() => AppHost.Back();
 
+    /// <summary>The date picker: tap the date field, type the date, OK.</summary>
+    protected static void PickDate(string field, string date)
+    {
+        Tap(field);
+        Type("Date", date);
+        Tap("OK");
+    }
+
     /// <summary>A first start asks for the theme and prompts to log in: system theme, back, and the Home tab shows.</summary>
     protected static void ToHome()
     {

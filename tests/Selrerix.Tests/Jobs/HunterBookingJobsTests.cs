@@ -213,14 +213,6 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("== HunterBookingDetailsActivity", Screen);
     }
 
-    /// <summary>The date picker: tap the date field, type the date, OK.</summary>
-    private static void PickDate(string field, string date)
-    {
-        Tap(field);
-        Type("Date", date);
-        Tap("OK");
-    }
-
     /// <summary>Home, Kudu Trophy Package, Calculate price, arrival date, Reserve: the reservation screen.</summary>
     private static void ToReservation(string arrival)
     {

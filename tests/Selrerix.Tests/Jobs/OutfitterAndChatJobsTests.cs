@@ -41,13 +41,6 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Assert.Contains("== OutfitterBookingDetailsActivity", Screen);
     }
 
-    private static void PickDate(string field, string date)
-    {
-        Tap(field);
-        Type("Date", date);
-        Tap("OK");
-    }
-
     private string Shown()
     {
         var screen = Screen;
