@@ -10,16 +10,16 @@ namespace Java.Lang
     public class Object : IDisposable, IJavaObject, Java.Interop.IJavaPeerable
     {
         public Object() { }
-        public Object(IntPtr handle, JniHandleOwnership transfer) { Handle = handle; }
+        public Object(IntPtr handle, JniHandleOwnership transfer) { SetHandle(handle, transfer); }
         public IntPtr Handle { get; private set; }
-        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) => Handle = value;
+        protected void SetHandle(IntPtr value, JniHandleOwnership transfer) { Handle = value; JNIEnv.SetRef(value, this); }
         protected virtual IntPtr ThresholdClass => IntPtr.Zero;
         protected virtual Type ThresholdType => GetType();
         public virtual Java.Interop.JniPeerMembers JniPeerMembers => null;
         public Class Class => Class.FromType(GetType());
-        // No Java VM: a handle never names a live Java object.
-        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class => null;
-        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class => null;
+        // No Java VM: a handle names only an object made on this side.
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class => JNIEnv.Deref(handle) as T;
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class => JNIEnv.Deref(handle) as T;
         public void Dispose() { Dispose(true); GC.SuppressFinalize(this); }
         protected virtual void Dispose(bool disposing) { }
         public static explicit operator int(Object value) => Convert.ToInt32(((Box)value).Value);

@@ -1,5 +1,8 @@
-// Stand-in for Mono.Android's JNI layer (Android.Runtime, Java.Interop) used by the generated bindings: there is no Java VM, every JNI call is accepted and answers a default.
+// Stand-in for Mono.Android's JNI layer (Android.Runtime, Java.Interop) used by the generated bindings: there is no Java VM; a call on a
+// class this side carries (JavaClass) runs it, every other JNI call is accepted and answers a default.
 using System;
+using System.Collections.Concurrent;
+using System.Threading;
 using System.Runtime.InteropServices;
 
 namespace Android.Runtime
@@ -45,6 +48,19 @@ namespace Android.Runtime
 
     public static class JNIEnv
     {
+        // A handle names a string or an object made on this side; objects are held weakly, as their peers are.
+        static readonly ConcurrentDictionary<IntPtr, object> Refs = new();
+        static long _lastRef;
+        internal static IntPtr NewRef(object value)
+        {
+            if (value == null) return IntPtr.Zero;
+            var handle = (IntPtr)Interlocked.Increment(ref _lastRef);
+            Refs[handle] = value;
+            return handle;
+        }
+        internal static void SetRef(IntPtr handle, Java.Lang.Object peer) { if (handle != IntPtr.Zero) Refs[handle] = new WeakReference(peer); }
+        internal static object Deref(IntPtr handle) =>
+            handle != IntPtr.Zero && Refs.TryGetValue(handle, out var value) ? (value is WeakReference weak ? weak.Target : value) : null;
         public static IntPtr FindClass(string classname) => IntPtr.Zero;
         public static IntPtr FindClass(string classname, ref IntPtr cachedJniClassHandle) => cachedJniClassHandle;
         public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => IntPtr.Zero;
@@ -56,16 +72,21 @@ namespace Android.Runtime
         public static string GetClassNameFromInstance(IntPtr handle) => null;
         public static IntPtr NewGlobalRef(IntPtr handle) => handle;
         public static void DeleteGlobalRef(IntPtr handle) { }
-        public static void DeleteLocalRef(IntPtr handle) { }
+        public static void DeleteLocalRef(IntPtr handle) { if (Deref(handle) is string) Refs.TryRemove(handle, out _); }
         public static IntPtr ToLocalJniHandle(IJavaObject value) => value?.Handle ?? IntPtr.Zero;
-        public static IntPtr NewString(string text) => IntPtr.Zero;
-        public static string GetString(IntPtr value, JniHandleOwnership transfer) => null;
+        public static IntPtr NewString(string text) => NewRef(text);
+        public static string GetString(IntPtr value, JniHandleOwnership transfer)
+        {
+            var text = Deref(value) as string;
+            if (transfer == JniHandleOwnership.TransferLocalRef) DeleteLocalRef(value);
+            return text;
+        }
         public static IntPtr NewArray(int[] array) => IntPtr.Zero;
         public static IntPtr NewArray(float[] array) => IntPtr.Zero;
         public static Array GetArray(IntPtr array, JniHandleOwnership transfer, Type elementType) => null;
         public static unsafe IntPtr StartCreateInstance(Type type, string signature, JValue* parms) => IntPtr.Zero;
         public static unsafe IntPtr StartCreateInstance(IntPtr klass, IntPtr ctor, JValue* parms) => IntPtr.Zero;
-        public static IntPtr StartCreateInstance(string jniClassName, string signature) => IntPtr.Zero;
+        public static IntPtr StartCreateInstance(string jniClassName, string signature) => NewRef(jniClassName);
         public static unsafe void FinishCreateInstance(IntPtr instance, string signature, JValue* parms) { }
         public static unsafe void FinishCreateInstance(IntPtr instance, IntPtr klass, IntPtr ctor, JValue* parms) { }
         public static void FinishCreateInstance(IntPtr instance, string signature) { }
@@ -138,6 +159,18 @@ namespace Java.Interop
         public JniArgumentValue(float value) : this() { _d = value; }
         public JniArgumentValue(double value) : this() { _d = value; }
         public JniArgumentValue(IntPtr value) : this() { _l = value; }
+        internal int Int32 => (int)_j;
+        internal object Object => JNIEnv.Deref(_l);
+    }
+
+    /// <summary>A Java class of a vendor library, carried on this side: it answers the JNI calls its binding makes on a peer.</summary>
+    public abstract class JavaClass
+    {
+        static readonly ConcurrentDictionary<string, JavaClass> Classes = new() { ["com/lansalio/SegmentView"] = new SegmentViewClass() };
+        internal static JavaClass For(string jniTypeName) => Classes.TryGetValue(jniTypeName, out var c) ? c : null;
+        public virtual void Create(IJavaPeerable self) { }
+        /// <summary>Runs the method named by "name.(signature)"; answers its result, or null for a method it does not carry.</summary>
+        public abstract unsafe object Invoke(IJavaPeerable self, string name, JniArgumentValue* args);
     }
 
     public class JniPeerMembers
@@ -146,7 +179,7 @@ namespace Java.Interop
         {
             ManagedPeerType = managedPeerType;
             JniPeerType = new JniType();
-            InstanceMethods = new JniInstanceMethods();
+            InstanceMethods = new JniInstanceMethods(JavaClass.For(jniPeerTypeName));
         }
         public Type ManagedPeerType { get; }
         public JniType JniPeerType { get; }
@@ -156,11 +189,15 @@ namespace Java.Interop
 
         public sealed class JniInstanceMethods
         {
+            readonly JavaClass _class;
+            internal JniInstanceMethods(JavaClass javaClass) { _class = javaClass; }
             public unsafe JniObjectReference StartCreateInstance(string constructorSignature, Type declaringType, JniArgumentValue* parameters) => default;
-            public unsafe void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) { }
-            public unsafe void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) { }
-            public unsafe int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => 0;
-            public unsafe JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => default;
+            public unsafe void FinishCreateInstance(string constructorSignature, IJavaPeerable self, JniArgumentValue* parameters) => _class?.Create(self);
+            public unsafe void InvokeVirtualVoidMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) => _class?.Invoke(self, encodedMember, parameters);
+            public unsafe int InvokeVirtualInt32Method(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
+                _class?.Invoke(self, encodedMember, parameters) is int value ? value : 0;
+            public unsafe JniObjectReference InvokeVirtualObjectMethod(string encodedMember, IJavaPeerable self, JniArgumentValue* parameters) =>
+                new(JNIEnv.NewRef(_class?.Invoke(self, encodedMember, parameters)));
         }
     }
 

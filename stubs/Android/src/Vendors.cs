@@ -1,4 +1,4 @@
-// Stand-in for the vendor bindings the app uses (Material, Play services maps/clustering/sign-in/tasks, ExoPlayer, Firebase, Facebook, Glide, Pinview, RangeSlider, PhotoView, CircleImageView, AndroidX Biometric, Keystore): plain objects that keep state and answer as the device would.
+// Stand-in for the vendor bindings the app uses (Material, Play services maps/clustering/sign-in/tasks, ExoPlayer, Firebase, Facebook, Glide, Pinview, RangeSlider, PhotoView, CircleImageView, the Java side of the SegmentView binding, AndroidX Biometric, Keystore): plain objects that keep state and answer as the device would.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -958,5 +958,56 @@ namespace Refractored.Controls
     {
         public CircleImageView(Context context) : base(context) { }
         public CircleImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+}
+
+namespace Android.Runtime
+{
+    /// <summary>The Java class com/lansalio/SegmentView behind 002's binding: a row of two segment texts, one selected; a tap on a segment
+    /// selects it and tells the listener (selected, or reselected when it already was).</summary>
+    sealed class SegmentViewClass : Java.Interop.JavaClass
+    {
+        sealed class State { public int Selected; public Java.Lang.Object Listener; }
+        readonly System.Runtime.CompilerServices.ConditionalWeakTable<Java.Interop.IJavaPeerable, State> _states = new();
+
+        public override void Create(Java.Interop.IJavaPeerable self)
+        {
+            var view = (LinearLayout)self;
+            view.Orientation = Orientation.Horizontal;
+            for (var i = 0; i < 2; i++)
+            {
+                var index = i;
+                var segment = new TextView(view.Context) { Selected = i == 0 };
+                segment.Click += (s, e) => Tap(view, index);
+                view.AddView(segment);
+            }
+        }
+
+        public override unsafe object Invoke(Java.Interop.IJavaPeerable self, string name, Java.Interop.JniArgumentValue* args)
+        {
+            var view = (LinearLayout)self;
+            switch (name[..name.IndexOf('.')])
+            {
+                case "setText": ((TextView)view.GetChildAt(args[0].Int32)).Text = (string)args[1].Object; break;
+                case "setSelectedIndex": Select(view, args[0].Int32); break;
+                case "getSelectedIndex": return _states.GetOrCreateValue(self).Selected;
+                case "setOnSegmentItemSelectedListener": _states.GetOrCreateValue(self).Listener = (Java.Lang.Object)args[0].Object; break;
+            }
+            return null;
+        }
+
+        void Select(LinearLayout view, int index)
+        {
+            _states.GetOrCreateValue(view).Selected = index;
+            for (var i = 0; i < view.ChildCount; i++) view.GetChildAt(i).Selected = i == index;
+        }
+
+        void Tap(LinearLayout view, int index)
+        {
+            var state = _states.GetOrCreateValue(view);
+            var method = state.Selected == index ? "OnSegmentItemReselected" : "OnSegmentItemSelected";
+            Select(view, index);
+            state.Listener?.GetType().GetMethod(method, [typeof(int)])?.Invoke(state.Listener, [index]);
+        }
     }
 }

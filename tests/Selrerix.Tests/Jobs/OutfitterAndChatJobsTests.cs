@@ -393,31 +393,33 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Assert.Contains("[0] Chat with John Walker | Kalahari Plains Game Safari | Last message: 3 Nov 26 | Booked", Shown());
     }
 
-    // A new external booking is chosen on the Block/Booking segment switch, a vendor Java widget that does nothing
-    // without a Java VM; the external booking form and its checks run here on the seeded external booking.
     [Fact]
-    public void J38_ExternalBookingFormChecksAndSaves()
+    public void J38_RecordAnExternalBooking()
     {
         AsOutfitter();
         Tap("Calendar");
-        Tap("list");
-        for (var i = 0; i < 10; i++) Tap("next");
-        Item("events", 0);
-        Assert.Contains("\"Your external booking\"", Shown());
+        Tap("Add event");
+        Tap("Add booking");
+        Tap("Hunt");
+        Tap("Driven Boar Hunt");
+        Tap("Select");
         Type("Enter guests number", "three");
         Tap("Save");
         Assert.Contains("notice Error: Please fill in valid customers count", Shown());
         Tap("close");
-        Type("Enter guests number", "4");
+        Type("Enter guests number", "3");
+        Type("Enter primary contact name", "Erik Larsson");
         Type("Enter outstanding amount", "lots");
         Tap("Save");
         Assert.Contains("notice Error: Please fill in valid amount outstanding", Shown());
         Tap("close");
-        Type("Enter outstanding amount", "900");
+        Type("Enter outstanding amount", "1200");
         Tap("Save");
+        Tap("list");
+        Assert.Contains($"[0] Erik Larsson | Driven Boar Hunt\\n{DateTime.Today:d MMM}", Shown());
         Item("events", 0);
         var saved = Shown();
-        Assert.Contains("[3] Number of guests* | 4", saved);
-        Assert.Contains("[7] Amount outstanding | 900", saved);
+        Assert.Contains("[3] Number of guests* | 3", saved);
+        Assert.Contains("[7] Amount outstanding | 1200", saved);
     }
 }
