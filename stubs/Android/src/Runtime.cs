@@ -164,9 +164,9 @@ namespace Java.Interop
     }
 
     /// <summary>A Java class of a vendor library, carried on this side: it answers the JNI calls its binding makes on a peer.</summary>
-    public abstract class JavaClass
+    abstract class JavaClass
     {
-        static readonly ConcurrentDictionary<string, JavaClass> Classes = new() { ["com/lansalio/SegmentView"] = new SegmentViewClass() };
+        static readonly System.Collections.Generic.Dictionary<string, JavaClass> Classes = new() { ["com/lansalio/SegmentView"] = new SegmentViewClass() };
         internal static JavaClass For(string jniTypeName) => Classes.TryGetValue(jniTypeName, out var c) ? c : null;
         public virtual void Create(IJavaPeerable self) { }
         /// <summary>Runs the method named by "name.(signature)"; answers its result, or null for a method it does not carry.</summary>

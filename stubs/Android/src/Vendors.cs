@@ -990,7 +990,6 @@ namespace Android.Runtime
             {
                 case "setText": ((TextView)view.GetChildAt(args[0].Int32)).Text = (string)args[1].Object; break;
                 case "setSelectedIndex": Select(view, args[0].Int32); break;
-                case "getSelectedIndex": return _states.GetOrCreateValue(self).Selected;
                 case "setOnSegmentItemSelectedListener": _states.GetOrCreateValue(self).Listener = (Java.Lang.Object)args[0].Object; break;
             }
             return null;
