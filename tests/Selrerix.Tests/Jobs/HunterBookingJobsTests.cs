@@ -20,6 +20,8 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("Thank you John Walker.\\nYour booking will be confirmed soon!", screen);
         Assert.Contains("Waiting confirmation", screen);
         Assert.Contains("Kudu Trophy Package located in Omaheke, Namibia for 1 hunter.", screen);
+        Assert.Contains("Payments open once the outfitter confirms your booking.", screen);
+        Assert.DoesNotContain("Pay deposit by card", screen);
     }
 
     [Fact]
@@ -99,6 +101,7 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("\"Deposit is not refundable.\"", Screen);
         Back();
         Tap("Payment methods");
+        Assert.Contains("\"Deposit\"\n  - TextView \"Bank transfer\\nCredit card\"", Screen);
         Assert.Contains("Kalahari Safaris, First Bank Windhoek, acc. 620 555 0111", Screen);
         Back();
         Tap("Cancellation policy");
@@ -167,6 +170,8 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("notice Info: Booking has been successfully cancelled.", screen);
         Assert.Contains("booking_status_text TextView \"Cancelled\"", screen);
         Assert.DoesNotContain("Button \"Cancel booking\"", screen);
+        Assert.DoesNotContain("Pay deposit by card", screen);
+        Assert.DoesNotContain("Payments open once", screen);
     }
 
     [Fact]

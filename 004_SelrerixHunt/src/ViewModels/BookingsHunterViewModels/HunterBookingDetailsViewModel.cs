@@ -447,7 +447,7 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
         {
             var request = new OutfitterPaymentMethodsViewRequest
             {
-                DepositPaymentMethods = _booking.Outfitter.FinalPaymentMethods,
+                DepositPaymentMethods = _booking.Outfitter.DepositPaymentMethods,
                 FinalPaymentMethods = _booking.Outfitter.FinalPaymentMethods,
                 BankDetailsRequisites = _booking.Outfitter.BankDetailsRequisites
             };
