@@ -24,5 +24,7 @@ public enum PaymentMethod
     Check = 4,
 
     [Display(Name = "ACSS Pre-authorized debit")]
-    ACSS = 5
+    ACSS = 5,
+
+    Cash = 6
 }

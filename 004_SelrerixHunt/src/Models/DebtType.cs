@@ -8,6 +8,10 @@ namespace Selrerix.Hunt.Models
         Debt,
         SelrerixDebt,
         ToBePaid,
-        Critical
+        Critical,
+        Undefined,
+        Partial,
+        Full,
+        NotNeeded
     }
 }

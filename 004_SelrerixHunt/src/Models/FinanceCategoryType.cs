@@ -6,5 +6,7 @@ namespace Selrerix.Hunt.Models;
 public enum FinanceCategoryType
 {
     OutstandingBalances,
-    ChatLeadsReport
+    ChatLeadsReport,
+    HuntPayment,
+    Outfitter
 }

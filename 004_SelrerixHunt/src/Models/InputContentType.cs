@@ -13,5 +13,7 @@ public enum InputContentType
     Phone,
     Uri,
     Number,
-    Decimal
+    Decimal,
+    Address,
+    City
 }

@@ -13,5 +13,7 @@ public enum RegistrationItemType
     Website,
     Comment,
     Password,
-    ConfirmPassword
+    ConfirmPassword,
+    Country,
+    Login
 }

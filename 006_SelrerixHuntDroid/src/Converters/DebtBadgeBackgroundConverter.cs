@@ -12,6 +12,10 @@ public class DebtBadgeBackgroundConverter : MvxValueConverter<DebtType, int>
     {
         return value switch
         {
+            DebtType.Undefined => Resource.Drawable.debt_badge_background_empty,
+            DebtType.Partial => Resource.Drawable.debt_badge_background_partial,
+            DebtType.Full => Resource.Drawable.debt_badge_background_full,
+            DebtType.NotNeeded => Resource.Drawable.debt_badge_background_empty,
             _ => Resource.Drawable.debt_badge_background_empty,
         };
     }

@@ -12,6 +12,10 @@ public class FinanceCategoryIconConverter : MvxValueConverter<FinanceCategoryTyp
     {
         switch (value)
         {
+            case FinanceCategoryType.HuntPayment:
+                return Resource.Drawable.ic_rooster_mini;
+            case FinanceCategoryType.Outfitter:
+                return Resource.Drawable.ic_dollar;
             default:
                 return -1;
         }

@@ -17,11 +17,25 @@ namespace Selrerix.Hunt.Droid.Converters
             // hog); the mapping is kept as the table states.
             return value switch
             {
+                HuntFeature.Hunting => Resource.Drawable.BowArrowIcon,
+                HuntFeature.Sightseeing => Resource.Drawable.ConferenceIcon,
+                HuntFeature.PracticalShooting => Resource.Drawable.GunsAmmunitionIcon,
                 HuntFeature.Fishing => Resource.Drawable.FishRodFishIcon,
-                HuntFeature.WingShooting => Resource.Drawable.DuckIcon,
+                HuntFeature.FlyFishing => Resource.Drawable.FishingLureIcon,
+                HuntFeature.TrapShooting => Resource.Drawable.ShootingTargetIcon,
+                HuntFeature.SkeetShooting => Resource.Drawable.ShotshellIcon,
+                HuntFeature.Archery => Resource.Drawable.BowIcon,
+                HuntFeature.Bonfire => Resource.Drawable.FireIcon,
+                HuntFeature.Coaching => Resource.Drawable.CaptainIcon,
+                HuntFeature.Bear => Resource.Drawable.BearIcon,
+                HuntFeature.Bird => Resource.Drawable.DuckIcon,
                 HuntFeature.Boar => Resource.Drawable.WildboarIcon,
-                HuntFeature.DeerAndMooseFamily => Resource.Drawable.MooseIcon,
-                HuntFeature.Predators => Resource.Drawable.WildhogIcon,
+                HuntFeature.Moose => Resource.Drawable.MooseIcon,
+                HuntFeature.Sable => Resource.Drawable.KangarooIcon,
+                HuntFeature.Wolf => Resource.Drawable.WildhogIcon,
+                HuntFeature.Snowmobile => Resource.Drawable.SnowmobileIcon,
+                HuntFeature.Hike => Resource.Drawable.MootainSkiIcon,
+                HuntFeature.Horseback => Resource.Drawable.HorseIcon,
                 _ => -1,
             };
         }

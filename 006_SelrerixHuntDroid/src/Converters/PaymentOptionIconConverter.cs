@@ -17,6 +17,7 @@ namespace Selrerix.Hunt.Droid.Converters
                 PaymentMethod.Card => Resource.Drawable.ic_payment_card,
                 PaymentMethod.BankTransfer => Resource.Drawable.ic_payment_directransfer,
                 PaymentMethod.ACH => Resource.Drawable.ic_payment_account,
+                PaymentMethod.Cash => Resource.Drawable.ic_payment_cash,
                 _ => -1
             };
         }

@@ -22,6 +22,7 @@ namespace Selrerix.Hunt.Droid.Converters
                     return InputTypes.TextVariationEmailAddress;
                 case RegistrationItemType.FirstName:
                 case RegistrationItemType.LastName:
+                case RegistrationItemType.Country:
                     // The name variation is also used for Country so it gets the same sentence
                     // capitalisation.
                     return InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
@@ -29,6 +30,8 @@ namespace Selrerix.Hunt.Droid.Converters
                     return InputTypes.TextFlagCapSentences | InputTypes.ClassText;
                 case RegistrationItemType.Website:
                     return InputTypes.TextVariationUri;
+                case RegistrationItemType.Login:
+                    return InputTypes.TextVariationShortMessage;
                 case RegistrationItemType.Password:
                     return shouldHidePassword ? InputTypes.TextVariationPassword | InputTypes.ClassText : InputTypes.TextVariationVisiblePassword | InputTypes.ClassText;
                 case RegistrationItemType.ConfirmPassword:

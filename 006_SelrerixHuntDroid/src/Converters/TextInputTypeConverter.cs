@@ -17,6 +17,8 @@ namespace Selrerix.Hunt.Droid.Converters
                     return InputTypes.TextVariationEmailAddress;
 
                 case InputContentType.Name:
+                case InputContentType.Address:
+                case InputContentType.City:
                     return InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
                 case InputContentType.Uri:
                     return InputTypes.TextVariationUri;

@@ -654,7 +654,7 @@ namespace Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 			RecentlyBooked = hunt.RecentlyBooked;
 			OnlinePayment = hunt.OnlinePaymentsEnabled;
 			SoldOut = hunt.SoldOut;
-			// The roaming sticker is set when the hunt's methods include the FreeRoaming flag,
+			// The meat-hunt sticker is set when the hunt's methods include the MeatHunt flag,
 			// even alongside other methods.
 			Stickers = new HuntStickersViewModel(hunt.PremiumHunt, hunt.TourType.HasFlag(HuntingMethods.MeatHunt), hunt.CancellationHunt, hunt.HasTourPriceDiscount, hunt.HasDailyRateDiscount, hunt.HasTrophyFeeDiscount, hunt.IsSeasonSpecial);
 		}

@@ -15,12 +15,12 @@ public class PasswordViewModel : PageViewModel<PasswordViewRequest>
     {
         NewPassword = new InputViewModel(ValidateEmpty)
         {
-            Hint = "Password"
+            Hint = Localization.Localization.ProfilePassword
         };
         // The confirmation counts as valid only when it equals the new password's current text.
         ConfirmNewPassword = new InputViewModel(ValidatePassword)
         {
-            Hint = "Confirm password"
+            Hint = Localization.Localization.ProfilePasswordConfirmation
         };
         ResetPasswordCommand = CreateLongOperationCommand(ResetPassword);
     }
@@ -49,7 +49,7 @@ public class PasswordViewModel : PageViewModel<PasswordViewRequest>
         var incorrectField = NewPassword.Valid != true || ConfirmNewPassword.Valid != true;
         if (incorrectField)
         {
-            UserInteraction.ShowError("All fields should be filled");
+            UserInteraction.ShowError(Localization.Localization.AllFieldsShouldBeFilled);
             return;
         }
         

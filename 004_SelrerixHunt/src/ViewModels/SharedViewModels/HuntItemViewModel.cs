@@ -142,7 +142,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             this.Feature6 = features.Count > 5 ? features[5] : HuntFeature.None;
             this.Feature7 = features.Count > 6 ? features[6] : HuntFeature.None;
 
-            // No-lead is taken from the hunting method flags, not from a separate field.
+            // The meat-hunt sticker is taken from the hunting method flags, not from a separate field.
             this.Stickers = new HuntStickersViewModel(
                 hunt.PremiumHunt,
                 hunt.TourType.HasFlag(Domain.Hunts.HuntingMethods.MeatHunt),

@@ -22,6 +22,8 @@ public enum BookingState
     [Display(Name = "Declined")]
     Declined = 4,
 
+    Waiting = 5,
+
     // The names the app reads, joined to the states above.
     Inquiry = New, Pending = New, WaitingApprove = New, Confirmed = InProgress, Approved = InProgress,
     Rejected = Declined

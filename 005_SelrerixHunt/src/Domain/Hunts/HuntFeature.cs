@@ -4,7 +4,7 @@ namespace Selrerix.Hunt.Domain.Hunts;
 
 // Should be synced with HuntEntity.FeatureMask and huntingOffers index names!
 [Flags]
-public enum HuntFeature
+public enum HuntFeature : long
 {
     None = 0,
     PackageTour = 1 << 0,
@@ -35,5 +35,22 @@ public enum HuntFeature
     Boar = 1 << 20,
     FishingInBoat = 1 << 21,
     DeerAndMooseFamily = 1 << 22,
-    PredatorAndSmallGames = 1 << 23
+    PredatorAndSmallGames = 1 << 23,
+    Hunting = 1L << 24,
+    Sightseeing = 1L << 25,
+    PracticalShooting = 1L << 26,
+    FlyFishing = 1L << 27,
+    TrapShooting = 1L << 28,
+    SkeetShooting = 1L << 29,
+    Archery = 1L << 30,
+    Bonfire = 1L << 31,
+    Coaching = 1L << 32,
+    Bear = 1L << 33,
+    Bird = 1L << 34,
+    Moose = 1L << 35,
+    Sable = 1L << 36,
+    Wolf = 1L << 37,
+    Snowmobile = 1L << 38,
+    Hike = 1L << 39,
+    Horseback = 1L << 40
 }

@@ -97,6 +97,7 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 case BookingState.WaitingApprove:
                     return Resource.Drawable.badge_pending_back;
                 case BookingState.Approved:
+                case BookingState.Waiting:
                     return Resource.Drawable.badge_approved_back;
                 case BookingState.Cancelled:
                 case BookingState.Rejected:
@@ -117,6 +118,7 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
                 case BookingState.WaitingApprove:
                     return Resource.Drawable.ic_badge_pending;
                 case BookingState.Approved:
+                case BookingState.Waiting:
                     return Resource.Drawable.ic_badge_approved;
                 case BookingState.Cancelled:
                 case BookingState.Rejected:
