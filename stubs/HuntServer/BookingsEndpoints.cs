@@ -61,7 +61,7 @@ public static class BookingsEndpoints
             var b = c.S.CreateBooking(new Booking
             {
                 HuntId = h.Id, HunterUserId = c.User?.Id ?? c.S.UserByEmail(r.Email)?.Id, FirstName = r.FirstName.Trim(), LastName = r.LastName?.Trim(), Phone = r.Phone.Trim(),
-                Email = r.Email.Trim(), Remarks = r.Remarks, Arrival = r.ArrivalDate.Value.Date, Departure = (r.DepartureDate ?? r.ArrivalDate.Value.AddDays(h.MinDays)).Date,
+                Email = r.Email.Trim(), Remarks = r.Remarks, Arrival = r.ArrivalDate.Value.Date, Departure = (r.DepartureDate ?? r.ArrivalDate.Value.AddDays(h.MinDays - 1)).Date,
                 Hunters = r.HuntersCount ?? h.MinHunters, Guests = r.GuestsCount ?? 0, Packages = r.NumberOfPackages ?? h.MinPackages, AccommodationId = r.SelectedAccommodationId,
                 Species = r.SpeciesOrder?.Where(s => s.Count > 0).GroupBy(s => s.HuntSpeciesId).ToDictionary(g => g.Key, g => g.Sum(s => s.Count)) ?? [],
                 VoucherCode = r.VoucherCode, Instant = h.Instant, State = h.Instant ? BookingState.InProgress : BookingState.New,
@@ -202,6 +202,7 @@ public static class BookingsEndpoints
             var r = c.Body<StartStripeTransactionRequest>();
             if (r.PaymentMethod is not (PaymentMethod.Card or PaymentMethod.ACH)) throw ApiError.Field("PaymentMethod", "Only card and ACH payments go online; use the bank details for a transfer");
             var t = StartTransaction(c, Payable(c, u, r.PaymentIds, r.InvoiceId), u);
+            t.ReturnUrl = r.ReturnUrl;
             Console.WriteLine($"[billing] session {t.Id} opened for {string.Join(", ", t.PaymentIds)}; return to {r.ReturnUrl}");
             return new StartStripeTransactionResponse { TransactionId = t.Id, StripeSessionUrl = $"{c.Origin}/test/stripe/{t.Id}" };
         });
@@ -342,7 +343,7 @@ public static class BookingsEndpoints
         if (string.IsNullOrWhiteSpace(r.Phone)) throw ApiError.Field("Phone", "The phone is required");
         if (string.IsNullOrWhiteSpace(r.Email) || !r.Email.Contains('@')) throw ApiError.Field("Email", "Please enter a valid email address");
         if (r.ArrivalDate is not { } a) throw ApiError.Field("ArrivalDate", "Please select the dates of your trip");
-        CheckDates(c, h, a.Date, (r.DepartureDate ?? a.AddDays(h.MinDays)).Date, null);
+        CheckDates(c, h, a.Date, (r.DepartureDate ?? a.AddDays(h.MinDays - 1)).Date, null);
         if (r.HuntersCount is { } n && (n < h.MinHunters || n > h.MaxHunters)) throw ApiError.Field("HuntersCount", $"The number of hunters must be {h.MinHunters} to {h.MaxHunters}");
         if (r.GuestsCount > h.MaxGuests) throw ApiError.Field("GuestsCount", $"At most {h.MaxGuests} guests");
         var order = r.SpeciesOrder?.Where(s => s.Count > 0).ToList() ?? [];
@@ -356,11 +357,11 @@ public static class BookingsEndpoints
 
     static void CheckDates(Ctx c, Hunt h, DateTime arrival, DateTime departure, Booking self)
     {
-        if (arrival < Store.Today.AddDays(h.MinDaysBefore) || arrival < h.From || departure > h.To.AddDays(1))
+        if (arrival < Store.Today.AddDays(h.MinDaysBefore) || arrival < h.From || departure > h.To)
             throw ApiError.Field("ArrivalDate", $"The hunt can be booked from {new[] { h.From, Store.Today.AddDays(h.MinDaysBefore) }.Max():yyyy-MM-dd} to {h.To:yyyy-MM-dd}");
-        var days = (departure - arrival).Days;
+        var days = (departure - arrival).Days + 1;
         if (!h.Package && (days < h.MinDays || days > h.MaxDays)) throw ApiError.Field("DepartureDate", $"The hunt lasts {h.MinDays} to {h.MaxDays} days");
-        if (c.S.CalendarEvents.Any(e => e.TerritoryId == h.TerritoryId && (self == null || e.BookingId != self.Id) && e.From < departure && e.To >= arrival
+        if (c.S.CalendarEvents.Any(e => e.TerritoryId == h.TerritoryId && (self == null || e.BookingId != self.Id) && e.From <= departure && e.To >= arrival
                                         && (e.Blocking == CalendarLockType.Territory || e.Blocking == CalendarLockType.Tour && e.HuntId == h.Id)))
             throw ApiError.Field("ArrivalDate", "The selected dates are not available");
     }
@@ -632,7 +633,7 @@ public static class BookingsEndpoints
         {
             BookingId = b.Id, TourName = h.Name, TerritoryCountry = t.Country, OutfitterName = o.CompanyName, State = b.State, StateDetails = b.StateReason,
             IsActive = b.State is BookingState.New or BookingState.InProgress, CancellationReason = b.State == BookingState.Cancelled ? b.StateReason : null,
-            ArrivalDate = b.Arrival, DepartureDate = b.Departure, DurationInDays = (b.Departure - b.Arrival).Days, CurrencyName = h.Currency.GetIso4217Alpha3Code(),
+            ArrivalDate = b.Arrival, DepartureDate = b.Departure, DurationInDays = (b.Departure - b.Arrival).Days + 1, CurrencyName = h.Currency.GetIso4217Alpha3Code(),
             FullPayment = b.Price.TotalWD, DepositAmount = b.Price.Deposit, FinalPaymentAmount = b.Price.Final, PayDepositTill = d?.EstDate, PayFinalPaymentTill = f?.EstDate,
             DepositPaymentDate = d?.PaidDate, FinalPaymentDate = f?.PaidDate, DaysUntilHunt = Math.Max((b.Arrival - Store.Today).Days, 0),
             IsDepositPaid = d?.IsPaid ?? true, IsFinalPaymentPaid = f?.IsPaid ?? true, TourId = h.Id, PromoCode = b.VoucherCode,

@@ -481,8 +481,7 @@ public static class HuntsEndpoints
         var o = c.S.Outfitter(t.OutfitterId);
         var q = FromPrice(c.S, h);
         decimal M(decimal x) => Store.Conv(x, h.Currency, cur);
-        var outfitterHunts = Visible(c.S).Where(x => c.S.Territory(x.TerritoryId).OutfitterId == o.Id).ToList();
-        var (rating, count) = Rating(c.S, outfitterHunts);
+        var (rating, count) = Rating(c.S, [h]);
         return new HuntDetails
         {
             Currency = cur, HuntCurrency = h.Currency, OutfitterName = o.CompanyName, OutfitterId = o.Id, FoundationYear = o.FoundationYear, OutfitterCountry = o.Country,
@@ -565,7 +564,7 @@ public static class HuntsEndpoints
     public static T Voucher<T>(Voucher v) where T : VoucherDto, new() => new()
     {
         Id = v.Id, Code = v.Code, PercentageDiscount = v.Percent, AbsoluteDiscount = v.Absolute, IssuerType = v.Issuer, VoucherType = v.Type, ExpirationDate = v.Expires,
-        MaxNumberOfUsages = v.MaxUsages, Currency = v.Currency, HuntMinPrice = v.MinPrice, UsedAmount = v.Used, GiftCardPublicId = v.GiftCardId,
+        MaxNumberOfUsages = v.MaxUsages, Currency = v.Currency, HuntMinPrice = v.MinPrice, UsedAmount = v.Used, GiftCardPublicId = v.GiftCardId, Remarks = v.GiftCardId,
         AbsoluteDiscountCurrency = v.Absolute.HasValue ? v.Currency : null, TourMinAllowedPriceCurrency = v.MinPrice.HasValue ? v.Currency : null, TourMinAllowedPrice = v.MinPrice,
     };
 

@@ -58,9 +58,14 @@ public static class Program
             return null;
         });
         api.Post("/test/app-versions", c => c.S.AppVersions = c.Body<AppVersionPolicy>());
-        // The payment page the app opens: the billing stand-in takes no payment.
-        api.Get("/test/stripe/{id}", c => new FileBody(System.Text.Encoding.UTF8.GetBytes(
-            $"<html><body><h1>Billing stand-in</h1><p>Transaction {c.R("id")}: no payment was taken (unpaid).</p></body></html>"), "text/html"));
+        // The payment page the app opens: the billing stand-in takes no payment; its link returns to the address the app gave, with the transaction's id.
+        api.Get("/test/stripe/{id}", c =>
+        {
+            var t = c.S.Transactions.FirstOrDefault(x => x.Id == c.R("id")) ?? throw ApiError.NotFound("Transaction");
+            var back = t.ReturnUrl == null ? "" : $"<p><a href=\"{System.Net.WebUtility.HtmlEncode($"{t.ReturnUrl}{(t.ReturnUrl.Contains('?') ? '&' : '?')}transactionId={t.Id}")}\">Back to the app</a></p>";
+            return new FileBody(System.Text.Encoding.UTF8.GetBytes(
+                $"<html><body><h1>Billing stand-in</h1><p>Transaction {t.Id}: no payment was taken (unpaid).</p>{back}</body></html>"), "text/html");
+        });
     }
 }
 

@@ -154,7 +154,7 @@ public class Payment
 
 public class Transaction
 {
-    public string Id;
+    public string Id, ReturnUrl;
     public int UserId;
     public List<string> PaymentIds = [];
     public TransactionState State = TransactionState.InProgress;
@@ -350,8 +350,8 @@ public class Store
         var q = new Quote { Hunters = Math.Max(hunters ?? h.MinHunters, 1), Guests = Math.Max(guests ?? 0, 0), Packages = Math.Max(packages ?? h.MinPackages, 1), Extras = extras };
         var first = new[] { h.From, Store.Today.AddDays(h.MinDaysBefore) }.Max();
         q.Arrival = (arrival ?? first).Date;
-        q.Days = h.Package ? h.MinDays : Math.Max(departure.HasValue ? (departure.Value.Date - q.Arrival).Days : h.MinDays, 1);
-        q.Departure = q.Arrival.AddDays(q.Days);
+        q.Days = h.Package ? h.MinDays : Math.Max(departure.HasValue ? (departure.Value.Date - q.Arrival).Days + 1 : h.MinDays, 1); // arrival and departure both count
+        q.Departure = q.Arrival.AddDays(q.Days - 1);
         var acc = Territory(h.TerritoryId)?.Accommodations.FirstOrDefault(a => a.Id == accommodationId);
         var hunterDay = h.Package ? 0 : h.HunterRate + (acc?.HunterRate ?? 0);
         var guestDay = h.GuestRate + (acc?.GuestRate ?? 0);

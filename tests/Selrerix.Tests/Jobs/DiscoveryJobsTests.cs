@@ -293,6 +293,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
     public void J21_ReadsTheHuntsReviews()
     {
         ToDetails();
+        // The count over the hunt's reviews is of this hunt's reviews: one, as listed under it.
+        Assert.Contains("reviewsTitle TextView \"1 review\"", Screen);
         Tap("reviewsTitle");
         Assert.Contains("== HuntReviewsActivity", Screen);
         Assert.Contains("John Walker | United States | 4.8", Screen);
@@ -341,7 +343,7 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Tap("+");
         Show();
         Assert.Contains("Kudu | - | 1 | +", Screen);
-        Assert.Contains("\"$3,620\\n$3,800\"", Screen);
+        Assert.Contains("\"$4,025\\n$4,250\"", Screen);
     }
 
     [Fact]

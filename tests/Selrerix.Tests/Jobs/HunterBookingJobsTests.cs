@@ -1,5 +1,6 @@
 // Jobs J25-J32: the hunter reserves a hunt, applies a coupon, sees the bookings and their details, pays the deposit or shares
 // an invoice, changes the dates, cancels, and answers the outfitter's date-change request.
+using System.Net;
 using System.Net.Http.Headers;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -14,12 +15,29 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
     [Fact]
     public void J25_ReservesAHuntAndOpensItsBookingDetails()
     {
-        Reserve("2028-05-01", "Two of us, one guest");
+        // Arrival 10 May 2027 and the minimum of 5 days, both end days counted: 10-14 May everywhere.
+        ToHome();
+        LogIn("hunter@example.com", "Hunter123");
+        Tap("Home");
+        Tap("Kalahari Plains Game Safari");
+        Tap("Calculate price");
+        PickDate("arrivalDate", "2027-05-10");
+        Tap("+");
+        Tap("Reserve");
+        Tap("Checkout");
+        if (Screen.Contains("FeedbackDialogFragment")) Tap("Not now");
         var screen = Screen;
         Assert.Contains("== HunterBookingDetailsActivity", screen);
         Assert.Contains("Thank you John Walker.\\nYour booking will be confirmed soon!", screen);
         Assert.Contains("Waiting confirmation", screen);
-        Assert.Contains("Kudu Trophy Package located in Omaheke, Namibia for 1 hunter.", screen);
+        Assert.Contains("Kalahari Plains Game Safari located in Omaheke, Namibia for 1 hunter.\\nAccommodation in Main Lodge.\\nDates of visit from 10 May 2027 to 14 May 2027.", screen);
+        Tap("Receipt");
+        Assert.Contains("\"10 May 2027 - 14 May 2027\"", Screen);
+        Assert.Contains("\"5 days\"", Screen);
+        Back();
+        Back();
+        Tap("Bookings");
+        Assert.Contains("Waiting confirmation | 10 May 2027 - 14 May 2027 (5 days) | Omaheke, Namibia | Kalahari Safaris | USD4,025", Screen);
     }
 
     [Fact]
@@ -79,7 +97,7 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("fragment HunterBookingsFragment", screen);
         Assert.Contains("[0] My next hunt", screen);
         Assert.Contains("Lapland Moose Hunt | Confirmed | ", screen);
-        Assert.Contains("Kalahari Plains Game Safari | Completed | 10 Jun 2026 - 17 Jun 2026", screen);
+        Assert.Contains("Kalahari Plains Game Safari | Completed | 10 Jun 2026 - 16 Jun 2026", screen);
         Assert.DoesNotContain("Anna", screen);
     }
 
@@ -89,7 +107,7 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         OpenBooking("Kalahari Plains Game Safari");
         var screen = Screen;
         Assert.Contains("\"BK2\"", screen);
-        Assert.Contains("for 2 hunters and 1 guest.\\nAccommodation in Bush Camp.\\nDates of visit from 3 May 2027 to 10 May 2027.", screen);
+        Assert.Contains("for 2 hunters and 1 guest.\\nAccommodation in Bush Camp.\\nDates of visit from 3 May 2027 to 9 May 2027.", screen);
         Assert.Contains("Button \"+264 81 555 0111\"", screen);
         Tap("Receipt");
         Assert.Contains("== ReceiptActivity", Screen);
@@ -116,9 +134,15 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("invoice.pdf", Screen);
 
         Item("-", 0);
-        var transaction = Regex.Match(Screen, @"sent to another app: \S+ \S+/test/stripe/(\S+)").Groups[1].Value;
+        var page = Regex.Match(Screen, @"sent to another app: \S+ (\S+/test/stripe/(\S+))");
+        var transaction = page.Groups[2].Value;
         Assert.NotEmpty(transaction);
-        var link = $"https://www.trophy-trips.example/mobileStripe?source=BookingDeposit&transactionId={transaction}";
+        // The billing page's return link: the address the app gave, with the transaction's id. Here that address is on the
+        // test server, and the app takes /mobileStripe only on its app-link host (AppLinksInterceptor): path and query go there.
+        using var http = new HttpClient();
+        var back = WebUtility.HtmlDecode(Regex.Match(http.GetStringAsync(page.Groups[1].Value).GetAwaiter().GetResult(), "href=\"([^\"]+)\"").Groups[1].Value);
+        var link = "https://www.trophy-trips.example" + new Uri(back).PathAndQuery;
+        Assert.EndsWith($"/mobileStripe?source=BookingDeposit&transactionId={transaction}", link);
 
         // The billing stand-in takes no payment: back in the app nothing is paid.
         AppHost.Link(link);
@@ -148,7 +172,7 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         var screen = Screen;
         Assert.Contains("== HunterBookingDetailsActivity", screen);
         Assert.Contains("notice Info: Request to change dates has been sent to the outfitter.", screen);
-        Assert.Contains("Requested dates: 20 May 2027 - 27 May 2027.", screen);
+        Assert.Contains("Requested dates: 20 May 2027 - 26 May 2027.", screen);
     }
 
     [Fact]

@@ -122,7 +122,7 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Type("Comment", "Drive moved");
         Tap("Submit");
         var moved = Shown();
-        Assert.Contains("Requested dates: 29 Mar 2028 - 31 Mar 2028.", moved);
+        Assert.Contains("Requested dates: 29 Mar 2028 - 30 Mar 2028.", moved);
         Assert.Contains("Request to change dates has been sent to the hunter.", moved);
         Tap("close");
 
@@ -147,7 +147,7 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Assert.Contains("Hunter requested a change of the trip date to April 5, 2028.", Shown());
         Tap("Accept");
         var screen = Shown();
-        Assert.Contains("Dates of visit from 5 Apr 2028 to 7 Apr 2028.", screen);
+        Assert.Contains("Dates of visit from 5 Apr 2028 to 6 Apr 2028.", screen);
         Assert.Contains("notice Info: New booking dates has been accepted.", screen);
     }
 
@@ -345,7 +345,7 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         var screen = Shown();
         Assert.Contains("Critical overdue |", screen);
         Assert.Contains("Total outstanding commission |", screen);
-        Assert.Contains("Critical | Kalahari Plains Game Safari | John Walker | Jun 10, 2026 - Jun 17, 2026 | BK1 | $178 | 10% of $1,780.5 | Deposit SELRERIX commission", screen);
+        Assert.Contains("Critical | Kalahari Plains Game Safari | John Walker | Jun 10, 2026 - Jun 16, 2026 | BK1 | $178 | 10% of $1,780.5 | Deposit SELRERIX commission", screen);
     }
 
     [Fact]

@@ -192,7 +192,8 @@ public sealed class VideoSubscriptionCouponJobsTests(ServerFixture server) : App
         var rewards = Screen;
         Assert.Contains("== CouponsActivity (CouponsViewModel)", rewards);
         Assert.Contains("10% | This coupon expires on 31 Dec 2028", rewards);
-        Assert.Contains("Gift cards", rewards);
+        Assert.Contains("Gift cards | GC2 | $200 | $0 used", rewards);
+        Assert.Contains("GC3 | $150 | $50 used", rewards);
 
         Tap("Find a hunt");
         Assert.Contains("fragment SearchHuntsFragment (SearchHuntsViewModel)", Screen);
@@ -215,7 +216,7 @@ public sealed class VideoSubscriptionCouponJobsTests(ServerFixture server) : App
 
         Tap("Combine gift cards");
         var after = Screen;
-        Assert.Contains("Gift cards | $100 | $0 used", after);
+        Assert.Matches(@"Gift cards \| GC\d+ \| \$100 \| \$0 used", after);
         // With a single gift card left there is nothing to combine.
         Assert.DoesNotContain("Combine gift cards", after);
     }
