@@ -28,6 +28,7 @@ public static class AppHost
     static int _httpInFlight;
     static int _externalShown;
     static bool _started, _watching;
+    static string _serverUrl;
 
     /// <summary>What the app's test hook answered (its website and API roots).</summary>
     public static string ServerConfig { get; private set; }
@@ -57,6 +58,7 @@ public static class AppHost
     {
         if (_started) throw new InvalidOperationException("The app is already started: Stop it first.");
         _started = true;
+        _serverUrl = serverUrl;
         // A new process: nothing left of an app set up before in this one.
         Device.Reset();
         MvxAndroidSetupSingleton.Reset();
@@ -182,7 +184,17 @@ public static class AppHost
     public static void Push(string json) => Run(() => FirebaseMessagingService.Deliver(new RemoteMessage(
         JObject.Parse(json).Properties().ToDictionary(p => p.Name, p => p.Value.Type == JTokenType.String ? (string)p.Value : p.Value.ToString(Newtonsoft.Json.Formatting.None)))));
 
-    public static void Link(string url) => Run(() => Device.OpenLink(url));
+    /// <summary>A tap on a link: the app takes its app links; a page of the app's website (the server) opens in the browser, which follows the site's redirect (the billing return goes on into the app).</summary>
+    public static void Link(string url)
+    {
+        if (_serverUrl != null && url.StartsWith(_serverUrl, StringComparison.OrdinalIgnoreCase))
+        {
+            using var browser = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+            using var page = browser.GetAsync(url).GetAwaiter().GetResult();
+            if (page.Headers.Location != null) url = page.Headers.Location.ToString();
+        }
+        Run(() => Device.OpenLink(url));
+    }
 
     /// <summary>The top activity (its fragments and options), dialogs on top, the app's notice and progress, posted notifications and intents to other apps.</summary>
     public static string Screen()

@@ -29,6 +29,8 @@ public static class Program
         HuntsEndpoints.Map(api);
         BookingsEndpoints.Map(api);
         MapTestHooks(api);
+        // The website's return page: it hands the billing provider's return on to the app's link host, where the app takes it.
+        app.MapGet("/mobileStripe", (HttpContext http) => Results.Redirect("https://www.trophy-trips.example/mobileStripe" + http.Request.QueryString));
         app.MapFallback((RequestDelegate)(http =>
         {
             Console.WriteLine($"[404] {http.Request.Method} {http.Request.Path}{http.Request.QueryString}");

@@ -140,11 +140,9 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         var page = Regex.Match(Screen, @"sent to another app: \S+ (\S+/test/stripe/(\S+))");
         var transaction = page.Groups[2].Value;
         Assert.NotEmpty(transaction);
-        // The billing page's return link: the address the app gave, with the transaction's id. Here that address is on the
-        // test server, and the app takes /mobileStripe only on its app-link host (AppLinksInterceptor): path and query go there.
+        // The billing page's return link: the address the app gave (on the website), with the transaction's id.
         using var http = new HttpClient();
-        var back = WebUtility.HtmlDecode(Regex.Match(http.GetStringAsync(page.Groups[1].Value).GetAwaiter().GetResult(), "href=\"([^\"]+)\"").Groups[1].Value);
-        var link = "https://www.trophy-trips.example" + new Uri(back).PathAndQuery;
+        var link = WebUtility.HtmlDecode(Regex.Match(http.GetStringAsync(page.Groups[1].Value).GetAwaiter().GetResult(), "href=\"([^\"]+)\"").Groups[1].Value);
         Assert.EndsWith($"/mobileStripe?source=BookingDeposit&transactionId={transaction}", link);
 
         // The billing stand-in takes no payment: back in the app nothing is paid.
