@@ -10,6 +10,8 @@ using AndroidX.Fragment.App;
 using AndroidX.RecyclerView.Widget;
 using Firebase.Messaging;
 using Google.Android.Material.Navigation;
+using Microsoft.Maui.Media;
+using Microsoft.Maui.Storage;
 using MvvmCross;
 using MvvmCross.Platforms.Android.Core;
 using MvvmCross.Views;
@@ -17,6 +19,7 @@ using Newtonsoft.Json.Linq;
 using Selrerix.Hunt.Droid.Infrastructure;
 using Selrerix.Hunt.Droid.Views.MainViews;
 using Selrerix.Hunt.Services;
+using Selrerix.Hunt.Shared.Droid.Views;
 using Activity = Android.App.Activity;
 using AlertDialog = AndroidX.AppCompat.App.AlertDialog;
 
@@ -28,6 +31,7 @@ public static class AppHost
     static int _httpInFlight;
     static int _externalShown;
     static bool _started, _watching;
+    static string _pick;
 
     /// <summary>What the app's test hook answered (its website and API roots).</summary>
     public static string ServerConfig { get; private set; }
@@ -52,13 +56,15 @@ public static class AppHost
     /// <summary>
     /// Data folder ($SELRERIX_DEVICE_DATA, else a fresh temp folder), MvvmCross setup (the app's Setup registers its
     /// services), the test hook pointing the configuration at the server before any server call, then the launcher.
+    /// With fingerprint, the device has a fingerprint sensor whose enrolled finger accepts.
     /// </summary>
-    public static Activity Start(string serverUrl, string dataDir = null)
+    public static Activity Start(string serverUrl, string dataDir = null, bool fingerprint = false)
     {
         if (_started) throw new InvalidOperationException("The app is already started: Stop it first.");
         _started = true;
         // A new process: nothing left of an app set up before in this one.
         Device.Reset();
+        Device.Biometrics = fingerprint;
         MvxAndroidSetupSingleton.Reset();
         dataDir ??= Environment.GetEnvironmentVariable("SELRERIX_DEVICE_DATA") is { Length: > 0 } d ? d : Path.Combine(Path.GetTempPath(), "selrerix-device-" + Guid.NewGuid().ToString("N")[..8]);
         Device.DataDir = dataDir;
@@ -83,6 +89,7 @@ public static class AppHost
         MvxAndroidSetupSingleton.Reset();
         Serilog.Log.CloseAndFlush();
         ServerConfig = null;
+        _pick = null;
         _externalShown = 0;
         _started = false;
     }
@@ -102,21 +109,28 @@ public static class AppHost
         try
         {
             Settle();
+            var (timers, pick) = (System.Threading.Timer.ActiveCount, _pick);
+            if (pick != null) { FilePicker.NextPicks.Enqueue(pick); MediaPicker.NextPhotos.Enqueue(pick); }
             action();
-            Settle();
+            Settle(timers: timers);
+            // Once the app has picked the file, the other picker's copy is dropped.
+            if (pick != null && !(FilePicker.NextPicks.TryDequeue(out _) & MediaPicker.NextPhotos.TryDequeue(out _))) _pick = null;
         }
         finally { SynchronizationContext.SetSynchronizationContext(previous); }
     }
 
-    /// <summary>Runs queued main-thread work until none is queued and no HTTP request is open for quietMs.</summary>
-    public static void Settle(int quietMs = 300, int maxMs = 20000)
+    /// <summary>
+    /// Runs queued main-thread work until none is queued and no HTTP request is open for quietMs, and no timer started
+    /// since there were `timers` (the app's timed work, e.g. a 500 ms debounce) is pending, waiting at most a second for those.
+    /// </summary>
+    public static void Settle(int quietMs = 300, int maxMs = 20000, long timers = long.MaxValue)
     {
         var total = Stopwatch.StartNew();
         var quiet = Stopwatch.StartNew();
         while (total.ElapsedMilliseconds < maxMs)
         {
             if (Device.RunPending() > 0 || Volatile.Read(ref _httpInFlight) > 0) quiet.Restart();
-            else if (quiet.ElapsedMilliseconds >= quietMs) return;
+            else if (quiet.ElapsedMilliseconds >= quietMs && (System.Threading.Timer.ActiveCount <= timers || quiet.ElapsedMilliseconds >= 1000)) return;
             Thread.Sleep(10);
         }
     }
@@ -131,26 +145,33 @@ public static class AppHost
             if (index >= 0) { alert.ClickItem(index); return; }
         }
         var views = Shown().ToList();
-        var byId = views.Where(v => Same(IdName(v.Id), what)).ToList();
-        if (byId.Count == 0 && Device.Dialogs.Count == 0)
+        if (Device.Dialogs.Count == 0 && !views.Any(v => Same(IdName(v.Id), what)))
         {
             foreach (var nav in views.OfType<NavigationBarView>())
                 if (nav.Menu.Items.FirstOrDefault(i => i.IsVisible && (Same(IdName(i.ItemId), what) || Same(i.TitleFormatted, what))) is IMenuItem tab) { nav.SelectedItemId = tab.ItemId; return; }
             if (Device.Top?.OptionsMenu?.Items.FirstOrDefault(i => i.IsVisible && (Same(IdName(i.ItemId), what) || Same(i.TitleFormatted, what))) is IMenuItem option) { Device.Top.PerformOptionsItemSelected(option.ItemId); return; }
         }
-        var byText = views.Where(v => Same(Text(v), what)).OrderBy(v => v.Clickable ? 0 : 1).ToList();
-        if (byId.Count + byText.Count == 0 && Device.Notifications.FirstOrDefault(n => Same(n.Title, what) || Same(n.Text, what)) is Notification notification) { NotificationManager.Tap(notification); return; }
-        var candidates = byId.Concat(byText).Concat(views.Where(v => Text(v)?.Contains(what, StringComparison.OrdinalIgnoreCase) == true)).ToList();
+        if (!views.Any(v => Same(IdName(v.Id), what) || Same(Text(v), what)) && Device.Notifications.FirstOrDefault(n => Same(n.Title, what) || Same(n.Text, what)) is Notification notification) { NotificationManager.Tap(notification); return; }
+        Click(views, what);
+    });
+
+    /// <summary>
+    /// A tap on the view matching by id name, else by text (clickable ones first), else containing the text; it goes up
+    /// to the first view that handles clicks (e.g. a list item's row).
+    /// </summary>
+    static void Click(List<View> views, string what)
+    {
+        var candidates = views.Where(v => Same(IdName(v.Id), what)).Concat(views.Where(v => Same(Text(v), what)).OrderBy(v => v.Clickable ? 0 : 1))
+            .Concat(views.Where(v => Text(v)?.Contains(what, StringComparison.OrdinalIgnoreCase) == true)).ToList();
         if (candidates.Count == 0) throw new ArgumentException($"Nothing to tap: {what}");
-        // A tap lands on the view and goes up to the first that handles clicks (e.g. a list item's row).
         foreach (var view in candidates)
             for (var v = view; v != null; v = v.Parent as View)
                 if (v.PerformClick()) return;
         throw new ArgumentException($"{Describe(candidates[0])} does not react to a tap");
-    });
+    }
 
-    /// <summary>A tap on a list's item; "-" is the first list without an id.</summary>
-    public static void Item(string listId, int index) => Run(() =>
+    /// <summary>A tap on a list's item, or on a view (id name or text) inside it; "-" is the first list without an id.</summary>
+    public static void Item(string listId, int index, string what = null) => Run(() =>
     {
         if (listId == "map" && Maps().FirstOrDefault()?.Map is { } map)
         {
@@ -160,7 +181,8 @@ public static class AppHost
         }
         var list = Shown().OfType<RecyclerView>().FirstOrDefault(v => Same(IdName(v.Id) ?? "-", listId)) ?? throw new ArgumentException($"No list {listId}");
         if (index < 0 || index >= list.ViewHolders.Count) throw new ArgumentException($"{listId} has {list.ViewHolders.Count} items");
-        list.TapItem(index);
+        if (what == null) list.TapItem(index);
+        else Click(Visible(list.ViewHolders[index].ItemView).ToList(), what);
     });
 
     /// <summary>Types into the field with this id name (or, for fields without an id, this hint).</summary>
@@ -177,6 +199,9 @@ public static class AppHost
     });
 
     public static void Back() => Run(Device.Back);
+
+    /// <summary>The file of this machine that the app's next file or photo pick gets (the user picks it when the app asks).</summary>
+    public static void Pick(string path) => _pick = File.Exists(path) ? Path.GetFullPath(path) : throw new ArgumentException($"No file {path}");
 
     /// <summary>A push arriving: the JSON object's fields are the message data, handed to the app's messaging service.</summary>
     public static void Push(string json) => Run(() => FirebaseMessagingService.Deliver(new RemoteMessage(
@@ -215,7 +240,7 @@ public static class AppHost
         }
         if (Mvx.IoCProvider?.TryResolve(out IUserInteractionService ui) == true)
         {
-            if (ui.NotificationType.ToString() != "None") sb.AppendLine($"-- notice {ui.NotificationType}: {string.Join(" / ", ui.NotificationMessasges)}");
+            if (ui.NotificationType.ToString() != "None" && Device.Dialogs.Any(d => d is NotificationDialog)) sb.AppendLine($"-- notice {ui.NotificationType}: {string.Join(" / ", ui.NotificationMessasges)}");
             if (ui.IsInProgress) sb.AppendLine($"-- progress \"{ui.ProgressMessage}\"");
         }
         foreach (var n in Device.Notifications) sb.AppendLine($"-- notification \"{n.Title}\" \"{n.Text}\"");
@@ -269,6 +294,7 @@ public static class AppHost
 
     static IEnumerable<string> Texts(View v) => v.Visibility != ViewStates.Visible ? []
         : v is ViewGroup g ? g.Children.ToList().SelectMany(Texts)
+        : v is CompoundButton c ? [$"{Text(v)} [{(c.Checked ? "checked" : "unchecked")}]".TrimStart()]
         : Text(v) is { Length: > 0 } t ? [t] : [];
 
     static string IdName(int id) => id > 0 || id < -1 ? ResourceIdManager.NameOf(id) : null;
@@ -289,10 +315,11 @@ public static class AppHost
     static IEnumerable<View> Shown()
     {
         var root = Device.Dialogs.LastOrDefault()?.Window.DecorView ?? Device.Top?.Window.DecorView;
-        return root == null ? [] : All(root);
-        static IEnumerable<View> All(View v) => v.Visibility != ViewStates.Visible ? []
-            : v is ViewGroup g ? g.Children.ToList().SelectMany(All).Prepend(v) : [v];
+        return root == null ? [] : Visible(root);
     }
+
+    static IEnumerable<View> Visible(View v) => v.Visibility != ViewStates.Visible ? []
+        : v is ViewGroup g ? g.Children.ToList().SelectMany(Visible).Prepend(v) : [v];
 
     /// <summary>Counts HttpClient requests in flight (the app's server calls), so Settle waits for their answers.</summary>
     sealed class HttpWatch : IObserver<DiagnosticListener>, IObserver<KeyValuePair<string, object>>

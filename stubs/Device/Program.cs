@@ -5,7 +5,7 @@ namespace DeviceHost;
 
 public static class Program
 {
-    const string Help = "commands: tap <id|text> | item <listId> <index> | type <id|\"hint\"> <text> | back | push <json> | link <url> | show | quit";
+    const string Help = "commands: tap <id|text> | item <listId> <index> [<id|text>] | type <id|\"hint\"> <text> | back | account <email|-> | pick <path> | push <json> | link <url> | show | quit";
 
     public static int Main(string[] args)
     {
@@ -16,7 +16,7 @@ public static class Program
         if (url == null) (server, url) = AppHost.StartServer();
         try
         {
-            try { AppHost.Start(url); }
+            try { AppHost.Start(url, fingerprint: args.Contains("--fingerprint")); }
             catch (Exception e)
             {
                 Console.WriteLine("! the app crashed at start: " + e);
@@ -37,9 +37,11 @@ public static class Program
                     switch (parts[0])
                     {
                         case "tap": AppHost.Tap(rest); break;
-                        case "item": var p = rest.Split(' ', 2); AppHost.Item(p[0], int.Parse(p[1])); break;
+                        case "item": var p = rest.Split(' ', 3); AppHost.Item(p[0], int.Parse(p[1]), p.Length > 2 ? p[2] : null); break;
                         case "type": p = rest.StartsWith('"') ? rest[1..].Split("\" ", 2) : rest.Split(' ', 2); AppHost.Type(p[0].Trim('"'), p.Length > 1 ? p[1] : ""); break;
                         case "back": AppHost.Back(); break;
+                        case "account": Android.App.Device.GoogleIdToken = Android.App.Device.FacebookAccessToken = rest is "-" or "" ? null : rest; break;
+                        case "pick": AppHost.Pick(rest); break;
                         case "push": AppHost.Push(rest); break;
                         case "link": AppHost.Link(rest); break;
                         case "show": AppHost.Run(() => { }); break;

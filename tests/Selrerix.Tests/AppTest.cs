@@ -59,7 +59,7 @@ public abstract class AppTest : IDisposable
 
     protected static void Tap(string what) => AppHost.Tap(what);
     protected static void Type(string field, string text) => AppHost.Type(field, text);
-    protected static void Item(string list, int index) => AppHost.Item(list, index);
+    protected static void Item(string list, int index, string view = null) => AppHost.Item(list, index, view);
     protected static void Back() => AppHost.Back();
 
     /// <summary>The date picker: tap the date field, type the date, OK.</summary>

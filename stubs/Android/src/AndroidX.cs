@@ -215,9 +215,15 @@ namespace AndroidX.Fragment.App
         internal ViewGroup FindContainer(int id) =>
             id == 0 ? null : (ParentFragment != null ? ParentFragment.View?.FindViewById(id) : Host?.FindViewById(id)) as ViewGroup;
 
-        internal void Execute(FragmentTransaction t)
+        /// <summary>Runs a transaction; one whose container isn't in the views yet waits and runs on the next main-loop turn (e.g. a row just being added to its list), else at the next lifecycle move.</summary>
+        internal void Execute(FragmentTransaction t, bool retry = true)
         {
-            if (t.Ops.Any(o => o.ContainerId != 0 && FindContainer(o.ContainerId) == null)) { _pending.Add(t); return; }
+            if (t.Ops.Any(o => o.ContainerId != 0 && FindContainer(o.ContainerId) == null))
+            {
+                _pending.Add(t);
+                if (retry) Device.Post(() => { if (_pending.Remove(t)) Execute(t, false); });
+                return;
+            }
             foreach (var op in t.Ops)
             {
                 switch (op.Kind)
@@ -261,7 +267,7 @@ namespace AndroidX.Fragment.App
         static IEnumerable<View> Descendants(View v) => v is ViewGroup g ? g.Children.SelectMany(Descendants).Prepend(v) : new[] { v };
         internal void Sync()
         {
-            foreach (var t in _pending.ToList()) { _pending.Remove(t); Execute(t); }
+            foreach (var t in _pending.ToList()) { _pending.Remove(t); Execute(t, false); }
             foreach (var f in _added.ToList()) f.MoveTo(HostState);
         }
         internal void DestroyAll() { foreach (var f in Enumerable.Reverse(_added.ToList())) f.MoveTo(LState.Destroyed); }

@@ -1,16 +1,12 @@
 // J10-J24: home carousels, quick search, the hunt list (search, sort, filters, map, favorites), the media gallery,
 // hunt details (favorite, share, reviews), the outfitter page and its reviews, and the price calculator.
 using System.Globalization;
-using DeviceHost;
 using Xunit;
 
 namespace Selrerix.Tests.Jobs;
 
 public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
 {
-    /// <summary>Lets debounced work (counts, prices: 500 ms) run, as the Device's `show` does.</summary>
-    private static void Show() => AppHost.Run(() => { });
-
     private static string Outbox => string.Join("\n", Microsoft.Maui.DeviceStandIn.Outbox);
 
     private static void ToDetails()
@@ -83,7 +79,6 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Type("speciesEditText", "Leopard");
         Type("destinationsEditText", "Sweden");
         Type("Min price", "1");
-        Show();
         Tap("Close (no matches)");
         Assert.Contains("\"No hunts\"", Screen);
         Assert.Contains("\"Sweden • Leopard\"", Screen);
@@ -120,7 +115,6 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Type("speciesEditText", "Kudu");
         Type("destinationsEditText", "Namibia");
         Type("Min price", "1");
-        Show();
         Assert.Contains("tagTextView TextView \"Kudu\"", Screen);
         Assert.Contains("\"Show 2 hunts\"", Screen);
         Tap("Show 2 hunts");
@@ -141,10 +135,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         Assert.Contains("== SearchFilterGroupActivity", Screen);
         Tap("German");
         Tap("Done");
-        Show();
         Assert.Contains("\"Show 2 hunts\"", Screen);
         Tap("Reset");
-        Show();
         Assert.Contains("\"Show 5 hunts\"", Screen);
     }
 
@@ -308,7 +300,7 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         ToDetails();
         Tap("Kalahari Safaris");
         Assert.Contains("== OutfitterDetailsActivity", Screen);
-        foreach (var text in new[] { "PH Pieter Botha", "Reviews (2)", "Value for money", "Top hunts", "Leopard Hunt" })
+        foreach (var text in new[] { "PH Pieter Botha", "Reviews (2)", "Value for money", "Top hunts", "Leopard Hunt", "map marker [0] -22.56, 19", "map marker [1] -19.3, 15.9" })
             Assert.Contains(text, Screen);
         Tap("Leopard Hunt");
         Assert.Contains("\"Baited leopard hunt, premium concession.\"", Screen);
@@ -330,7 +322,6 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
     {
         ToDetails();
         Tap("Calculate price");
-        Show();
         Assert.Contains("== HuntPriceCalculatorActivity", Screen);
         Assert.Contains("\"$2,225\\n$2,450\"", Screen);
         Tap("arrivalDate");
@@ -339,9 +330,12 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
         // The departure follows to the minimum of 5 days.
         Assert.Contains("05/10/2027 00:00:00 | 05/14/2027 00:00:00", Screen);
         Tap("+");
-        Show();
         Assert.Contains("Kudu | - | 1 | +", Screen);
         Assert.Contains("\"$3,620\\n$3,800\"", Screen);
+        // A second species adds its trophy fee (Oryx, $1,100).
+        Item("priceContent", 5, "+");
+        Assert.Contains("Oryx | - | 1 | +", Screen);
+        Assert.Contains("\"$4,720\\n$4,900\"", Screen);
     }
 
     [Fact]

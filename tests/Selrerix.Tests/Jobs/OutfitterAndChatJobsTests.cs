@@ -385,12 +385,12 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Tap("Chat leads report");
         Assert.Contains("[1] Chat with Anna Berg | Kudu Trophy Package | Last message: 9 Dec 26", Shown());
         Assert.Contains("- Button \"Submit\" [disabled]", Screen);
-        Tap("decisionSpinner");
+        Item("articleFeedbacksRecycler", 1, "decisionSpinner");
         Tap("Booked");
         Tap("Submit");
         Back();
         Tap("Chat leads report");
-        Assert.Contains("[0] Chat with John Walker | Kalahari Plains Game Safari | Last message: 3 Nov 26 | Booked", Shown());
+        Assert.Contains("[1] Chat with Anna Berg | Kudu Trophy Package | Last message: 9 Dec 26 | Booked", Shown());
     }
 
     [Fact]

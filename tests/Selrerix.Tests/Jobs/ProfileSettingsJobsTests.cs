@@ -205,7 +205,7 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
         Tap("Biometric");
         Assert.Contains("You have to pass log in with your email and password to enable Biometric", Screen);
         Tap("Cancel");
-        Assert.Contains("Switch \"Biometric\" [unchecked]", DumpSwitches());
+        Assert.Contains("[1] Biometric [unchecked]", Screen);
 
         Tap("Biometric");
         Tap("Continue");
@@ -213,7 +213,7 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
         Type("passwordEditText", HunterPassword);
         Tap("Log in");
         Tap("Use");
-        Assert.Contains("Switch \"Biometric\" [checked]", DumpSwitches());
+        Assert.Contains("[1] Biometric [checked]", Screen);
     }
 
     [Fact]
@@ -436,11 +436,4 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
         AppHost.Stop();
         AppHost.Start(server.Url, Directory.CreateTempSubdirectory("selrerix-app-").FullName);
     }
-
-    // The settings list's switches with their state (the list summary shows texts only).
-    static string DumpSwitches() => string.Join(" ", AllViews(Device.Top.Window.DecorView).OfType<Android.Widget.Switch>()
-        .Select(s => $"Switch \"{s.Text}\" [{(s.Checked ? "checked" : "unchecked")}]"));
-
-    static IEnumerable<Android.Views.View> AllViews(Android.Views.View v) =>
-        v is Android.Views.ViewGroup g ? g.Children.ToList().SelectMany(AllViews).Prepend(v) : [v];
 }

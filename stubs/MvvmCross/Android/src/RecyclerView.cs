@@ -151,12 +151,13 @@ namespace MvvmCross.DroidX.RecyclerView
             return position < 0 ? null : _itemsSource?.Cast<object>().ElementAtOrDefault(position);
         }
 
-        public override int GetItemViewType(int position) => ItemTemplateSelector?.GetItemViewType(GetItem(position)) ?? 0;
+        /// <summary>The view type is the item's layout id (the selector's type mapped through GetItemLayoutId), which OnCreateViewHolder inflates.</summary>
+        public override int GetItemViewType(int position) => ItemTemplateSelector is { } s ? s.GetItemLayoutId(s.GetItemViewType(GetItem(position))) : 0;
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var itemContext = new MvxAndroidBindingContext(parent.Context, BindingContext?.LayoutInflaterHolder);
-            var layoutId = ItemTemplateSelector?.GetItemLayoutId(viewType) ?? viewType;
+            var layoutId = viewType;
             // No template (yet): an empty row stands in, until an adapter with templates takes over.
             var view = layoutId == 0 ? new FrameLayout(parent.Context) : itemContext.BindingInflate(layoutId, parent, false);
             var holder = new MvxRecyclerViewHolder(view, itemContext);
