@@ -306,6 +306,8 @@ public sealed class DiscoveryJobsTests(ServerFixture server) : AppTest(server)
             Assert.Contains(text, Screen);
         Tap("Leopard Hunt");
         Assert.Contains("\"Baited leopard hunt, premium concession.\"", Screen);
+        Back();
+        Assert.Contains("== OutfitterDetailsActivity", Screen);
     }
 
     [Fact]
