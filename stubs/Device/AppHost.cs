@@ -123,16 +123,19 @@ public static class AppHost
 
     /// <summary>
     /// Runs queued main-thread work until none is queued and no HTTP request is open for quietMs, and no timer started
-    /// since there were `timers` (the app's timed work, e.g. a 500 ms debounce) is pending, waiting at most a second for those.
+    /// since there were `timers` (the app's timed work, e.g. a 500 ms debounce) is pending, waiting at most a second for those;
+    /// a timer that starts or ends in the first two seconds counts as work (what it runs may start a request a moment later).
     /// </summary>
     public static void Settle(int quietMs = 300, int maxMs = 20000, long timers = long.MaxValue)
     {
         var total = Stopwatch.StartNew();
         var quiet = Stopwatch.StartNew();
-        while (total.ElapsedMilliseconds < maxMs)
+        for (var last = timers; total.ElapsedMilliseconds < maxMs;)
         {
-            if (Device.RunPending() > 0 || Volatile.Read(ref _httpInFlight) > 0) quiet.Restart();
-            else if (quiet.ElapsedMilliseconds >= quietMs && (System.Threading.Timer.ActiveCount <= timers || quiet.ElapsedMilliseconds >= 1000)) return;
+            var count = timers == long.MaxValue ? timers : System.Threading.Timer.ActiveCount;
+            if (Device.RunPending() > 0 || Volatile.Read(ref _httpInFlight) > 0 || (count != last && total.ElapsedMilliseconds < 2000)) quiet.Restart();
+            else if (quiet.ElapsedMilliseconds >= quietMs && (count <= timers || quiet.ElapsedMilliseconds >= 1000)) return;
+            last = count;
             Thread.Sleep(10);
         }
     }
