@@ -24,8 +24,7 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         PickDate("arrivalDate", "2027-05-10");
         Tap("+");
         Tap("Reserve");
-        Tap("Checkout");
-        if (Screen.Contains("FeedbackDialogFragment")) Tap("Not now");
+        Checkout();
         var screen = Screen;
         Assert.Contains("== HunterBookingDetailsActivity", screen);
         Assert.Contains("Thank you John Walker.\\nYour booking will be confirmed soon!", screen);
@@ -179,7 +178,8 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
     [Fact]
     public void J31_CancelsABookingWithAReason()
     {
-        Reserve("2028-06-01", null);
+        ToReservation("2028-06-01");
+        Checkout();
         Tap("Cancel booking");
         Tap("reasonSpinner");
         Tap("Other reason");
@@ -253,10 +253,9 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Assert.Contains("== HuntReserveActivity", Screen);
     }
 
-    private static void Reserve(string arrival, string request)
+    /// <summary>Checkout on the reservation screen; the feedback question that may follow is put off.</summary>
+    private static void Checkout()
     {
-        ToReservation(arrival);
-        if (request != null) Type("Request to the outfitter", request);
         Tap("Checkout");
         if (Screen.Contains("FeedbackDialogFragment")) Tap("Not now");
     }

@@ -157,9 +157,8 @@ namespace MvvmCross.DroidX.RecyclerView
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var itemContext = new MvxAndroidBindingContext(parent.Context, BindingContext?.LayoutInflaterHolder);
-            var layoutId = viewType;
             // No template (yet): an empty row stands in, until an adapter with templates takes over.
-            var view = layoutId == 0 ? new FrameLayout(parent.Context) : itemContext.BindingInflate(layoutId, parent, false);
+            var view = viewType == 0 ? new FrameLayout(parent.Context) : itemContext.BindingInflate(viewType, parent, false);
             var holder = new MvxRecyclerViewHolder(view, itemContext);
             holder.Click += OnItemViewClick;
             holder.LongClick += OnItemViewLongClick;
