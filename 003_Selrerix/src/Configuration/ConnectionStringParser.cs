@@ -15,7 +15,7 @@ namespace Selrerix.Configuration
 
             // Text after a second '=' in a pair is dropped, a pair with no '=' throws, and a
             // repeated key throws.
-            return pairStrings?.Select(pair => pair.Split('=')).ToDictionary(kvp => kvp[0], kvp => kvp[1], StringComparer.OrdinalIgnoreCase);
+            return pairStrings?.Select(pair => pair.Split('=')).ToDictionary(kvp => kvp[0].Trim(), kvp => kvp[1], StringComparer.OrdinalIgnoreCase);
         }
     }
 }
