@@ -35,14 +35,15 @@ namespace Selrerix
                    .ToArray();
 
         /// <summary>
-        /// The result is never null: on an unknown or missing extension TryParse leaves the default
-        /// enum value, which is returned.
+        /// Returns null on an unknown or missing extension.
         /// </summary>
         public static FileFormat? FindFileFormat(string fileName)
         {
-            // Numeric strings also parse, so an extension like "2" maps to the member with that
-            // value.
-            Enum.TryParse(GetFileExtenstion(fileName), true, out FileFormat format);
+            // Only member names match, so an extension like "2" does not map to a member by value.
+            var extension = GetFileExtenstion(fileName);
+            if (!Enum.GetNames(typeof(FileFormat)).Contains(extension, StringComparer.OrdinalIgnoreCase)
+                || !Enum.TryParse(extension, true, out FileFormat format))
+                return null;
             return format;
         }
 
