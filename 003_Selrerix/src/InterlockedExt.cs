@@ -3,8 +3,8 @@ using System.Threading;
 namespace Selrerix
 {
     /// <summary>
-    /// Decrement then clamp are two separate atomic steps, so another thread can see the value
-    /// below minValue in between.
+    /// Decrement and clamp are applied together in one atomic compare-and-swap, so another thread
+    /// never sees the value below minValue.
     /// </summary>
     public static class InterlockedExt
     {
@@ -13,14 +13,18 @@ namespace Selrerix
         /// <returns> The decremented value</returns>
         public static int DecrementToMin(ref int location, int minValue)
         {
-            var val = Interlocked.Decrement(ref location);
-
-            if (val < minValue)
+            int initial, val;
+            do
             {
-                // The exchange overwrites any change other threads made after the decrement.
-                Interlocked.Exchange(ref location, minValue);
-                val = minValue;
-            }
+                initial = Volatile.Read(ref location);
+                val = initial - 1;
+
+                if (val < minValue)
+                {
+                    // The swap only succeeds if no other thread changed the value meanwhile.
+                    val = minValue;
+                }
+            } while (Interlocked.CompareExchange(ref location, val, initial) != initial);
 
             return val;
         }
