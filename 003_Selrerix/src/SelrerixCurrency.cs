@@ -30,8 +30,8 @@ public class SelrerixCurrency : IComparable<SelrerixCurrency>, IComparable
         // accepted.
         if (iso3Code.Length != 3) throw new ArgumentException("A valid currency ISO 4217 alpha3 code should be provided");
 
-        // ToUpper uses the current culture.
-        _iso3Code = iso3Code.ToUpper();
+        // ToUpperInvariant ignores the current culture.
+        _iso3Code = iso3Code.ToUpperInvariant();
     }
 
     public string Iso3 => _iso3Code;
@@ -49,7 +49,7 @@ public class SelrerixCurrency : IComparable<SelrerixCurrency>, IComparable
     /// <summary>
     /// Lower-case form of the code, for example "usd".
     /// </summary>
-    public string Stripe => _iso3Code.ToLower();
+    public string Stripe => _iso3Code.ToLowerInvariant();
 
     /// <summary>
     /// These static fields are initialized in textual order, before the table below, but the
