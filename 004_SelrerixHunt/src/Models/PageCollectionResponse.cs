@@ -8,10 +8,10 @@ namespace Selrerix.Hunt.Models
 		public bool IsFirstPage => PageIndex == 0;
 
 		/// <summary>
-		/// True once the pages up to PageIndex cover TotalCount, e.g. index 2, size 10, total 20
+		/// True once the pages up to PageIndex cover TotalCount, e.g. index 1, size 10, total 20
 		/// gives 20 &gt;= 20.
 		/// </summary>
-		public bool IsLastPage => PageIndex * PageSize >= TotalCount;
+		public bool IsLastPage => (PageIndex + 1) * PageSize >= TotalCount;
 
 		/// <summary>
 		/// Copies paging fields and maps each item; a null Items stays null rather than becoming
