@@ -44,9 +44,9 @@ namespace Selrerix.Hunt.Services
             
             var absolutePath = uri.AbsolutePath;
             var parameters = HttpUtility.ParseQueryString(uri.Query);
-            // The query parameters become a dictionary, which a key that is null or repeated can
-            // break.
-            var parametersByKey = parameters.AllKeys.ToDictionary(k => k, v => parameters[v]);
+            // The query parameters become a dictionary; parameters without a name (null key) are
+            // left out.
+            var parametersByKey = parameters.AllKeys.Where(k => k != null).ToDictionary(k => k, v => parameters[v]);
             
             var appLinkType = AppLinkType.None;
             // The path prefix is compared ignoring case, so "/MobileStripe/..." also matches.
