@@ -566,10 +566,11 @@ public class BookingsService : IBookingsService
         var existingBookingUnit = await _databaseService.HunterBookings.Find(x => x.BookingId == bookingDetails.PublicId);
         if (existingBookingUnit != null)
         {
-            // The new unit takes the existing row's Id and BookingId, so Update targets that row
-            // and no duplicate is inserted for the same booking.
+            // The new unit takes the existing row's Id, BookingId and Booking, so Update targets
+            // that row and no duplicate is inserted for the same booking.
             newBookingUnit.Id = existingBookingUnit.Id;
             newBookingUnit.BookingId = existingBookingUnit.BookingId;
+            newBookingUnit.Booking = existingBookingUnit.Booking;
             await _databaseService.HunterBookings.Update(newBookingUnit);
         }
         else
