@@ -103,8 +103,6 @@ namespace Selrerix.Hunt.Services
                     // one.
                     db.InsertAll(units, false);
                 }
-
-                db.Commit();
             });
         }
 
