@@ -146,6 +146,9 @@ namespace Selrerix.Hunt.Services
             {
                 try
                 {
+                    // Yielding first keeps the finally below from running before the caller has
+                    // stored this task.
+                    await Task.Yield();
                     _logger.LogTrace("Unauthorized. Need refresh tokens");
                     // Refreshing is skipped when IsRefreshable is false or there are no tokens. In
                     // that case TokensRefreshFailed is not raised and the 401 just passes through.
@@ -249,10 +252,10 @@ namespace Selrerix.Hunt.Services
                 }
                 catch (Exception e)
                 {
-                    // Every failure, cancellation included, becomes null, which the caller treats
-                    // as a refused refresh.
+                    // Every failure, cancellation included, is logged and passed on, so the caller
+                    // keeps the old tokens instead of treating it as a refused refresh.
                     _logger.LogTrace($"Get tokens failed with exception: {e.Message}");
-                    return null;
+                    throw;
                 }
             }
 
