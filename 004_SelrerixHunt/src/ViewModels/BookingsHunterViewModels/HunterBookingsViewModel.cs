@@ -111,7 +111,9 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
         protected override void AppActivated()
         {
             base.AppActivated();
-            if (IsPresented) Bookings.RefreshItemsCommand.Execute(true);
+            if (IsPresented && AuthenticationService.IsLoggedIn &&
+                AccountService.CurrentUserRoles.ContainsHunterRole())
+                Bookings.RefreshItemsCommand.Execute(true);
         }
 
         #endregion
