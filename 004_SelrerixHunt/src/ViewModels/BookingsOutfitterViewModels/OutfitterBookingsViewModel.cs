@@ -196,7 +196,10 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
             // other roles see an empty list.
             UpdateLoginState();
             if (AccountService.CurrentUserRoles.ContainsOutfitterRole())
+            {
+                UpdateFilter();
                 Bookings.ReloadItemsCommand.Execute();
+            }
         }
 
         private void OnUserLoggedOut(LoggedOutEvent e)
