@@ -308,10 +308,10 @@ namespace Selrerix.Hunt.ViewModels.CalendarViewModels
         var newEvents = await _calendarService.GetCalendarEvents(readMode, from, to, currentTerritoryId.Value, _updateEventsTcs.Token);
         var currentEvents = CalendarEvents.Select(x => x.CalendarEvent).ToList();
 
-        // Only events lying wholly inside the fetched window can be judged missing; events outside
-        // it are kept as loaded before.
+        // Only events lying wholly inside the fetched window can be judged missing; events of this
+        // territory outside it are kept as loaded before, and events of other territories are dropped.
         var removedEvents = currentEvents
-          .Where(x => x.From >= from && x.To <= to)
+          .Where(x => x.TerritoryId != currentTerritoryId.Value || (x.From >= from && x.To <= to))
           .Where(x => !newEvents.Events.Any(y => y.Id == x.Id))
           .ToList();
 
