@@ -211,7 +211,8 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
         {
             base.ViewDestroy(viewFinishing);
 
-            // Unsubscribing here stops destroyed views from still reacting to chat events.
+            // Unsubscribing when the view finishes stops a closed chat from still reacting to chat events.
+            if(!viewFinishing) return;
             _chatDataUpdatedEventToken?.Dispose();
             _newChatMessageReceivedEventToken?.Dispose();
         }
