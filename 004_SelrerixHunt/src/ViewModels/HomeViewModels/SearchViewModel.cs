@@ -173,8 +173,11 @@ namespace Selrerix.Hunt.ViewModels.HomeViewModels
                 // No data or an empty filter clears the list and marks it empty.
                 if (_autoCompleteData == null || string.IsNullOrEmpty(_filter))
                 {
-                    SearchResults.Clear();
-                    SearchResultsEmpty = true;
+                    AsyncDispatcher.ExecuteOnMainThreadAsync(() =>
+                    {
+                        SearchResults.Clear();
+                        SearchResultsEmpty = true;
+                    }, true);
                 }
                 else
                 {
