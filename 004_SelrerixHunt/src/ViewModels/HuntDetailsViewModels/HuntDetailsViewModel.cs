@@ -667,6 +667,9 @@ namespace Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 
 		private void UpdateHuntDetailsOnMessageSent(Chat chat)
 		{
+			if (HuntDetails == null)
+				return;
+
 			// The chat is matched to this hunt by comparing its question page URL with the hunt's
 			// web URL, ignoring case. A chat with no URL never matches.
 			var singleHuntChat = chat.QuestionPageUrl?.Equals(HuntDetails.WebUrl, StringComparison.InvariantCultureIgnoreCase) ?? false;
