@@ -69,7 +69,8 @@ public class HuntFavoritesViewModel : PageViewModel
         base.ViewDestroy(viewFinishing);
 
         // Stops reloads for a screen that is gone.
-        _favoriteEventToken.Dispose();
+        if (viewFinishing)
+            _favoriteEventToken.Dispose();
     }
     
     private async Task UpdateFavoriteHunts()
