@@ -619,6 +619,9 @@ namespace Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels
             {
                 // The busy flag is cleared even when the service throws. The exception itself
                 // still propagates to the caller.
+                if (initial)
+                    StopPriceCalculatingTimer();
+
                 PriceCalculating = false;
             }
         }
