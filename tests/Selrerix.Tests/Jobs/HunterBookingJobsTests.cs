@@ -67,6 +67,12 @@ public sealed class HunterBookingJobsTests(ServerFixture server) : AppTest(serve
         Tap("Checkout");
         Assert.Contains("notice Error: Please, provide full contact information to proceed", Screen);
         Assert.Contains("== HuntReserveActivity", Screen);
+
+        // A top-level domain of more than three letters is a full address.
+        Tap("close");
+        Type("emailInput", "john@walker.travel");
+        Checkout();
+        Assert.Contains("== HunterBookingDetailsActivity", Screen);
     }
 
     [Fact]

@@ -190,6 +190,8 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
         private void ShowCancellationPolicy()
         {
             // Uses _bookingDetails, which is set only after UpdateBooking has finished.
+            if (_bookingDetails?.Hunt == null)
+                return;
             UserInteraction.ShowMessage("Cancellation policy", _bookingDetails.Hunt.PaymentDetailsCancellation);
         }
         
@@ -446,7 +448,7 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
         
         private bool ValidateEmail(string text)
         {
-            var regex = new Regex("^([\\w\\.\\-\\+]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+            var regex = new Regex("^([\\w\\.\\-\\+]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
             return !text.IsEmpty() && regex.IsMatch(text);
         }
         
