@@ -586,10 +586,13 @@ namespace Selrerix.Hunt.ViewModels.HuntSearchViewModels
         {
             base.ViewDestroy(viewFinishing);
 
+            if (!viewFinishing)
+                return;
+
             Destination.PropertyChanged -= DestinationAutoCompletePropertyChanged;
             Species.PropertyChanged -= SpeciesAutoCompletePropertyChanged;
-            // The messenger token is disposed, so group selections made after the view is
-            // destroyed no longer reach this instance.
+            // The messenger token is disposed, so group selections made after the view has
+            // finished no longer reach this instance.
             _searchFilterGroupChangedtoken?.Dispose();
         }
 
