@@ -39,6 +39,7 @@ public class SearchHuntsViewModel : PageViewModel<SearchHuntsViewRequest>
     };
     
     private int _alreadyLoading = 0;
+    private int _searchGeneration = 0;
     private readonly IMvxMessenger _messenger;
     private readonly IMvxViewModelLoader _viewModelLoader;
     private readonly MvxSubscriptionToken _filterChangedEventToken;
@@ -95,6 +96,7 @@ public class SearchHuntsViewModel : PageViewModel<SearchHuntsViewRequest>
             // scroll page is loading. Setting it blocks new scroll loads until the search
             // finishes.
             Interlocked.Exchange(ref _alreadyLoading, 1);
+            Interlocked.Increment(ref _searchGeneration);
             Title = "Searching hunts...";
             // The list is cleared before the first page is requested, so results from the previous
             // filter or order never mix with the new ones.
@@ -207,8 +209,9 @@ public class SearchHuntsViewModel : PageViewModel<SearchHuntsViewRequest>
      public override void ViewDestroy(bool viewFinishing = true)
      {
          base.ViewDestroy(viewFinishing);
-         // The messenger subscriptions live only as long as the view. After this the view model no
-         // longer reacts to filter, currency or favourite events.
+         // The messenger subscriptions are released only when the view is finishing. After that the
+         // view model no longer reacts to filter, currency or favourite events.
+         if (!viewFinishing) return;
          _filterChangedEventToken?.Dispose();
          _currencyChangedEventToken?.Dispose();
          _favoriteHuntsEventToken?.Dispose();
@@ -230,16 +233,17 @@ public class SearchHuntsViewModel : PageViewModel<SearchHuntsViewRequest>
         // loading.
         if(Interlocked.Exchange(ref _alreadyLoading, 1) == 0)
         {
+            var generation = _searchGeneration;
             try
             {
                 // The offset is the number of hunts already shown, so the next page follows on
                 // directly. This relies on pages being appended in order.
                 HuntsListPage pageHunts = await _huntsService.Search(_filter, Hunts.Count, _pageSize, OrderBy);
-                UpdateHunts(pageHunts);
+                if (generation == _searchGeneration) UpdateHunts(pageHunts);
             }
             finally
             {
-                Interlocked.Exchange(ref _alreadyLoading, 0);
+                if (generation == _searchGeneration) Interlocked.Exchange(ref _alreadyLoading, 0);
             }
         }
     }
