@@ -57,6 +57,11 @@ public sealed class VideoSubscriptionCouponJobsTests(ServerFixture server) : App
         Assert.Contains("[1 items]", videos);
         Assert.Contains("Huntipedia: moose calling", videos);
 
+        // Opening the videos again starts from the saved filter.
+        Back();
+        Tap("Videos");
+        Assert.Contains("[1 items]", Screen);
+
         // The filter screen opens again with the saved filter; Reset goes back to every video.
         Tap("Filters");
         Assert.Contains("destinationsEditText MvxAutoCompleteTextView \"Sweden\"", Screen);

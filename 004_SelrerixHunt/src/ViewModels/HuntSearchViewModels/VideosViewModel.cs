@@ -74,7 +74,7 @@ namespace Selrerix.Hunt.ViewModels.HuntSearchViewModels
             base.Prepare();
             // Written to the field, not the property, so preparing the screen does not save
             // settings or start a load before Initialize runs.
-            _filter = VideoSearchFilter.Default;
+            _filter = _settingsService.VideosFilter ?? VideoSearchFilter.Default;
         }
 
         public override Task Initialize()
