@@ -77,7 +77,8 @@ namespace Selrerix.Hunt.ViewModels.OutstandingBalances
             base.ViewDestroy(viewFinishing);
             // Disposing the token stops later payment events from refreshing this view model after
             // its view is gone.
-            _paymentTransactionProcessedEventToken?.Dispose();
+            if (viewFinishing)
+                _paymentTransactionProcessedEventToken?.Dispose();
         }
 
         private async Task UpdateOutstandingBalance()
