@@ -173,6 +173,8 @@ public class ProfileViewModel : PageViewModel
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
         _userLoginEventToken?.Dispose();
         _userLogoutEventToken?.Dispose();
         _userUpdatedEventToken?.Dispose();
