@@ -66,7 +66,7 @@ public class ChangeEmailViewModel : PageViewModel
 
     private bool ValidateEmail(string text)
     {
-        var strRegex = new Regex(@"^([\w\.\-\+]+)@([\w\-]+)((\.(\w){2,3})+)$");
+        var strRegex = new Regex(@"^([\w\.\-\+]+)@([\w\-]+)((\.(\w){2,})+)$");
 
         return !text.IsEmpty() && strRegex.IsMatch(text);
     }
