@@ -174,9 +174,9 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
         {
 			AutoCompleteItems = newItems != null ? new MvxObservableCollection<T>(newItems) : null;
 			// The filtered view keeps only items still present in the new source; with a null
-			// newItems this throws when a filtered view exists.
+			// newItems the filtered view is cleared too.
 			if (FilteredItems != null)
-				FilteredItems = new MvxObservableCollection<T>(newItems.Intersect(FilteredItems));
+				FilteredItems = newItems != null ? new MvxObservableCollection<T>(newItems.Intersect(FilteredItems)) : null;
         }
 
 		internal virtual IEnumerable<T> FilterSource(string filter)
