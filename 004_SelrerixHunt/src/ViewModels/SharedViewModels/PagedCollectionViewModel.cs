@@ -25,6 +25,10 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
         /// starts a load when it was 0, so no page is appended over a reload.
         /// </summary>
         private int _alreadyLoading = 0;
+        /// <summary>
+        /// Bumped by reload and refresh so a scroll fetch started earlier drops its page.
+        /// </summary>
+        private int _loadVersion = 0;
 
         public MvxObservableCollection<TItemViewModel> Items { get; } = new MvxObservableCollection<TItemViewModel>();
         public DataStateViewModel State { get; } = new DataStateViewModel();
@@ -68,6 +72,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             try
             {
                 Interlocked.Exchange(ref _alreadyLoading, 1);
+                Interlocked.Increment(ref _loadVersion);
 
                 State.SetReloadingState();
 
@@ -100,6 +105,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             try
             {
                 Interlocked.Exchange(ref _alreadyLoading, 1);
+                Interlocked.Increment(ref _loadVersion);
 
                 if (hideRefreshingState != true)
                     State.SetRefreshingState();
@@ -140,21 +146,28 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
 
             if (Interlocked.Exchange(ref _alreadyLoading, 1) == 0)
             {
+                var version = Volatile.Read(ref _loadVersion);
                 try
                 {
                     State.FetchingPage = true;
 
-                    // Advanced before the fetch; a failed fetch leaves the index advanced, so that
-                    // page is skipped on the next scroll.
-                    _pageIndex++;
+                    // Advanced only after a successful fetch, so a failed page is retried on the
+                    // next scroll.
+                    var nextPageIndex = _pageIndex + 1;
 
-                    var itemsPage = await GetItemsPage(_pageIndex, _pageSize);
+                    var itemsPage = await GetItemsPage(nextPageIndex, _pageSize);
+
+                    if (version != Volatile.Read(ref _loadVersion))
+                        return;
+
+                    _pageIndex = nextPageIndex;
 
                     UpdateItemsPage(itemsPage);
                 }
                 finally
                 {
-                    Interlocked.Exchange(ref _alreadyLoading, 0);
+                    if (version == Volatile.Read(ref _loadVersion))
+                        Interlocked.Exchange(ref _alreadyLoading, 0);
 
                     State.FetchingPage = false;
                 }
