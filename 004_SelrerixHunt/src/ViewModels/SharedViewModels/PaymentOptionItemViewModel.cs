@@ -87,7 +87,7 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             if (paymentMethodFee.PercentFee.HasValue)
                 payemntFeeStr += $"{paymentMethodFee.PercentFee:N1}% fee.";
             else if (paymentMethodFee.FixedFee.HasValue)
-                payemntFeeStr += $"${paymentMethodFee.FixedFee:N1} fee.";
+                payemntFeeStr += $"${paymentMethodFee.FixedFee:N2} fee.";
 
             // Limits are appended after the fee with a leading space, so percent 2.5 and min 10
             // give "2.5% fee. $10 min.". With only limits set the text starts with that space.
