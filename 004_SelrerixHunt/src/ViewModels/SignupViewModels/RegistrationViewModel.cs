@@ -173,7 +173,7 @@ namespace Selrerix.Hunt.ViewModels.SignupViewModels
 
         private bool ValidateEmail(string text)
         {
-            var regex = new Regex("^([\\w\\.\\-\\+]+)@([\\w\\-]+)((\\.(\\w){2,3})+)$");
+            var regex = new Regex("^([\\w\\.\\-\\+]+)@([\\w\\-]+)((\\.(\\w){2,})+)$");
             return !text.IsEmpty() && regex.IsMatch(text);
         }
 
