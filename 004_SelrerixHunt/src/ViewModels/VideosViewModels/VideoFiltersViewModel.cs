@@ -147,8 +147,11 @@ namespace Selrerix.Hunt.ViewModels.VideosViewModels
         {
             base.ViewDestroy(viewFinishing);
 
-            Destination.PropertyChanged -= DestinationAutoCompletePropertyChanged;
-            Species.PropertyChanged -= SpeciesAutoCompletePropertyChanged;
+            if (viewFinishing)
+            {
+                Destination.PropertyChanged -= DestinationAutoCompletePropertyChanged;
+                Species.PropertyChanged -= SpeciesAutoCompletePropertyChanged;
+            }
         }
 
         #region TriggerSearchCommand
