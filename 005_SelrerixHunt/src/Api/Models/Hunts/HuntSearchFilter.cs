@@ -253,6 +253,7 @@ public class HuntSearchFilter
     /// <returns></returns>
     public bool IsEverythingNonIncludingDestinationIsEmpty()
         => Species.IsEmpty() &&
+           !(ComboHunt ?? false) &&
            !From.HasValue &&
            !To.HasValue &&
            !HuntersCount.HasValue &&
