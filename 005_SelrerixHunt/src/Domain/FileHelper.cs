@@ -28,6 +28,7 @@ public static class FileHelper
     public static FileFormat? FindFileFormat(string fileName)
     {
         var extension = GetFileExtenstion(fileName);
+        if (!Enum.GetNames(typeof(FileFormat)).Contains(extension, StringComparer.OrdinalIgnoreCase)) return null;
         if (!Enum.TryParse<FileFormat>(extension, true, out var result)) return null;
         return result;
     }
