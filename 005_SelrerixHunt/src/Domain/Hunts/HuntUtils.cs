@@ -22,7 +22,7 @@ public static class HuntUtils
         if (!arrivalDate.HasValue && !departureDate.HasValue)
         {
             // With no dates given, the trip starts today, clamped to the season.
-            arrivalDate = GetValidPeriodDate(today, periodMin, periodMax);
+            arrivalDate = GetValidPeriodDate(today, periodMin, maxAllowedArrivalDate);
             departureDate = GetSecondPeriodDate(arrivalDate.Value, durationMin);
         }
         else if (!arrivalDate.HasValue)
