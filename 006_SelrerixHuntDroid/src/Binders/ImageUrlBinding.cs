@@ -21,7 +21,7 @@ namespace Selrerix.Hunt.Droid.Binders
         : MvxConvertingTargetBinding
     {
         protected ImageView Layout => Target as ImageView;
-        public override Type TargetValueType => typeof (int);
+        public override Type TargetValueType => typeof (string);
         public override MvxBindingMode DefaultMode => MvxBindingMode.OneWay;
 
         public ImageUrlBinding(ImageView target)
