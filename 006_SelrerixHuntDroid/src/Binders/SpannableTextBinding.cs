@@ -16,7 +16,7 @@ namespace Selrerix.Hunt.Droid.Binders
         : MvxConvertingTargetBinding
     {
         protected TextView Layout => Target as TextView;
-        public override Type TargetValueType => typeof (int);
+        public override Type TargetValueType => typeof (ISpannable);
         public override MvxBindingMode DefaultMode => MvxBindingMode.OneWay;
 
         public SpannableTextBinding(TextView target)
