@@ -19,7 +19,7 @@ namespace Selrerix.Hunt.Droid.Binders
         : MvxConvertingTargetBinding
     {
         protected AndroidTextView Layout => Target as AndroidTextView;
-        public override Type TargetValueType => typeof (Android.Graphics.Color);
+        public override Type TargetValueType => typeof (IEnumerable<PaintFlags>);
         public override MvxBindingMode DefaultMode => MvxBindingMode.OneWay;
 
         public TextPaintFlagsBinding(AndroidTextView target)
