@@ -44,8 +44,8 @@ namespace Selrerix.Hunt.Droid.Binders
 
             var hasFocus = (bool) value;
 
-            // True requests focus and shows the keyboard; false hides it only when the field is in
-            // edit mode and focused, otherwise false does nothing.
+            // True requests focus and shows the keyboard; false hides it only when the field is
+            // focused outside the designer, otherwise false does nothing.
             if (hasFocus && !TextField.IsInEditMode)
             {
                 // The 300 ms post lets the field reach its window before focus and keyboard calls
@@ -57,7 +57,7 @@ namespace Selrerix.Hunt.Droid.Binders
                     inputMethodManager.ShowSoftInput(TextField, ShowFlags.Implicit);
                 }, 300);
             }
-            else if (!hasFocus && TextField.IsInEditMode && TextField.HasFocus)
+            else if (!hasFocus && !TextField.IsInEditMode && TextField.HasFocus)
             {
                 TextField.PostDelayed(() =>
                 {
