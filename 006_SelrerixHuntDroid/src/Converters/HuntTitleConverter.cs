@@ -29,9 +29,9 @@ namespace Selrerix.Hunt.Droid.Converters
             var normalSpan = new StyleSpan(TypefaceStyle.Normal);
 
             var incomeSpanString = new SpannableString(value);
-            // End index is animalName.Length - 1, so the bold stops one character before the
+            // End index is animalName.Length (exclusive), so the bold stops just before the
             // slash.
-            incomeSpanString.SetSpan(boldSpan, 0, animalName.Length - 1, SpanTypes.ExclusiveExclusive);
+            incomeSpanString.SetSpan(boldSpan, 0, animalName.Length, SpanTypes.ExclusiveExclusive);
             incomeSpanString.SetSpan(normalSpan, value.IndexOf(terrain), value.Length - 1, SpanTypes.ExclusiveExclusive);
             return incomeSpanString;
         }
