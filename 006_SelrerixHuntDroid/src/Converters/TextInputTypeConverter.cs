@@ -14,14 +14,14 @@ namespace Selrerix.Hunt.Droid.Converters
             switch (value)
             {
                 case InputContentType.Email:
-                    return InputTypes.TextVariationEmailAddress;
+                    return InputTypes.ClassText | InputTypes.TextVariationEmailAddress;
 
                 case InputContentType.Name:
                 case InputContentType.Address:
                 case InputContentType.City:
-                    return InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
+                    return InputTypes.ClassText | InputTypes.TextFlagCapSentences | InputTypes.TextVariationPersonName;
                 case InputContentType.Uri:
-                    return InputTypes.TextVariationUri;
+                    return InputTypes.ClassText | InputTypes.TextVariationUri;
                 case InputContentType.Phone:
                     return InputTypes.ClassPhone;
                 case InputContentType.Number:
