@@ -126,14 +126,17 @@ namespace Selrerix.Hunt.Droid.Services
             var promptInfo = new PromptInfo.Builder()
                 .SetTitle(title)
                 .SetSubtitle(message)
-                .SetNegativeButtonText(cancel)
+                .SetNegativeButtonText(cancel ?? "Cancel")
                 .Build();
 
-            // A plain prompt with no crypto object; any outcome other than success, including
-            // failure or cancel, completes as false.
+            // A plain prompt with no crypto object; any error, including cancel, completes as
+            // false, while a rejected attempt leaves the prompt open for retry.
             ShowBiometricPromt(promptInfo, null, (success, error, _) =>
             { 
-                tcs.TrySetResult(success);
+                if (success || error != null)
+                {
+                    tcs.TrySetResult(success);
+                }
             });
 
             return tcs.Task;
@@ -236,9 +239,14 @@ namespace Selrerix.Hunt.Droid.Services
 
             // Step 2 - Decrypt the user data
             var cipher = GetCipher();
-            // Requires a stored IV from SaveCredentials; with none, reading it fails before any
-            // prompt is shown.
-            var iv = Convert.FromBase64String(SecureStorage.GetAsync(IvKey).GetAwaiter().GetResult()!);
+            // Requires a stored IV from SaveCredentials; with none, no prompt is shown and the
+            // result is false.
+            var ivBase64 = SecureStorage.GetAsync(IvKey).GetAwaiter().GetResult();
+            if (ivBase64 == null)
+            {
+                return Task.FromResult(new Tuple<bool, string?, string?>(false, null, null));
+            }
+            var iv = Convert.FromBase64String(ivBase64);
             cipher.Init(CipherMode.DecryptMode, key, new IvParameterSpec(iv));
 
             var cryptoObject = new CryptoObject(cipher);

@@ -231,10 +231,9 @@ public sealed class AccountJobsTests(ServerFixture server) : AppTest(server)
         Device.Biometrics = true;
         ToLogin();
         Tap("Log in with biometrics");
-        // The failure's cause is shown (no credentials stored), and the form stays.
-        Assert.Contains("-- notice Error: Value cannot be null", Screen);
+        // No credentials are stored: nothing is asked, no error shows, and the form stays.
+        Assert.DoesNotContain("-- notice Error", Screen);
         Assert.False(LoggedIn);
-        Tap("close");
         Back();
         LogIn("hunter@example.com", "Hunter123");
         Tap("Decline");

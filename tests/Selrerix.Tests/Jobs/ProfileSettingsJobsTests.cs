@@ -380,7 +380,7 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
     }
 
     [Fact]
-    public void DeveloperBiometricsWithoutSensorFailToReadCredentials()
+    public void DeveloperBiometricsWithoutSensorShowNoCredentials()
     {
         ToHome();
         Tap("Profile");
@@ -388,7 +388,7 @@ public sealed class ProfileSettingsJobsTests(ServerFixture server) : AppTest(ser
         Tap("Biometrics");
         Assert.Contains("Available=False", Screen);
         Tap("Show credentials");
-        Assert.Contains("\"Failed to get biometric data\"", Screen);
+        Assert.Contains("\"No credentials\"", Screen);
     }
 
     // A confirmed hunter registered on the server (POST api/Auth/Register, the emailed code, api/Auth/ConfirmEmail).
