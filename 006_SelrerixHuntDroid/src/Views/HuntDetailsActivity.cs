@@ -242,6 +242,11 @@ namespace Selrerix.Hunt.Droid.Views
 
 		private void UpdateFavoriteIcon()
 		{
+			if (_favoriteItem == null)
+			{
+				return;
+			}
+
 			int favoriteIconRes = ViewModel.Favorite ? Resource.Drawable.ic_heart : Resource.Drawable.ic_heart_outline;
 			_favoriteItem.SetIcon(ContextCompat.GetDrawable(this, favoriteIconRes));
 		}
