@@ -149,6 +149,16 @@ namespace Selrerix.Hunt.Droid.Views.HuntMapViews
             {
                 _map.MarkerClick -= MapMarkerClick;
             }
+
+            if (_mapCameraInteraction is not null)
+            {
+                _mapCameraInteraction.Requested -= OnMapCameraRequested;
+            }
+
+            if (_selectMarkerInteraction is not null)
+            {
+                _selectMarkerInteraction.Requested -= OnSelectMarkerRequested;
+            }
         }
         
         /// <summary>
