@@ -146,8 +146,8 @@ public class OutfitterDetailsActivity : Activity<OutfitterDetailsViewModel>, IOn
         }
 
         /// <summary>
-        /// The viewType compared here is a layout resource id, not one of the type constants above,
-        /// because the MvvmCross base adapter passes the layout id through as the view type.
+        /// The viewType compared here is the value the template selector's GetItemViewType
+        /// returned for the item, one of the type constants above.
         /// </summary>
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
@@ -155,7 +155,7 @@ public class OutfitterDetailsActivity : Activity<OutfitterDetailsViewModel>, IOn
 
             // The map fragment is created when the details view holder is created, and the
             // activity becomes the map-ready callback so markers can be drawn once the map exists.
-            if (viewType == Resource.Layout.item_outfitter_details_content)
+            if (viewType == DetailsTemplateSelector.DetailsType)
             {
                 var supportMapFragment = SupportMapFragment.NewInstance();
                 supportMapFragment.GetMapAsync(_outfitterDetailsActivity);
@@ -167,7 +167,7 @@ public class OutfitterDetailsActivity : Activity<OutfitterDetailsViewModel>, IOn
 
             // Clipping to outline lets the review images follow the rounded shape set on their
             // background.
-            if (viewType == Resource.Layout.item_outfitter_review)
+            if (viewType == DetailsTemplateSelector.ReviewType)
             {
                 var image1 = viewHolder.ItemView.FindViewById<ImageView>(Resource.Id.reviewImage1);
                 image1.ClipToOutline = true;
@@ -205,7 +205,7 @@ public class OutfitterDetailsActivity : Activity<OutfitterDetailsViewModel>, IOn
         {
             base.OnItemViewClick(sender, e);
             var mvxRecyclerViewHolder = sender as MvvmCross.DroidX.RecyclerView.MvxRecyclerViewHolder;
-            if (mvxRecyclerViewHolder?.ItemViewType == Resource.Layout.item_outfitter_hunt)
+            if (mvxRecyclerViewHolder?.ItemViewType == DetailsTemplateSelector.HuntType)
             {
                 var viewModel = _outfitterDetailsActivity.ViewModel;
                 var command = viewModel.SelectHuntCommand;

@@ -151,14 +151,15 @@ namespace MvvmCross.DroidX.RecyclerView
             return position < 0 ? null : _itemsSource?.Cast<object>().ElementAtOrDefault(position);
         }
 
-        /// <summary>The view type is the item's layout id (the selector's type mapped through GetItemLayoutId), which OnCreateViewHolder inflates.</summary>
-        public override int GetItemViewType(int position) => ItemTemplateSelector is { } s ? s.GetItemLayoutId(s.GetItemViewType(GetItem(position))) : 0;
+        /// <summary>The view type is the selector's type for the item; OnCreateViewHolder inflates the layout GetItemLayoutId gives for it.</summary>
+        public override int GetItemViewType(int position) => ItemTemplateSelector?.GetItemViewType(GetItem(position)) ?? 0;
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
         {
             var itemContext = new MvxAndroidBindingContext(parent.Context, BindingContext?.LayoutInflaterHolder);
             // No template (yet): an empty row stands in, until an adapter with templates takes over.
-            var view = viewType == 0 ? new FrameLayout(parent.Context) : itemContext.BindingInflate(viewType, parent, false);
+            var layoutId = ItemTemplateSelector?.GetItemLayoutId(viewType) ?? viewType;
+            var view = layoutId == 0 ? new FrameLayout(parent.Context) : itemContext.BindingInflate(layoutId, parent, false);
             var holder = new MvxRecyclerViewHolder(view, itemContext);
             holder.Click += OnItemViewClick;
             holder.LongClick += OnItemViewLongClick;
