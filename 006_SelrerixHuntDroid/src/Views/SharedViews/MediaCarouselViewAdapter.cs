@@ -287,8 +287,14 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
 
         public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
         {
-            // Only removes the view. Player release is left to MediaCarouselView on disposal, so a
-            // destroyed video page's player is not released here.
+            // Removes the view and releases the player of a destroyed video page.
+            var pageVideo = ((View)@object).FindViewById<PlayerView>(Resource.Id.VideoView);
+            var pagePlayer = pageVideo?.Player;
+            if (pageVideo != null && pagePlayer != null)
+            {
+                pageVideo.Player = null;
+                pagePlayer.Release();
+            }
             container.RemoveView((View)@object);
         }
 
