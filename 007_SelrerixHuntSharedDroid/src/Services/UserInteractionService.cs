@@ -32,8 +32,9 @@ namespace Selrerix.Hunt.Shared.Droid.Services;
 public class UserInteractionService : UserInteractionServiceBase
 {
     /// <summary>
-    /// Only the latest progress and notification dialogs are tracked; starting a new one while
-    /// another shows overwrites the reference, so only the newest can be dismissed.
+    /// Only the latest progress and notification dialogs are tracked; a new progress dialog
+    /// dismisses the previous one, while a new notification overwrites the reference, so only the
+    /// newest notification can be dismissed.
     /// </summary>
     private ProgressDialogFragment _currentProgressDialog;
     private NotificationDialog _currentNotificationDialog;
@@ -58,6 +59,7 @@ public class UserInteractionService : UserInteractionServiceBase
                 if (CurrentActivity == null)
                     return;
 
+                _currentProgressDialog?.DismissAllowingStateLoss();
                 _currentProgressDialog = ProgressDialogFragment.NewInstance(message);
                 _currentProgressDialog.Show(CurrentActivity.SupportFragmentManager, "ProgressDialogFragment");
             }, null);
@@ -127,13 +129,16 @@ public class UserInteractionService : UserInteractionServiceBase
 
     public override Task ShowMessageAsync(string title, string message)
     {
-        // If no activity is on top the task is never completed, so awaiting it hangs.
+        // If no activity is on top the task is cancelled.
         var tcs = new TaskCompletionSource<bool>();
 
         Application.SynchronizationContext.Post(_ =>
         {
             if (CurrentActivity == null)
+            {
+                tcs.TrySetCanceled();
                 return;
+            }
 
             var alert = new AlertDialog.Builder(CurrentActivity, Resource.Style.AppTheme_AlertDialog)
                 .SetTitle(title)
@@ -229,7 +234,7 @@ public class UserInteractionService : UserInteractionServiceBase
 
             var alert = new AlertDialog.Builder(CurrentActivity, Resource.Style.AppTheme_AlertDialog)
                 .SetTitle(title)
-                .SetMessage(message)
+                .SetView(string.IsNullOrEmpty(message) ? null : new TextView(CurrentActivity) { Text = message })
                 .SetItems(items.Select(x => x.Item1).ToArray(), (s, e) => tcs.TrySetResult(e.Which))
                 .SetCancelable(true)
                 .SetOnCancelListener(new DialogCancelListener(() => tcs.TrySetResult(null)))
@@ -313,19 +318,22 @@ public class UserInteractionService : UserInteractionServiceBase
 
         var chooseItems = items.Select(x => convertItemToTitle != null ? convertItemToTitle(x) : x.ToString()).ToArray();
         // A preselected item not in the list gives -1, so nothing is checked at first, and
-        // confirming then makes ElementAt throw inside the click handler.
+        // confirming without a choice then resolves to the default value.
         var preselectedIndex = preselectedItem != null ? items.IndexOf(preselectedItem) : 0;
         int selectedIndex = preselectedIndex;
 
         Application.SynchronizationContext.Post(_ =>
         {
             if (CurrentActivity == null)
+            {
+                tcs.TrySetCanceled();
                 return;
+            }
 
             var alert = new AlertDialog.Builder(CurrentActivity, Resource.Style.AppTheme_AlertDialog)
                 .SetTitle(title)
                 .SetSingleChoiceItems(chooseItems, preselectedIndex, (sender, e) => selectedIndex = e.Which)
-                .SetPositiveButton(ResourceHelper.GetResourceString(Resource.String.select), (sender, e) => tcs.TrySetResult(items.ElementAt(selectedIndex)))
+                .SetPositiveButton(ResourceHelper.GetResourceString(Resource.String.select), (sender, e) => tcs.TrySetResult(selectedIndex >= 0 ? items.ElementAt(selectedIndex) : default))
                 .SetNegativeButton(ResourceHelper.GetResourceString(Resource.String.cancel), (sender, e) => tcs.TrySetResult(default))
                 .SetCancelable(false)
                 .Show();
