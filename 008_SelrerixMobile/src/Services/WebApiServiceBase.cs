@@ -205,11 +205,13 @@ namespace Selrerix.Mobile.Services
 
 
             // Error bodies are expected to be RemoteExceptionInfo JSON. An empty body deserialises
-            // to null and the Message access then throws NullReferenceException.
+            // to null, and the mapped exception is then raised without the remote details.
             if (responseMessage.StatusCode == HttpStatusCode.BadRequest)
             {
                 var remoteExceptionInfo =
                     JsonConvert.DeserializeObject<RemoteExceptionInfo>(responseContent);
+                if (remoteExceptionInfo == null)
+                    throw new DomainViolationException(responseMessage.ReasonPhrase, new string[0]);
                 throw new DomainViolationException(remoteExceptionInfo.Message, remoteExceptionInfo.Errors);
             }
 
@@ -219,20 +221,22 @@ namespace Selrerix.Mobile.Services
                     JsonConvert.DeserializeObject<RemoteExceptionInfo>(responseContent);
                 // Not found is reported as a domain error, with the message doubling as the single
                 // error entry.
-                throw new DomainViolationException(remoteExceptionInfo.Message, new[] { remoteExceptionInfo.Message });
+                throw new DomainViolationException(remoteExceptionInfo?.Message, new[] { remoteExceptionInfo?.Message });
             }
 
             if (responseMessage.StatusCode == HttpStatusCode.Unauthorized)
             {
                 var remoteExceptionInfo =
                     JsonConvert.DeserializeObject<RemoteExceptionInfo>(responseContent);
-                throw new UnauthorizedException(remoteExceptionInfo.Message);
+                throw new UnauthorizedException(remoteExceptionInfo?.Message);
             }
 
             if (responseMessage.StatusCode == HttpStatusCode.InternalServerError)
             {
                 var remoteExceptionInfo =
                     JsonConvert.DeserializeObject<RemoteExceptionInfo>(responseContent);
+                if (remoteExceptionInfo == null)
+                    throw new RemoteServerException(responseMessage.StatusCode);
                 throw new RemoteServerException(responseMessage.StatusCode, remoteExceptionInfo);
             }
 
