@@ -63,7 +63,9 @@ namespace Selrerix.Mobile.Droid.Infrastructure
                 bool result = false;
                 try
                 {
-                    // e1 can be null on some platform versions, so this line can throw.
+                    // e1 can be null on some platform versions, so such a fling is ignored.
+                    if (e1 == null)
+                        return false;
                     float diffY = e2.GetY() - e1.GetY();
                     float diffX = e2.GetX() - e1.GetX();
                     // The dominant axis decides the direction. A fling of 150 px right and 40 px
