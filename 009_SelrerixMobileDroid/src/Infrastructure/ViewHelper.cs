@@ -40,7 +40,7 @@ public static class ViewHelper
     }
 
     public static int PxToSp(int px) {
-        return (int)(px / Application.Context.Resources.DisplayMetrics.Density);
+        return (int)(px / Application.Context.Resources.DisplayMetrics.ScaledDensity);
     }
     
     /// <summary>
