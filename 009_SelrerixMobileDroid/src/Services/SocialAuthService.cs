@@ -220,9 +220,9 @@ namespace Selrerix.Mobile.Droid.Services
             }
             else
             {
-                // Any other request code is passed to the Facebook manager. This expects
-                // FacebookNativeAuth to have run first, because the manager is set only there.
-                _facebookManager.OnActivityResult(e.RequestCode, (int)e.ResultCode, e.Data);
+                // Any other request code is passed to the Facebook manager. Until
+                // FacebookNativeAuth has run, no manager is set and the result is ignored.
+                _facebookManager?.OnActivityResult(e.RequestCode, (int)e.ResultCode, e.Data);
             }
         }
 
