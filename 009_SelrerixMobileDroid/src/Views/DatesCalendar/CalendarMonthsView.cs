@@ -197,7 +197,7 @@ namespace Selrerix.Mobile.Droid.Views.DatesCalendar
 
             public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
             {
-                var itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.item_dates_calendar_month, null);
+                var itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.item_dates_calendar_month, parent, false);
                 return new MonthViewHolder(itemView);
             }
 
