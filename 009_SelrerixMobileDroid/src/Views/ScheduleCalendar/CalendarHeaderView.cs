@@ -193,7 +193,7 @@ namespace Selrerix.Mobile.Droid.Views.ScheduleCalendar
             // first. Stepping past MinDate or MaxDate does nothing.
             if (_currentDate == DateTime.MinValue) return;
             var date = _currentDate.AddMonths(-1);
-            if (date < _minDate) return;
+            if (date < ScheduleCalendarView.CreateMonthDate(_minDate)) return;
             CurrentDate = date;
         }
 
