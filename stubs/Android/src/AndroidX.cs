@@ -571,7 +571,7 @@ namespace AndroidX.AppCompat.App
             public Builder SetTitle(int titleId) => SetTitle(_d.Context.GetString(titleId));
             public Builder SetMessage(string message) { _d.Message = message; return this; }
             public Builder SetCancelable(bool cancelable) { _d.SetCancelable(cancelable); return this; }
-            public Builder SetView(View view) { _d.SetContentView(view); return this; }
+            public Builder SetView(View view) { if (view != null) _d.SetContentView(view); return this; }
             public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) { _d.Items = items; _d.ItemHandler = handler; return this; }
             public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) { SetItems(items, handler); _d.CheckedItem = checkedItem; return this; }
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) { _d.Buttons[ButtonPositive] = (text, handler); return this; }
