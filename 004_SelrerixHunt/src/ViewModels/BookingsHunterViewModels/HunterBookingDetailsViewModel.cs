@@ -386,8 +386,10 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
-            // The messenger subscriptions are released only when the view is destroyed, not when
+            // The messenger subscriptions are released only when the view finishes, not when
             // it disappears. Events for this booking still update a hidden page.
             _bookingUpdatedEventToken?.Dispose();
             _bookingMovedEventToken?.Dispose();

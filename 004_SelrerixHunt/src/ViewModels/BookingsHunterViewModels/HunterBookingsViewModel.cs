@@ -102,6 +102,8 @@ namespace Selrerix.Hunt.ViewModels.BookingsHunterViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             _userLoginEventToken?.Dispose();
             _userLogoutEventToken?.Dispose();
             _bookingsUpdatedEventToken?.Dispose();

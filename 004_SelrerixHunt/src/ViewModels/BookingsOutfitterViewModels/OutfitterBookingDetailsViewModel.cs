@@ -296,6 +296,8 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
             _bookingUpdatedEventToken?.Dispose();
             _bookingMovedEventToken?.Dispose();

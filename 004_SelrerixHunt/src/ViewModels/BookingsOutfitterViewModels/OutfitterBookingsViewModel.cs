@@ -106,6 +106,8 @@ namespace Selrerix.Hunt.ViewModels.BookingsOutfitterViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
             _userLoginEventToken?.Dispose();
             _userLogoutEventToken?.Dispose();

@@ -99,6 +99,8 @@ namespace Selrerix.Hunt.ViewModels.ChatViewModels
     public override void ViewDestroy(bool viewFinishing = true)
     {
       base.ViewDestroy(viewFinishing);
+      if (!viewFinishing)
+          return;
       _userloginEventToken?.Dispose();
       _userlogoutEventToken?.Dispose();
       _chatDataUpdatedEventEventToken?.Dispose();

@@ -79,6 +79,8 @@ public class CouponsViewModel : PageViewModel
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
         _vouchersReloadEventToken?.Dispose();
         _vouchersUpdatedEventToken?.Dispose();
     }

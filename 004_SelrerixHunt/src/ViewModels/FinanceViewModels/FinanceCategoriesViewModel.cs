@@ -49,6 +49,8 @@ namespace Selrerix.Hunt.ViewModels.FinanceViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             _appBadgesChangedEventToken?.Dispose();
         }
     

@@ -170,9 +170,11 @@ namespace Selrerix.Hunt.ViewModels.HomeViewModels
 
         public override void ViewDestroy(bool viewFinishing = true)
         {
-            // Disposing the tokens unsubscribes; without it a destroyed screen would still react
+            // Disposing the tokens unsubscribes; without it a finished screen would still react
             // to currency, user and video events.
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
             _currencyChangedEventToken?.Dispose();
             _userUpdatedEventToken?.Dispose();

@@ -87,7 +87,9 @@ namespace Selrerix.Hunt.ViewModels.HomeViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
-            // Releasing the token stops reload events from reaching a destroyed screen.
+            if (!viewFinishing)
+                return;
+            // Releasing the token stops reload events from reaching a finished screen.
             _autoCompleteReloadToken?.Dispose();
         }
 

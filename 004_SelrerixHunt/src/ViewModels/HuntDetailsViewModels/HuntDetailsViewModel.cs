@@ -459,8 +459,10 @@ namespace Selrerix.Hunt.ViewModels.HuntDetailsViewModels;
 		public override void ViewDestroy(bool viewFinishing = true)
 		{
 			base.ViewDestroy(viewFinishing);
+			if (!viewFinishing)
+				return;
 			// Both messenger subscriptions end here. They are created in the constructor, so a
-			// view model that is never destroyed keeps receiving events.
+			// view model whose view never finishes keeps receiving events.
 			_favoriteEventToken?.Dispose();
 			_messageSentToken?.Dispose();
 		}

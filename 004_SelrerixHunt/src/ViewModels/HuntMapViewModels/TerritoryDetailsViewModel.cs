@@ -151,8 +151,10 @@ public class TerritoryDetailsViewModel : PageViewModel<TerritoryDetailsViewReque
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
 
-        // Without this, the destroyed screen would keep receiving favorite events.
+        // Without this, the finished screen would keep receiving favorite events.
         _favoriteHuntsEventToken?.Dispose();
     }
 

@@ -164,6 +164,8 @@ namespace Selrerix.Hunt.ViewModels.HuntReserveViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             
             _userLoginEventToken?.Dispose();
             _userLogoutEventToken?.Dispose();

@@ -89,6 +89,8 @@ namespace Selrerix.Hunt.ViewModels.HuntSearchViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             // The null check covers a token that was never assigned.
             _filterChangedEventToken?.Dispose();
         }

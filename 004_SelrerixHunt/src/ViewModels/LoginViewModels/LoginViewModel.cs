@@ -127,6 +127,8 @@ public class LoginViewModel : PageViewModel
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
 
         // Disposing the tokens ends both subscriptions; without this the messenger would keep
         // calling OnLoggingIn and OnLoggedIn after the view is gone.

@@ -196,6 +196,8 @@ namespace Selrerix.Hunt.ViewModels.MainViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             _userLoginEventToken?.Dispose();
             _userLogoutEventToken?.Dispose();
             _appBadgesChangedEventToken?.Dispose();

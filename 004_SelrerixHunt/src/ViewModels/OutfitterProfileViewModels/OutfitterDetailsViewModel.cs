@@ -87,6 +87,8 @@ namespace Selrerix.Hunt.ViewModels.OutfitterProfileViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
             _favoriteHuntsEventToken?.Dispose();
         }
 

@@ -81,6 +81,8 @@ public class CombinePaymentsViewModel : PageViewModel
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
 
         // Disposing the token stops later payment events from reloading a page that is gone.
         _paymentTransactionProcessedEventToken?.Dispose();

@@ -54,6 +54,8 @@ public class PrivacyViewModel : PageViewModel
     public override void ViewDestroy(bool viewFinishing = true)
     {
         base.ViewDestroy(viewFinishing);
+        if (!viewFinishing)
+            return;
         _userLoginEventToken?.Dispose();
         _userLogoutEventToken?.Dispose();
     }

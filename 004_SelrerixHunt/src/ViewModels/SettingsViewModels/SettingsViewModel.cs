@@ -111,8 +111,10 @@ namespace Selrerix.Hunt.ViewModels.SettingsViewModels
         public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
-            // Disposing the tokens ends the subscriptions; without this, a destroyed page would
+            // Disposing the tokens ends the subscriptions; without this, a finished page would
             // keep rebuilding its fields on later events.
             _userLoginEventToken?.Dispose();
             _userLogoutEventToken?.Dispose();

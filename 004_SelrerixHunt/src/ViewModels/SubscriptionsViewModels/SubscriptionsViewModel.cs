@@ -92,6 +92,8 @@ namespace Selrerix.Hunt.ViewModels.SubscriptionsViewModels
 	    public override void ViewDestroy(bool viewFinishing = true)
         {
             base.ViewDestroy(viewFinishing);
+            if (!viewFinishing)
+                return;
 
             _subscriptionsUpdatedEventToken?.Dispose();
         }
