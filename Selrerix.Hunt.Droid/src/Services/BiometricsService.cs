@@ -131,7 +131,7 @@ namespace Selrerix.Hunt.Droid.Services
 
             // A plain prompt with no crypto object; any error, including cancel, completes as
             // false, while a rejected attempt leaves the prompt open for retry.
-            ShowBiometricPromt(promptInfo, null, (success, error, _) =>
+            ShowBiometricPrompt(promptInfo, null, (success, error, _) =>
             { 
                 if (success || error != null)
                 {
@@ -178,7 +178,7 @@ namespace Selrerix.Hunt.Droid.Services
 
             // The cipher is only usable once this prompt succeeds, because the key requires user
             // authentication.
-            ShowBiometricPromt(promptInfo, cryptoObject, async (success, error, cipher) =>
+            ShowBiometricPrompt(promptInfo, cryptoObject, async (success, error, cipher) =>
             {
 
                 // Errors other than a user cancel fail the task with the exception; a cancel
@@ -259,7 +259,7 @@ namespace Selrerix.Hunt.Droid.Services
                 .Build();
 
             // Decryption is allowed only through the authenticated cipher this prompt returns.
-            ShowBiometricPromt(promptInfo, cryptoObject, async (success, error, cipher) =>
+            ShowBiometricPrompt(promptInfo, cryptoObject, async (success, error, cipher) =>
             {
                 if (error is UnauthorizedAccessException)
                 {
@@ -279,9 +279,9 @@ namespace Selrerix.Hunt.Droid.Services
                         // A bad padding or changed key makes DoFinal throw, which is reported as a
                         // read error below.
                         var unencryptedData = cipher!.DoFinal(data);
-                        var decrytedJson = Encoding.UTF8.GetString(unencryptedData);
+                        var decryptedJson = Encoding.UTF8.GetString(unencryptedData);
 
-                        var biometricCredentials = JsonConvert.DeserializeObject<BiometricCreds>(decrytedJson);
+                        var biometricCredentials = JsonConvert.DeserializeObject<BiometricCreds>(decryptedJson);
 
                         // Email and password may be null if the JSON does not deserialize into
                         // credentials.
@@ -335,7 +335,7 @@ namespace Selrerix.Hunt.Droid.Services
 
         #region Private Methods
 
-        private void ShowBiometricPromt(PromptInfo promptInfo, CryptoObject? cryptoObject, Action<bool, Exception?, Cipher?> onResult)
+        private void ShowBiometricPrompt(PromptInfo promptInfo, CryptoObject? cryptoObject, Action<bool, Exception?, Cipher?> onResult)
         {
             // Callbacks run on the main thread, as the prompt and the error dialog need.
             IExecutor executor = ContextCompat.GetMainExecutor(Application.Context);

@@ -154,14 +154,14 @@ namespace Selrerix.Mobile.Services
                 requestCancellation.Token.ThrowIfCancellationRequested();
                 throw;
             }
-            catch (AggregateException agregateException)
+            catch (AggregateException aggregateException)
             {
                 const string errorMessage = "Unable to connect to the Server.\n" +
                                             "If problem persists, please contact application support.";
 
                 // Only the first network-type inner exception is surfaced; any other aggregate is
                 // rethrown unchanged.
-                foreach (var innerException in agregateException.InnerExceptions)
+                foreach (var innerException in aggregateException.InnerExceptions)
                 {
                     if (!(innerException is WebException) && !(innerException is HttpRequestException)) continue;
 

@@ -80,24 +80,24 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             if (paymentMethodFee == null)
                 return null;
 
-            var payemntFeeStr = string.Empty;
+            var paymentFeeStr = string.Empty;
 
             // Percent and fixed fee are exclusive here: when both are set only the percent is
             // shown, e.g. PercentFee 2.5 with FixedFee 0.3 gives "2.5% fee.".
             if (paymentMethodFee.PercentFee.HasValue)
-                payemntFeeStr += $"{paymentMethodFee.PercentFee:N1}% fee.";
+                paymentFeeStr += $"{paymentMethodFee.PercentFee:N1}% fee.";
             else if (paymentMethodFee.FixedFee.HasValue)
-                payemntFeeStr += $"${paymentMethodFee.FixedFee:N2} fee.";
+                paymentFeeStr += $"${paymentMethodFee.FixedFee:N2} fee.";
 
             // Limits are appended after the fee with a leading space, so percent 2.5 and min 10
             // give "2.5% fee. $10 min.". With only limits set the text starts with that space.
             if (paymentMethodFee.MinAmount.HasValue)
-                payemntFeeStr += $" ${paymentMethodFee.MinAmount} min.";
+                paymentFeeStr += $" ${paymentMethodFee.MinAmount} min.";
 
             if (paymentMethodFee.MaxAmount.HasValue)
-                payemntFeeStr += $" ${paymentMethodFee.MaxAmount} max.";
+                paymentFeeStr += $" ${paymentMethodFee.MaxAmount} max.";
 
-            return payemntFeeStr;
+            return paymentFeeStr;
         }
     }
 }
