@@ -52,7 +52,7 @@ namespace Selrerix
         /// example "report.PDF" gives "pdf".
         /// </summary>
         public static string GetFileExtenstion(string fileName)
-            => Path.GetExtension(fileName)?.TrimStart('.')?.ToLower() ?? string.Empty;
+            => Path.GetExtension(fileName)?.TrimStart('.')?.ToLowerInvariant() ?? string.Empty;
 
         /// <summary>
         /// The MIME type comes from the enum member's description, so each member needs one.

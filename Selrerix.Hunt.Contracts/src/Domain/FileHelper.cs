@@ -36,7 +36,7 @@ public static class FileHelper
     /// <summary>
     /// Example: "Photo.JPG" gives "jpg"; a name with no extension gives an empty string.
     /// </summary>
-    public static string GetFileExtenstion(string fileName) =>  Path.GetExtension(fileName)?.TrimStart('.')?.ToLower() ?? string.Empty;
+    public static string GetFileExtenstion(string fileName) =>  Path.GetExtension(fileName)?.TrimStart('.')?.ToLowerInvariant() ?? string.Empty;
 
     /// <summary>
     /// Relies on each FileFormat member having a Description holding its MIME type.
