@@ -290,7 +290,7 @@ namespace Selrerix.Hunt.Droid.Views.SharedViews
             // Removes the view and releases the player of a destroyed video page.
             var pageVideo = ((View)@object).FindViewById<PlayerView>(Resource.Id.VideoView);
             var pagePlayer = pageVideo?.Player;
-            if (pageVideo != null && pagePlayer != null)
+            if (pagePlayer != null)
             {
                 pageVideo.Player = null;
                 pagePlayer.Release();

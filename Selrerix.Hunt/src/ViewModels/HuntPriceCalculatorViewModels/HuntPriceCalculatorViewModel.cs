@@ -608,17 +608,13 @@ namespace Selrerix.Hunt.ViewModels.HuntPriceCalculatorViewModels
 
                 HuntPrice = huntPrice;
 
-                // Once the first price has arrived, the pending busy-indicator timer is no longer
-                // needed.
-                if (initial)
-                    StopPriceCalculatingTimer();
-
                 UpdatePrice(HuntPrice);
             }
             finally
             {
                 // The busy flag is cleared even when the service throws. The exception itself
-                // still propagates to the caller.
+                // still propagates to the caller. Once the first price has arrived or failed, the
+                // pending busy-indicator timer is no longer needed.
                 if (initial)
                     StopPriceCalculatingTimer();
 
