@@ -1,6 +1,10 @@
 using MvvmCross.ViewModels;
+using Selrerix.Hunt.Api.Models.Hunts;
+using Selrerix.Hunt.Domain.AnimalTypes;
+using Selrerix.Hunt.Domain.Hunts;
 using Selrerix.Hunt.Models;
 using Selrerix.Hunt.ViewModels.HuntSearchViewModels;
+using Selrerix.Hunt.ViewModels.SharedViewModels;
 using Selrerix.Mobile.Infrastructure;
 using Xunit;
 
@@ -66,5 +70,19 @@ public class CoreRulesTests
         Assert.True(request.ContainsNavigationMode(out PresentationNavigationMode? mode));
         Assert.Equal(PresentationNavigationMode.Child, mode);
         Assert.False(new MvxViewModelRequest(typeof(SearchHuntsViewModel)).ContainsNavigationMode(out _));
+    }
+
+    [Fact]
+    public void HuntFeatures_PredatorAndSmallGameNeedBothOfTheirClasses()
+    {
+        HuntFeature[] Features(GameClassification game)
+        {
+            var item = new HuntItemViewModel(new HuntSearchResult { GameClassification = game, Species = new List<string>() }, false, null, null);
+            return new[] { item.Feature1, item.Feature2, item.Feature3, item.Feature4, item.Feature5, item.Feature6, item.Feature7 };
+        }
+
+        Assert.Contains(HuntFeature.PredatorAndSmallGames, Features(GameClassification.Predators | GameClassification.SmallGame));
+        Assert.DoesNotContain(HuntFeature.PredatorAndSmallGames, Features(GameClassification.WingShooting | GameClassification.PlainsGame));
+        Assert.DoesNotContain(HuntFeature.PredatorAndSmallGames, Features(GameClassification.Predators));
     }
 }

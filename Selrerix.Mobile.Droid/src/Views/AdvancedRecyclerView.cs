@@ -108,13 +108,13 @@ public class AdvancedRecyclerView : MvxRecyclerView
 
     protected override void Dispose(bool disposing)
     {
-        base.Dispose(disposing);
-
         if (disposing)
         {
             RemoveOnScrollListener(_scrollWatcherListener);
             _scrollWatcherListener = null;
         }
+
+        base.Dispose(disposing);
     }
 
     /// <summary>

@@ -413,13 +413,13 @@ public sealed class OutfitterAndChatJobsTests(ServerFixture server, ITestOutputH
         Tap("Save");
         Assert.Contains("notice Error: Please fill in valid amount outstanding", Shown());
         Tap("close");
-        Type("Enter outstanding amount", "1200");
+        Type("Enter outstanding amount", "1250.75");
         Tap("Save");
         Tap("list");
         Assert.Contains($"[0] Erik Larsson | Driven Boar Hunt\\n{DateTime.Today:d MMM}", Shown());
         Item("events", 0);
         var saved = Shown();
         Assert.Contains("[3] Number of guests* | 3", saved);
-        Assert.Contains("[7] Amount outstanding | 1200", saved);
+        Assert.Contains("[7] Amount outstanding | 1250.75", saved);
     }
 }

@@ -398,9 +398,7 @@ namespace Selrerix.Hunt.ViewModels.CalendarViewModels
                     currencyField.SelectedItem = _calendarEvent.ExternalBooking.Currency;
 
                     var amountOutstandingField = GetField<EditEventTextItemViewModel>(CalendarEventEditFieldType.AmountOutstanding);
-                    // The "0" format drops the fraction, so 1250.75 is shown as "1251". Saving the
-                    // form unchanged then stores the rounded value.
-                    amountOutstandingField.Text = _calendarEvent.ExternalBooking.RemainingAmount?.ToString("0");
+                    amountOutstandingField.Text = _calendarEvent.ExternalBooking.RemainingAmount?.ToString();
 
                     var notesField = GetField<EditEventTextItemViewModel>(CalendarEventEditFieldType.Notes);
                     notesField.Text = _calendarEvent.ExternalBooking.Notes;

@@ -484,10 +484,10 @@ namespace Selrerix.Hunt.ViewModels.SharedViewModels
             if((hunt.GameClassification & GameClassification.DeerAndMooseFamily) == GameClassification.DeerAndMooseFamily)
                 features |= HuntFeature.DeerAndMooseFamily;
 
-            // Needs both GameBird and PlainsGame at once; either one alone does not add this
+            // Needs both Predators and SmallGame at once; either one alone does not add this
             // feature.
-            if((hunt.GameClassification & GameClassification.WingShooting) == GameClassification.WingShooting
-            && (hunt.GameClassification & GameClassification.PlainsGame) == GameClassification.PlainsGame)
+            if((hunt.GameClassification & GameClassification.Predators) == GameClassification.Predators
+            && (hunt.GameClassification & GameClassification.SmallGame) == GameClassification.SmallGame)
                 features |= HuntFeature.PredatorAndSmallGames;
 
             return features;
